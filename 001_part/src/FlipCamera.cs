@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+[RequireComponent(typeof(Camera))]
+public class FlipCamera : MonoBehaviour
+{
+	public FlipCamera()
+	{
+	}
+
+	/// <summary>
+	/// Matrices are reset first so the Y flip is not compounded every frame. The flip reverses
+	/// triangle winding, so backface culling is inverted only while this camera renders.
+	/// </summary>
+	public virtual void OnPreCull()
+	{
+		((Component) this).camera.ResetWorldToCameraMatrix();
+		((Component) this).camera.ResetProjectionMatrix();
+		Camera component = ((Component) this).camera;
+		component.projectionMatrix = component.projectionMatrix * Matrix4x4.Scale(new Vector3(1, -1, 1));
+	}
+
+	public virtual void OnPreRender()
+	{
+	    GL.SetRevertBackfacing(true);
+	}
+
+	public virtual void OnPostRender()
+	{
+	    GL.SetRevertBackfacing(false);
+	}
+}

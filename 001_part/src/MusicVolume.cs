@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class MusicVolume : MonoBehaviour
+{
+	public virtual void Awake()
+	{
+		// The saved volume scales the inspector volume and defaults to 1. At 0 the clip is never
+		// started.
+		float temp = PlayerPrefs.GetFloat("MusicVolume", 1);
+		audio.volume = audio.volume * temp;
+		if (audio.volume > 0)
+			audio.Play();
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TimeDestroy : MonoBehaviour {
+
+	public void Start () {
+	
+		GetComponent<Camera>().enabled = true;
+		
+	}
+
+	public void Main () {
+		// Destroys the object 8 s after Main is called.
+		Destroy (this.gameObject, 8);
+	}
+}

@@ -1,0 +1,215 @@
+using UnityEngine;
+
+/// <summary>
+/// Achievements page: works out which of the ten trophies are unlocked from saved PlayerPrefs stats
+/// in Start, then draws them six on page one and four on page two.
+/// </summary>
+public class GUI_Achievements : GUI_MenuBase
+{
+	private const int BTN_NUM = 0;
+
+	private const int ACH_UNSPOKEN_RUNNER = 0;
+
+	private const int ACH_GOLDEN_GUN = 1;
+
+	private const int ACH_LIGHTSPEED = 2;
+
+	private const int ACH_KILLER_RUN = 3;
+
+	private const int ACH_LAST_STATION = 4;
+
+	private const int ACH_SILENT_SAGE = 5;
+
+	private const int ACH_GOLDEN_SAGE = 6;
+
+	private const int ACH_THE_FARMER = 7;
+
+	private const int ACH_RANDOM_MIND = 8;
+
+	private const int ACH_LOVEPILLS = 9;
+
+	private const int ACH_NUM = 10;
+
+	public GUISkin guiSkin;
+
+	public Texture mouseOverTexture;
+
+	public Texture hintTexture;
+
+	public Texture2D achievEmpty;
+
+	public Texture2D[] achTextures;
+
+	public Texture2D[] currAchTextures;
+
+	private void Start()
+	{
+		// Slot order matches the ACH_* constants and the achTextures order; index j of this array
+		// picks achTextures[j].
+		bool[] array = new bool[10];
+		// A missing key reads as 0, so a fresh save unlocks nothing here.
+		if (PlayerPrefs.GetInt("stat_totalDistance") >= 1000000)
+		{
+			array[0] = true;
+		}
+		if (PlayerPrefs.GetInt("stat_bestGold") >= 3000)
+		{
+			array[1] = true;
+		}
+		if (PlayerPrefs.GetFloat("stat_topSpeed") >= 100f)
+		{
+			array[2] = true;
+		}
+		// Any one of the four score*-2 keys at 10000 or more is enough; the sage trophy at index 5
+		// needs all four.
+		if (PlayerPrefs.GetInt("score1-2") >= 10000 || PlayerPrefs.GetInt("score2-2") >= 10000 || PlayerPrefs.GetInt("score3-2") >= 10000 || PlayerPrefs.GetInt("score4-2") >= 10000)
+		{
+			array[3] = true;
+		}
+		// All twelve complete*-* flags must be exactly 1; any other value keeps this locked.
+		if (PlayerPrefs.GetInt("complete1-1") == 1 && PlayerPrefs.GetInt("complete2-1") == 1 && PlayerPrefs.GetInt("complete3-1") == 1 && PlayerPrefs.GetInt("complete4-1") == 1 && PlayerPrefs.GetInt("complete1-2") == 1 && PlayerPrefs.GetInt("complete2-2") == 1 && PlayerPrefs.GetInt("complete3-2") == 1 && PlayerPrefs.GetInt("complete4-2") == 1 && PlayerPrefs.GetInt("complete1-3") == 1 && PlayerPrefs.GetInt("complete2-3") == 1 && PlayerPrefs.GetInt("complete3-3") == 1 && PlayerPrefs.GetInt("complete4-3") == 1)
+		{
+			array[4] = true;
+		}
+		if (PlayerPrefs.GetInt("score1-2") >= 10000 && PlayerPrefs.GetInt("score2-2") >= 10000 && PlayerPrefs.GetInt("score3-2") >= 10000 && PlayerPrefs.GetInt("score4-2") >= 10000)
+		{
+			array[5] = true;
+		}
+		if (PlayerPrefs.GetInt("score1-3") >= 10000 && PlayerPrefs.GetInt("score2-3") >= 10000 && PlayerPrefs.GetInt("score3-3") >= 10000 && PlayerPrefs.GetInt("score4-3") >= 10000)
+		{
+			array[6] = true;
+		}
+		if (PlayerPrefs.GetInt("nature") == 1)
+		{
+			array[7] = true;
+		}
+		if (PlayerPrefs.GetInt("random-1") >= 25000 || PlayerPrefs.GetInt("random-2") >= 25000 || PlayerPrefs.GetInt("random-3") >= 25000)
+		{
+			array[8] = true;
+		}
+		// Strictly greater than 999, so 1000 dots is the first value that unlocks.
+		if (PlayerPrefs.GetInt("stat_totalDots") > 999)
+		{
+			array[9] = true;
+		}
+		backAction = delegate
+		{
+			MenuManager.SetMenu(MenuManager.Menu.Extras);
+		};
+		currentPage = 0;
+		PAGE_NUM = 2;
+		// This screen has no menu buttons, so the base-class button arrays are left empty and the
+		// loop below never runs.
+		buttonRect = new Rect[0];
+		selectTextureWidht = new float[0];
+		clickAction = new System.Action[0];
+		menuButtonWidth = GUI_Service.getMenuButtonWidth();
+		for (int i = 0; i < 0; i++)
+		{
+			selectTextureWidht[i] = 0f;
+		}
+		// achTextures must hold at least ten entries or this loop throws when it reaches a missing
+		// index.
+		currAchTextures = new Texture2D[10];
+		for (int j = 0; j < 10; j++)
+		{
+			if (array[j])
+			{
+				currAchTextures[j] = achTextures[j];
+			}
+			else
+			{
+				currAchTextures[j] = achievEmpty;
+			}
+		}
+		prevPageAction = delegate
+		{
+			// The guard stops on page 0, so the wrap to the last page below is never reached.
+			if (currentPage > 0)
+			{
+				Music_Script.Play(base.audio);
+				currentPage--;
+				if (currentPage < 0)
+				{
+					currentPage = PAGE_NUM - 1;
+				}
+			}
+		};
+		nextPageAction = delegate
+		{
+			// Hard-coded to two pages: the step stops on page 1 and never wraps back to 0.
+			if (currentPage < 1)
+			{
+				Music_Script.Play(base.audio);
+				currentPage++;
+				if (currentPage == PAGE_NUM)
+				{
+					currentPage = 0;
+				}
+			}
+		};
+	}
+
+	private void OnGUI()
+	{
+		GUI.skin = guiSkin;
+		menuRect = GUI_Service.getMenuRect(7);
+		GUILayout.BeginArea(menuRect);
+		GUILayout.BeginHorizontal();
+		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.PAGE) + " " + (currentPage + 1) + "/" + PAGE_NUM, "newscore");
+		Rect lastRect = GUILayoutUtility.GetLastRect();
+		string text = "<";
+		// The "<" button covers the left part of the page label, with a 140px gap in the middle;
+		// for a 400px label it is 130px wide.
+		lastRect.width = lastRect.width / 2f - 70f;
+		if (currentPage > 0 && GUI.Button(lastRect, text, "button_overlay"))
+		{
+			prevPageAction();
+		}
+		string text2 = ">";
+		// Moves past the left button and the 140px gap, so the ">" button ends flush with the
+		// label's right edge.
+		lastRect.x += lastRect.width + 140f;
+		if (currentPage < PAGE_NUM - 1 && GUI.Button(lastRect, text2, "button_overlay"))
+		{
+			nextPageAction();
+		}
+		GUILayout.EndHorizontal();
+		if (currentPage == 0)
+		{
+			GUILayout.BeginHorizontal();
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_UNSPOKEN_RUNNER), currAchTextures[0]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_GOLDEN_GUN), currAchTextures[1]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.EndHorizontal();
+			GUILayout.BeginHorizontal();
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_LIGHTSPEED), currAchTextures[2]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_KILLER_RUN), currAchTextures[3]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.EndHorizontal();
+			GUILayout.BeginHorizontal();
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_LAST_STATION), currAchTextures[4]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_SILENT_SAGE), currAchTextures[5]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.EndHorizontal();
+		}
+		else
+		{
+			GUILayout.BeginHorizontal();
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_GOLDEN_SAGE), currAchTextures[6]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_THE_FARMER), currAchTextures[7]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.EndHorizontal();
+			GUILayout.BeginHorizontal();
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_RANDOM_MIND), currAchTextures[8]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_LOVEPILLS), currAchTextures[9]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.EndHorizontal();
+			GUILayout.BeginHorizontal();
+			// Empty labels fill the third row so page two keeps the same height as page one.
+			GUILayout.Label(string.Empty, "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(string.Empty, "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.EndHorizontal();
+		}
+		float num = GUI.skin.button.fixedHeight + GUI.skin.button.margin.top;
+		GUILayout.Space(num * 1f);
+		addHint(false, true);
+		GUILayout.Space(GUI.skin.button.fixedHeight);
+		GUILayout.EndArea();
+	}
+}

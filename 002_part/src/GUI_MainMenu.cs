@@ -1,0 +1,297 @@
+using MMSteamworks;
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Main menu: fills missing settings with defaults, checks the Steam login, shows the control hint
+/// and opens the other menus.
+/// </summary>
+public class GUI_MainMenu : GUI_MenuBase
+{
+	private const int BTN_PLAY = 0;
+
+	private const int BTN_ENDLESS = 1;
+
+	private const int BTN_2PLAYER = 2;
+
+	private const int BTN_OPTIONS = 3;
+
+	private const int BTN_RECORDS = 4;
+
+	private const int BTN_CREDITS = 5;
+
+	private const int BTN_TUTORIAL = 6;
+
+	private const int BTN_LOGIN = 7;
+
+	private const int MENU_MAIN_BTN_NUM = 8;
+
+	public GUISkin guiSkin;
+
+	public Texture aTexture;
+
+	private string[] buttonLabels;
+
+	/// <summary>
+	/// Starts true so the login warning stays hidden when the Steam call throws.
+	/// </summary>
+	private bool loggedIn = true;
+
+	private bool isAtomic;
+
+	private void SetDefaultOptions()
+	{
+		// Each Get-then-Set writes the default only when the key is missing and keeps any saved
+		// value.
+		int i = PlayerPrefs.GetInt("SingleDifficulty", 1);
+		PlayerPrefs.SetInt("SingleDifficulty", i);
+		i = PlayerPrefs.GetInt("MultiDifficulty", 1);
+		PlayerPrefs.SetInt("MultiDifficulty", i);
+		i = PlayerPrefs.GetInt("Difficulty", 1);
+		PlayerPrefs.SetInt("Difficulty", i);
+		PlayerPrefs.SetInt("Controls", PlayerPrefs.GetInt("Controls", 0));
+		PlayerPrefs.SetInt("Quality", PlayerPrefs.GetInt("Quality", 0));
+		PlayerPrefs.SetInt("Hands", PlayerPrefs.GetInt("Hands", 0));
+		PlayerPrefs.SetInt("Skin", PlayerPrefs.GetInt("Skin", 0));
+		PlayerPrefs.SetInt("CameraDist", PlayerPrefs.GetInt("CameraDist", 40));
+		PlayerPrefs.SetInt("Language", PlayerPrefs.GetInt("Language", 10));
+		PlayerPrefs.SetFloat("MusicVolume", PlayerPrefs.GetFloat("MusicVolume", 1f));
+		PlayerPrefs.SetFloat("SfxVolume", PlayerPrefs.GetFloat("SfxVolume", 1f));
+		PlayerPrefs.SetInt("Resolution", PlayerPrefs.GetInt("Resolution", 0));
+		// A stored 0 counts as unset, so the native size is written only the first time, from the
+		// screen size at that moment.
+		if (PlayerPrefs.GetInt("NativeResWidth", 0) == 0)
+		{
+			PlayerPrefs.SetInt("NativeResWidth", Screen.width);
+		}
+		if (PlayerPrefs.GetInt("NativeResHeight", 0) == 0)
+		{
+			PlayerPrefs.SetInt("NativeResHeight", Screen.height);
+		}
+		// Always reset, so every return to the main menu turns replay mode off.
+		PlayerPrefs.SetInt("Replay", 0);
+	}
+
+	private void Awake()
+	{
+		// Saved data is updated before defaults are filled in, so the defaults never overwrite
+		// migrated values.
+		UpdateSavedData();
+		SetDefaultOptions();
+	}
+
+	private void Start()
+	{
+		selectTextureWidht = new float[8];
+		buttonRect = new Rect[8];
+		canMenuBack = false;
+		for (int i = 0; i < 8; i++)
+		{
+			selectTextureWidht[i] = 0f;
+		}
+		if (!Music_Script.Instance.audio.isPlaying)
+		{
+			Music_Script.Instance.audio.Play();
+		}
+		try
+		{
+			// Any exception from Steam is logged and does not stop the menu from setting itself
+			// up.
+			loggedIn = SteamInterface.User.IsLoggedOn();
+		}
+		catch (Exception ex)
+		{
+			Debug.LogError(ex);
+		}
+		clickAction = new System.Action[8]
+		{
+			delegate
+			{
+				// A Tutorial value of 0 means the tutorial has not been played yet, so the first
+				// press of Play runs it instead of the campaign.
+				if (PlayerPrefs.GetInt("Tutorial") == 0)
+				{
+					// Relies on slot 6 being the tutorial action; reorder the array and this call
+					// goes somewhere else.
+					clickAction[6]();
+				}
+				else
+				{
+					ChangeMenu(MenuManager.Menu.MainCampaign);
+				}
+			},
+			delegate
+			{
+				ChangeMenu(MenuManager.Menu.MainGame);
+			},
+			delegate
+			{
+				ChangeMenu(MenuManager.Menu.Records);
+			},
+			delegate
+			{
+				ChangeMenu(MenuManager.Menu.MainCredits);
+			},
+			delegate
+			{
+				ChangeMenu(MenuManager.Menu.Extras);
+			},
+			delegate
+			{
+				ChangeMenu(MenuManager.Menu.Options);
+			},
+			delegate
+			{
+				PlayerPrefs.SetInt("Multiplayer", 0);
+				// Set before loading so the next Play press goes straight to the campaign.
+				PlayerPrefs.SetInt("Tutorial", 1);
+				Music_Script.Instance.audio.Stop();
+				PlayerPrefs.SetString("CurrentLevel", "TUTORIAL");
+				Fade.FadeOut("LOADING");
+			},
+			delegate
+			{
+				ChangeMenu(MenuManager.Menu.Library);
+			}
+		};
+		getLocalizedString();
+	}
+
+	private void OnEnable()
+	{
+		getLocalizedString();
+		entered = false;
+		CheckAchievements.Check();
+		isAtomic = (PlayerPrefs.GetInt("Controls") == 1);
+	}
+
+	private void getLocalizedString()
+	{
+		title = GUI_Service.getString(GUI_Service.StringEnum.GAMENAME);
+		// The labels come in the same order as the clickAction slots; the last entry is empty
+		// because slot 7 has no drawn button.
+		buttonLabels = new string[8]
+		{
+			GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_CAMPAIGN),
+			GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_ENDLESS),
+			GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_RECORDS),
+			GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_CREDITS),
+			GUI_Service.getString(GUI_Service.StringEnum.MENU_OPTION),
+			GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_ONLINE),
+			GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_ABOUT),
+			string.Empty
+		};
+	}
+
+	private void OnGUI()
+	{
+		// Only buttons 0-6 are drawn, so keyboard selection is kept away from slot 7.
+		if (selectedButtonInt > 6)
+		{
+			selectedButtonInt = 6;
+		}
+		int menuButtonWidth = GUI_Service.getMenuButtonWidth();
+		int menuButtonLargeWidth = GUI_Service.getMenuButtonLargeWidth();
+		int menuWidth = GUI_Service.getMenuWidth();
+		int menuButtonHeight = GUI_Service.getMenuButtonHeight();
+		int margin = GUI_Service.getMargin();
+		GUI.skin = guiSkin;
+		if (!entered)
+		{
+			MenuEnter();
+			entered = true;
+		}
+		int left = menuWidth - menuButtonWidth - margin;
+		// Hint box height matches six button rows with their margins, minus the last margin.
+		int top = (menuButtonHeight + margin) * 6 - margin;
+		menuRect = GUI_Service.getMenuRect();
+		Rect bounds = menuRect;
+		GUILayout.BeginArea(bounds);
+		GUILayout.Label(title, "standaloneTitle");
+		GUILayout.BeginVertical();
+		GUILayout.BeginHorizontal();
+		string text = string.Empty;
+		if (isAtomic)
+		{
+			text += GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_INPUT_ATOMIC);
+		}
+		else
+		{
+			text += GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_INPUT);
+		}
+		if (!loggedIn)
+		{
+			text = text + "\n\n[" + GUI_Service.getString(GUI_Service.StringEnum.ERROR_LOGIN) + "]";
+		}
+		GUILayout.Box(text, "box4", GUILayout.MaxWidth(left), GUILayout.MaxHeight(top));
+		GUILayoutOption gUILayoutOption = GUILayout.MaxWidth(menuButtonWidth);
+		GUILayout.BeginVertical();
+		GUILayout.FlexibleSpace();
+		if (GUILayout.Button(buttonLabels[0], "button_large", gUILayoutOption))
+		{
+			onClick(0, false);
+		}
+		getButtonPos(0);
+		GUILayout.FlexibleSpace();
+		if (GUILayout.Button(buttonLabels[1], "button_large", gUILayoutOption))
+		{
+			onClick(1, false);
+		}
+		getButtonPos(1);
+		GUILayout.FlexibleSpace();
+		if (GUILayout.Button(buttonLabels[2], "button_large", gUILayoutOption))
+		{
+			onClick(2, false);
+		}
+		getButtonPos(2);
+		GUILayout.FlexibleSpace();
+		GUILayout.EndVertical();
+		GUILayout.EndHorizontal();
+		GUILayout.BeginHorizontal();
+		if (GUILayout.Button(buttonLabels[3], "bottom_left"))
+		{
+			onClick(3, false);
+		}
+		getButtonPos(3);
+		GUILayout.FlexibleSpace();
+		if (GUILayout.Button(buttonLabels[4], "bottom_right"))
+		{
+			onClick(4, false);
+		}
+		getButtonPos(4);
+		GUILayout.EndHorizontal();
+		GUILayout.BeginHorizontal();
+		if (GUILayout.Button(buttonLabels[5], "bottom_left"))
+		{
+			onClick(5, false);
+		}
+		getButtonPos(5);
+		GUILayout.FlexibleSpace();
+		if (GUILayout.Button(buttonLabels[6], "bottom_right"))
+		{
+			onClick(6, false);
+		}
+		getButtonPos(6);
+		GUILayout.EndHorizontal();
+		GUILayout.EndVertical();
+		GUILayout.EndArea();
+		// Back on the main menu quits the game, since there is no menu above it.
+		if (InputManager.IsMenuBack())
+		{
+			Application.Quit();
+		}
+		buttonAnimationUpdate(aTexture, 8);
+	}
+
+	private void getButtonPos(int btn)
+	{
+		// Rects are valid only during Repaint; they are moved from area space into screen space
+		// for the selection animation.
+		if (Event.current.type == EventType.Repaint)
+		{
+			buttonRect[btn] = GUILayoutUtility.GetLastRect();
+			buttonRect[btn].x += menuRect.xMin;
+			buttonRect[btn].y += menuRect.yMin;
+		}
+	}
+}

@@ -1,0 +1,331 @@
+using UnityEngine;
+
+/// <summary>
+/// Match setup screen. Selections live in static fields so they survive leaving and reopening the
+/// menu; only Confirm writes them to preferences.
+/// </summary>
+public class GUI_MenuMulti : GUI_MenuBase
+{
+	//BUTTONS
+	private const int BTN_MODE = 0;
+	private const int BTN_LEVEL = 1;
+	private const int BTN_DIFFICULTY = 2;
+	private const int BTN_VICTORIES = 3;
+	private const int BTN_CONFIRM = 4;
+	
+	private const int	BTN_NUM = 5;
+	//END BUTTONS
+	
+	public GUISkin guiSkin;
+	
+	public Texture voidTexture;
+	public Texture completeTexture;
+	public Texture bestTexture;
+	public Texture mouseOverTexture;
+	public Texture hintTexture;
+	
+	private static int currentLevel = 0;
+	private static int currentDifficulty = 0;
+	/// <summary>
+	/// Index into victoryPrefs, so the default 2 means 3 victories.
+	/// </summary>
+	private static int currentVictories = 2;
+	
+	private static string[] levelNames;
+	private static string[] difficultyNames;
+	private static string[] victoryNames;
+	private static string[] levelPrefs;
+	private static int[] victoryPrefs;
+	
+	private string[] buttonLabels;
+	
+	void Start()
+	{
+		currentPage = 0;
+		
+		PAGE_NUM = 1;
+		
+		backAction = delegate() {
+			MenuManager.SetMenu(MenuManager.Menu.MAIN);
+		};
+				
+		InputManager.updateControllerList = true;
+			
+		// BTN_VICTORIES+2 equals BTN_NUM (5).
+		buttonRect = new Rect[(BTN_VICTORIES+2)];
+		selectTextureWidht = new float[(BTN_VICTORIES+2)];
+		clickAction = new System.Action[5];
+		
+		// Restores the last confirmed difficulty; level and victories are not read back from
+		// preferences.
+		currentDifficulty = PlayerPrefs.GetInt("MultiDifficulty");
+		
+		getLocalizedString();
+		
+		clickAction[0] = delegate() {
+		  
+		};
+		
+		clickAction[1] = delegate() {
+		  
+		  // While locked the level never changes; the click only raises the unlock prompt.
+		  if (!unlocked){
+		  	unlockGUI = true;
+		  	
+		  	return;
+		  }
+		  
+			currentLevel ++;
+			
+			if (currentLevel == levelNames.Length)
+				currentLevel = 0;
+		};
+		
+		clickAction[2] = delegate() {
+		 
+		 // Incremented before the lock check, so a locked player stepping onto 2 or 3 is sent back
+		 // to 0 with the prompt: the locked cycle is 0, 1, 0.
+		 currentDifficulty ++;
+		 
+		  if (!unlocked)
+		  {
+		  	if (currentDifficulty == 2 || currentDifficulty == 3)
+		  	{
+		  		unlockGUI = true;
+		  		currentDifficulty = 0;
+		  	}
+		  }
+		 
+		  if (currentDifficulty == difficultyNames.Length)
+				currentDifficulty = 0;
+		};
+		
+		clickAction[3] = delegate() {
+		  
+		  currentVictories ++;
+		  
+		  // Locked players cycle indexes 0 to 3 (1 to 4 victories) with no prompt; unlocked, 0 to
+		  // 7.
+		  if (!unlocked && currentVictories == 4)
+		  {
+		  	currentVictories = 0;
+		  }
+		  
+		  if (currentVictories == victoryNames.Length)
+		  	currentVictories = 0;
+		};
+		
+		clickAction[4] = delegate() {
+		  
+		  // The level is stored as its key string, the victories as the count itself (index 3
+		  // saves 4), and the difficulty under both MultiDifficulty and Difficulty.
+		  PlayerPrefs.SetString("MultiLevel", levelPrefs[currentLevel]);
+		  PlayerPrefs.SetInt("MultiDifficulty", currentDifficulty);
+		  PlayerPrefs.SetInt("Difficulty", currentDifficulty);
+		  PlayerPrefs.SetInt("MultiVictories", victoryPrefs[currentVictories]);
+		  
+		  MenuManager.SetMenu(MenuManager.Menu.MULRI_PLAY);
+		};
+	}
+	
+	void OnEnable()
+	{
+		getLocalizedString();
+	}
+	
+	void getLocalizedString()
+	{
+		// Rebuilt on every enable so a bonus level unlocked in the meantime shows up. levelNames
+		// and levelPrefs are parallel and must keep the same length and order; the bonus entry is
+		// last, at index 9.
+		bool bonusLevelUnlocked = GUI_Service.isBonusLevelUnlocked();
+				
+		if (bonusLevelUnlocked)
+		{
+			levelNames = new string[]{
+		GUI_Service.getString(GUI_Service.StringEnum.MULTI_ALL),
+		GUI_Service.getString(GUI_Service.StringEnum.MULTI_RANDOM),
+		GUI_Service.getString(GUI_Service.StringEnum.MAP1),
+		GUI_Service.getString(GUI_Service.StringEnum.MAP2),
+		GUI_Service.getString(GUI_Service.StringEnum.MAP3),
+		GUI_Service.getString(GUI_Service.StringEnum.MAP4),
+		GUI_Service.getString(GUI_Service.StringEnum.MAP5),
+		GUI_Service.getString(GUI_Service.StringEnum.MAP6),
+		GUI_Service.getString(GUI_Service.StringEnum.MAP7),
+		GUI_Service.getString(GUI_Service.StringEnum.BONUS)
+		};
+		
+			levelPrefs = new string[]{
+		"ALL",
+		"RANDOM",
+		"COSENZ",
+		
+		"CAVOUR",
+		"CAIROLI",
+		"CADORNA",
+		
+		"CARDUCCI",
+		"BANDENERE",
+		"MOSCOVA",
+		
+		"BONUS"
+		};
+		}
+		else
+		{
+			levelNames = new string[]{
+		GUI_Service.getString(GUI_Service.StringEnum.MULTI_ALL),
+		GUI_Service.getString(GUI_Service.StringEnum.MULTI_RANDOM),
+		GUI_Service.getString(GUI_Service.StringEnum.MAP1),
+		GUI_Service.getString(GUI_Service.StringEnum.MAP2),
+		GUI_Service.getString(GUI_Service.StringEnum.MAP3),
+		GUI_Service.getString(GUI_Service.StringEnum.MAP4),
+		GUI_Service.getString(GUI_Service.StringEnum.MAP5),
+		GUI_Service.getString(GUI_Service.StringEnum.MAP6),
+		GUI_Service.getString(GUI_Service.StringEnum.MAP7)
+		};
+		
+			levelPrefs = new string[]{
+		"ALL",
+		"RANDOM",
+		"COSENZ",
+		
+		"CAVOUR",
+		"CAIROLI",
+		"CADORNA",
+		
+		"CARDUCCI",
+		"BANDENERE",
+		"MOSCOVA"
+		};
+		}
+		
+		difficultyNames = new string[]{
+	GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY1),
+	GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY2),
+	GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY3),
+	GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY4),
+	};
+	
+		victoryNames = new string[]{
+	GUI_Service.getString(GUI_Service.StringEnum.VICTORY1),
+	GUI_Service.getString(GUI_Service.StringEnum.VICTORY2),
+	GUI_Service.getString(GUI_Service.StringEnum.VICTORY3),
+	GUI_Service.getString(GUI_Service.StringEnum.VICTORY4),
+	GUI_Service.getString(GUI_Service.StringEnum.VICTORY5),
+	GUI_Service.getString(GUI_Service.StringEnum.VICTORY6),
+	GUI_Service.getString(GUI_Service.StringEnum.VICTORY7),
+	GUI_Service.getString(GUI_Service.StringEnum.VICTORY8),
+	};
+	
+		// Index i maps to i+1 victories; must match victoryNames in length.
+		victoryPrefs = new int[]{
+			1,2,3,4,5,6,7,8
+		};
+		
+		buttonLabels = new string[]{
+						GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_MODE),
+						GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_LEVEL),
+						GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_DIFFICULTY),
+						GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_FRAGS),   
+						GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_CONTINUE),   
+		};
+	}
+	
+	void OnGUI () {
+	
+		GUI.skin = guiSkin;
+		
+		menuButtonWidth = GUI_Service.getMenuButtonWidth ();
+		menuRect = GUI_Service.getMenuRect (7);
+	
+		GUILayout.BeginArea (menuRect);
+		
+		GUILayout.BeginHorizontal();
+	GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.MULTI_TITLE),"newscore");
+	GUILayout.EndHorizontal();
+	
+	// Index 0 is the mode button, which is not drawn, so selection starts at the level button.
+	if (selectedButtonInt == 0) selectedButtonInt = 1;
+	
+	GUILayout.BeginHorizontal();
+	GUILayout.Label(levelNames[currentLevel],"optionsToggle");
+    // Control names are the button labels, and FocusControl below looks them up through
+    // selectedButtonInt, so the labels must be distinct.
+    GUI.SetNextControlName(buttonLabels[BTN_LEVEL]);
+	if (GUILayout.Button(buttonLabels[BTN_LEVEL], GUILayout.MaxWidth(menuButtonWidth)))
+	{
+		onClick(BTN_LEVEL, false);
+	}
+	getButtonPos(BTN_LEVEL);
+	
+	GUILayout.EndHorizontal();
+	
+	GUILayout.BeginHorizontal();
+	GUILayout.Label(difficultyNames[currentDifficulty],"optionsToggle");
+	GUI.SetNextControlName(buttonLabels[BTN_DIFFICULTY]);
+	if (GUILayout.Button(buttonLabels[BTN_DIFFICULTY], GUILayout.MaxWidth(menuButtonWidth)))
+	{
+		onClick(BTN_DIFFICULTY, false);
+	}
+	getButtonPos(BTN_DIFFICULTY);
+	
+	GUILayout.EndHorizontal();
+	
+	GUILayout.BeginHorizontal();
+    GUILayout.Label(victoryNames[currentVictories],"optionsToggle");
+    GUI.SetNextControlName(buttonLabels[BTN_VICTORIES]);
+	if (GUILayout.Button(buttonLabels[BTN_VICTORIES], GUILayout.MaxWidth (menuButtonWidth)))
+	{
+		onClick(BTN_VICTORIES, false);
+	}
+	
+	getButtonPos(BTN_VICTORIES);
+	
+	GUILayout.EndHorizontal();
+	
+	// The skin's button style is shared, so the alignment is set back to MiddleRight right after
+	// the Confirm button.
+	GUI.skin.button.alignment = TextAnchor.MiddleCenter;
+	GUI.SetNextControlName(buttonLabels[BTN_CONFIRM]);
+	if (GUILayout.Button(buttonLabels[BTN_CONFIRM], GUILayout.MaxWidth (menuRect.width)))
+	{
+		onClick(BTN_CONFIRM, false);
+	}
+	getButtonPos(BTN_CONFIRM);
+	GUI.skin.button.alignment = TextAnchor.MiddleRight;
+	
+	if (GUI_Service.isLandscape())
+		GUILayout.FlexibleSpace();
+	
+	addHint(true,true);
+	
+	buttonAnimationUpdate(mouseOverTexture, BTN_NUM);
+	
+	GUILayout.EndArea ();
+	
+	// -1 means nothing is selected, so focus is left alone.
+	if (selectedButtonInt != -1)
+		GUI.FocusControl(buttonLabels[selectedButtonInt]);
+	}
+	
+	void getButtonPos(int btn)
+	{
+		// GetLastRect gives a real rect only during Repaint; in the Layout pass it would overwrite
+		// the stored rect with a placeholder.
+		if (Event.current.type == EventType.Repaint)
+		{
+      buttonRect [btn] = GUILayoutUtility.GetLastRect ();
+		}
+	}
+	
+	public override bool updateClickAnimation(ref Rect animRect, Rect actualRect)
+	{
+	  // With the mouse inactive, only the Confirm button runs the base click animation; the others
+	  // return true without it.
+	  if (InputManager.IsMouseActive() || selectedButtonInt == BTN_CONFIRM)
+		return base.updateClickAnimation(ref animRect, actualRect);
+		
+		return true;
+	}
+}

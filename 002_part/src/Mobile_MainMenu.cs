@@ -1,0 +1,242 @@
+using System;
+using UnityEngine;
+
+public class Mobile_MainMenu : GUI_MenuBase
+{
+	private const int BTN_PLAY = 0;
+	private const int BTN_ENDLESS = 1;
+	private const int BTN_2PLAYER = 2;
+	private const int BTN_OPTIONS = 3;
+	private const int BTN_HELP = 4;
+	private const int BTN_RECORDS = 5;
+	private const int MENU_MAIN_BTN_NUM = 6;
+
+	public GUISkin guiSkin;
+	public Texture aTexture;
+	private string[] buttonLabels;
+	
+	/// <summary>
+	/// Writes each preference back with its current value, so missing keys are created with the
+	/// default shown and existing ones keep theirs.
+	/// </summary>
+	private void SetDefaultOptions() {
+		int i = PlayerPrefs.GetInt("SingleDifficulty",1);
+		PlayerPrefs.SetInt("SingleDifficulty",i);
+		i = PlayerPrefs.GetInt("MultiDifficulty",1);
+		PlayerPrefs.SetInt("MultiDifficulty",i);
+		i = PlayerPrefs.GetInt("Difficulty",1);
+		PlayerPrefs.SetInt("Difficulty",i);
+		PlayerPrefs.SetInt("Controls",PlayerPrefs.GetInt("Controls",0));
+		PlayerPrefs.SetInt("Quality",PlayerPrefs.GetInt("Quality",0));
+		PlayerPrefs.SetInt("Hands",PlayerPrefs.GetInt("Hands",0));
+		PlayerPrefs.SetInt("Skin",PlayerPrefs.GetInt("Skin",0));
+		PlayerPrefs.SetInt("CameraDist",PlayerPrefs.GetInt("CameraDist",40));
+		PlayerPrefs.SetInt("Language",PlayerPrefs.GetInt("Language",10));
+		PlayerPrefs.SetFloat("MusicVolume",PlayerPrefs.GetFloat("MusicVolume",1));
+		PlayerPrefs.SetFloat("SfxVolume",PlayerPrefs.GetFloat("SfxVolume",1));
+		PlayerPrefs.SetInt("Resolution",PlayerPrefs.GetInt("Resolution",0));
+		// Zero marks the native resolution as unrecorded; only the first run stores the screen
+		// size, and later runs keep that first value.
+		if(PlayerPrefs.GetInt("NativeResWidth",0) == 0){
+			PlayerPrefs.SetInt("NativeResWidth",Screen.width);
+		}
+		if(PlayerPrefs.GetInt("NativeResHeight",0) == 0){
+			PlayerPrefs.SetInt("NativeResHeight",Screen.height);
+		}
+		PlayerPrefs.SetInt("Replay", PlayerPrefs.GetInt("Replay", 1));
+		
+	}
+
+	void Awake(){
+		// Starts disabled, so Start, OnEnable and OnGUI run only once something else enables this
+		// menu.
+		enabled = false;
+	}
+	
+	void Start () {
+		selectTextureWidht = new float[MENU_MAIN_BTN_NUM];
+		buttonRect = new Rect[MENU_MAIN_BTN_NUM];
+		canMenuBack = false;
+
+		for (int i = 0; i < MENU_MAIN_BTN_NUM; i++) {
+			selectTextureWidht[i] = 0; 
+		}
+
+		if(!Music_Script.Instance.audio.isPlaying){
+			Music_Script.Instance.audio.Play();
+		}
+
+		Screen.orientation = ScreenOrientation.AutoRotation;
+
+		// Indexed by the BTN_ constants, so the order of these delegates must match BTN_PLAY
+		// through BTN_RECORDS.
+		clickAction = new Action[]{
+			delegate{ 
+				// A missing Tutorial key reads as 0, so the first single play runs the tutorial
+				// and sets the flag, and every later press opens difficulty selection.
+				if(PlayerPrefs.GetInt("Tutorial") == 0){
+					PlayerPrefs.SetInt("Tutorial",1);
+					Music_Script.Instance.audio.Stop();
+					PlayerPrefs.SetString ("CurrentLevel", "TUTORIAL");
+					Fade.FadeOut("LOADING");
+				}else{
+					ChangeMenu(MenuManager.Menu.Difficulty);
+				}
+			},
+			delegate{ 
+				ChangeMenu(MenuManager.Menu.Endless);
+			},
+			delegate{ 
+				ChangeMenu(MenuManager.Menu.TwoPlayersDifficulty);
+			},
+			delegate{
+				ChangeMenu(MenuManager.Menu.Options);
+			},
+			delegate{ 
+				ChangeMenu(MenuManager.Menu.Help);
+			},
+			delegate{
+				ChangeMenu(MenuManager.Menu.Records);
+			}};
+
+		getLocalizedString ();
+	}
+
+	/// <summary>
+	/// Labels are rebuilt on every enable so that a language change made in Options shows when the
+	/// player returns here.
+	/// </summary>
+	void OnEnable(){
+		getLocalizedString ();
+		entered = false;
+		CheckAchievements.Check();
+	}
+
+	private void getLocalizedString(){
+		title = GUI_Service.getString (GUI_Service.StringEnum.TITLE);
+		// Index 4 is a fixed "?" rather than a localized string, so the help button reads the same
+		// in every language.
+		buttonLabels = new string[6]{GUI_Service.getString(GUI_Service.StringEnum.BTN_SINGLE),
+			GUI_Service.getString(GUI_Service.StringEnum.BTN_ENDLESS),
+			GUI_Service.getString(GUI_Service.StringEnum.BTN_2PL),
+			GUI_Service.getString(GUI_Service.StringEnum.BTN_OPTIONS),
+			"?",
+			GUI_Service.getString(GUI_Service.StringEnum.BTN_RECORDS)};
+	}
+	
+	void OnGUI () 
+	{
+		int buttonWidth = GUI_Service.getMenuButtonWidth ();
+		int buttonLargeWidth = GUI_Service.getMenuButtonLargeWidth();
+		int menuWidth = GUI_Service.getMenuWidth ();
+		int buttonHeight = GUI_Service.getMenuButtonHeight ();
+		int margin = GUI_Service.getMargin ();
+		bool d_landscape = GUI_Service.isLandscape ();
+
+		GUI.skin = guiSkin;
+		if(!entered){
+			MenuEnter();
+			entered = true;
+		}
+
+		// Width left for the landscape picture beside the button column; heightCeil is six button
+		// heights with five margins between them.
+		int tthewidth = menuWidth - buttonWidth - margin;
+		// Example: buttonHeight 80 and margin 10 give (80+10)*6-10 = 530.
+		int heightCeil = (buttonHeight + margin) * 6 - margin;
+
+		menuRect = GUI_Service.getMenuRect();
+		Rect menurectwide = menuRect;
+		menurectwide.x = 0;
+		menurectwide.width = Screen.width;
+
+		GUILayout.BeginArea(menurectwide);
+		GUILayout.Label(title, "newscore");
+		GUILayout.BeginVertical();
+		GUILayout.BeginHorizontal();
+		// The area spans the full screen width, so this space pushes the content over to where the
+		// menu rect starts.
+		GUILayout.Space(menuRect.x);
+
+		GUILayoutOption width;
+		if (d_landscape) {
+			GUILayout.Box (GUI_Service.getString(GUI_Service.StringEnum.PLANET_IMAGE), "box4", GUILayout.MaxWidth(tthewidth),  GUILayout.MaxHeight(heightCeil));
+			width = GUILayout.MaxWidth (buttonWidth);
+		} else {
+			width = GUILayout.MaxWidth (buttonLargeWidth);
+			GUILayout.FlexibleSpace();
+		}
+
+		GUILayout.BeginVertical ();
+		GUILayout.FlexibleSpace ();
+		if (GUILayout.Button(buttonLabels[0], "button_large", width)) {
+			onClick(0);
+		}
+		getButtonPos(0);
+		GUILayout.FlexibleSpace ();
+		if (GUILayout.Button(buttonLabels[1], "button_large", width)) {
+			onClick(1);
+		}
+		getButtonPos(1);
+		GUILayout.FlexibleSpace ();
+		if (GUILayout.Button(buttonLabels[2], "button_large", width)) {
+			onClick(2);
+		}
+		getButtonPos(2);
+		GUILayout.FlexibleSpace ();
+		GUILayout.EndVertical ();
+
+		if (!d_landscape) {
+			GUILayout.FlexibleSpace ();
+		}
+
+		GUILayout.EndHorizontal();
+
+		
+		if(!d_landscape) {
+			GUILayout.FlexibleSpace ();
+		}
+		GUILayout.BeginHorizontal ();
+			
+		if (GUILayout.Button(buttonLabels[3], "bottom_left")) {
+			onClick(3);
+		}
+		getButtonPos(3);
+		GUILayout.FlexibleSpace();
+		// Help skips onClick and switches menus directly, so getButtonPos(4) is never called and
+		// buttonRect[4] stays empty.
+		if (GUILayout.Button(buttonLabels[4], "help")) {
+			MenuManager.PlayButtonDown();
+			ChangeMenu(MenuManager.Menu.Help);
+		}
+		GUILayout.FlexibleSpace();
+		if (GUILayout.Button(buttonLabels[5], "bottom_right")) {
+			onClick(5);
+		}
+		getButtonPos(5);
+
+		GUILayout.EndHorizontal ();
+
+		GUILayout.Space (margin);
+		GUILayout.EndVertical ();
+		GUILayout.EndArea ();
+
+		// Back on the main menu quits the application instead of moving to another menu.
+		if (InputManager.IsMenuBack ()) {
+			Application.Quit();
+		}
+		
+		buttonAnimationUpdate (aTexture, MENU_MAIN_BTN_NUM);
+	}
+
+	private void getButtonPos (int btn) {
+		// Layout rects are valid only during Repaint; during the Layout pass GetLastRect does not
+		// yet return the button's rect.
+		if(Event.current.type == EventType.Repaint){
+			buttonRect [btn] = GUILayoutUtility.GetLastRect ();
+			// The rect is relative to the layout area, so the area's top is added to get the
+			// button's position on screen.
+			buttonRect [btn].y += menuRect.yMin;
+		}
+	}
+}
