@@ -117,28 +117,28 @@ public class GUI_MainMenu : GUI_MenuBase
 				}
 				else
 				{
-					ChangeMenu(MenuManager.Menu.MainCampaign);
+					ChangeMenu(MenuManager.Menu.PLAY);
 				}
 			},
 			delegate
 			{
-				ChangeMenu(MenuManager.Menu.MainGame);
+				ChangeMenu(MenuManager.Menu.ENDLESS);
 			},
 			delegate
 			{
-				ChangeMenu(MenuManager.Menu.Records);
+				ChangeMenu(MenuManager.Menu.RECORDS);
 			},
 			delegate
 			{
-				ChangeMenu(MenuManager.Menu.MainCredits);
+				ChangeMenu(MenuManager.Menu.CREDITS);
 			},
 			delegate
 			{
-				ChangeMenu(MenuManager.Menu.Extras);
+				ChangeMenu(MenuManager.Menu.MULTI);
 			},
 			delegate
 			{
-				ChangeMenu(MenuManager.Menu.Options);
+				ChangeMenu(MenuManager.Menu.OPTIONS);
 			},
 			delegate
 			{
@@ -151,7 +151,7 @@ public class GUI_MainMenu : GUI_MenuBase
 			},
 			delegate
 			{
-				ChangeMenu(MenuManager.Menu.Library);
+				ChangeMenu(MenuManager.Menu.LOGIN);
 			}
 		};
 		getLocalizedString();
@@ -167,18 +167,18 @@ public class GUI_MainMenu : GUI_MenuBase
 
 	private void getLocalizedString()
 	{
-		title = GUI_Service.getString(GUI_Service.StringEnum.GAMENAME);
+		title = GUI_Service.getString(GUI_Service.StringEnum.MAIN_MENU);
 		// The labels come in the same order as the clickAction slots; the last entry is empty
 		// because slot 7 has no drawn button.
 		buttonLabels = new string[8]
 		{
-			GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_CAMPAIGN),
-			GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_ENDLESS),
-			GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_RECORDS),
-			GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_CREDITS),
-			GUI_Service.getString(GUI_Service.StringEnum.MENU_OPTION),
-			GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_ONLINE),
-			GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_ABOUT),
+			GUI_Service.getString(GUI_Service.StringEnum.PLAY),
+			GUI_Service.getString(GUI_Service.StringEnum.ENDLESS),
+			GUI_Service.getString(GUI_Service.StringEnum.RECORDS),
+			GUI_Service.getString(GUI_Service.StringEnum.CREDITS),
+			GUI_Service.getString(GUI_Service.StringEnum.MULTIPLAYER),
+			GUI_Service.getString(GUI_Service.StringEnum.OPTIONS),
+			GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL),
 			string.Empty
 		};
 	}
@@ -213,15 +213,15 @@ public class GUI_MainMenu : GUI_MenuBase
 		string text = string.Empty;
 		if (isAtomic)
 		{
-			text += GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_INPUT_ATOMIC);
+			text += GUI_Service.getString(GUI_Service.StringEnum.INSTRUCTIONS_ATOMIC);
 		}
 		else
 		{
-			text += GUI_Service.getString(GUI_Service.StringEnum.MENU_MAIN_INPUT);
+			text += GUI_Service.getString(GUI_Service.StringEnum.INSTRUCTIONS);
 		}
 		if (!loggedIn)
 		{
-			text = text + "\n\n[" + GUI_Service.getString(GUI_Service.StringEnum.ERROR_LOGIN) + "]";
+			text = text + "\n\n[" + GUI_Service.getString(GUI_Service.StringEnum.OFFLINE) + "]";
 		}
 		GUILayout.Box(text, "box4", GUILayout.MaxWidth(left), GUILayout.MaxHeight(top));
 		GUILayoutOption gUILayoutOption = GUILayout.MaxWidth(menuButtonWidth);

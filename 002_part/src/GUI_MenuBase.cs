@@ -378,12 +378,12 @@ public class GUI_MenuBase : MonoBehaviour
         {
             switch (LoginManager.status)
             {
-                case LoginManager.LoginStatus.logged:
-                    btnText = LoginManager.loginName + " " + GUI_Service.getString(GUI_Service.StringEnum.loggedIn);
+                case LoginManager.LoginStatus.STATUS_LOGGED:
+                    btnText = LoginManager.loginName + " " + GUI_Service.getString(GUI_Service.StringEnum.ONLINE);
                     break;
-                case LoginManager.LoginStatus.none:
+                case LoginManager.LoginStatus.STATUS_NONE:
                 default:
-                    btnText = GUI_Service.getString(GUI_Service.StringEnum.signIn);
+                    btnText = GUI_Service.getString(GUI_Service.StringEnum.LOGIN);
                     break;
             }
         }

@@ -405,7 +405,7 @@ public class GUI_Service : MonoBehaviour
 		
 		if(forceLanguage==-1)
 		{
-			SystemLanguage language=MMSteamworks.getCurrentLanguage();
+			SystemLanguage language=MMSteamworks.SteamInterface.getCurrentLanguage();
 			
 			PlayerPrefs.SetInt("Language", (int)language);
 		} 

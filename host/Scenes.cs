@@ -1,0 +1,111 @@
+// The host's build list and scene builders. Scenes are not files: each builder makes the scene's
+// objects with the game's components and sets the inspector fields they read (placeholder skins,
+// textures and clips; plain values).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Scenes
+    {
+        public static readonly List<string> BuildList = new List<string> {
+            "SPLASH", "CAVOUR", "CAIROLI", "CADORNA", "ENDLESS1", "BONUS", "COSENZ",
+            "MENU_MOBILE", "LOADING", "CARDUCCI", "BANDENERE", "MOSCOVA", "ENDLESS2", "ENDLESS3",
+            "2PLAYER", "2PLAYER2", "2PLAYER3", "2PLAYER4", "TUTORIAL", "FANTASTIC_ATTRACT", "MAIN_MENU", "LOGIN" };
+
+        public static bool Mobile;
+        static GUISkin skin;
+        static TextAsset translations;
+
+        public static IEnumerable<GameObject> Roots() => Engine.Roots;
+        public static Component[] Components(GameObject g) => g.GetComponents(typeof(Component));
+
+        public static void Build(string scene)
+        {
+            skin = skin ?? new GUISkin { name = "skin" };
+            switch (scene)
+            {
+                case "SPLASH": Splash(); break;
+                case "MENU_MOBILE": Menus(); break;
+            }
+        }
+
+        static GameObject Make(string name, Transform parent = null)
+        {
+            var g = new GameObject(name);
+            g.transform.parent = parent;
+            return g;
+        }
+
+        static T Add<T>(GameObject g, Action<T> set = null) where T : Component
+        {
+            var c = g.AddComponent<T>();
+            set?.Invoke(c);
+            return c;
+        }
+
+        static Texture2D Tex(string name) => new Texture2D { name = name };
+        static Texture2D[] Texs(string name, int n) => Enumerable.Range(0, n).Select(i => Tex(name + i)).ToArray();
+        static AudioSource Sound(GameObject g, string clip) => Add<AudioSource>(g, a => a.clip = new AudioClip { name = clip });
+
+        /// <summary>The music, kept across scenes by Music_Script; every menu scene holds one, extra copies remove themselves.</summary>
+        static GameObject Music(bool active)
+        {
+            var g = Make("Music");
+            Sound(g, "music");
+            Add<Music_Script>(g);
+            g.SetActive(active);
+            return g;
+        }
+
+        static void Splash()
+        {
+            var music = Music(false);
+            Add<FadeIn>(Make("Fade"), f => { f.fadeTexture = Tex("black"); f.fadeIn = true; f.fadeSpeed = 2f; });
+            var cam = Make("Main Camera");
+            Add<Camera>(cam);
+            Add<SplashLoad>(cam, s => { s.music = music.transform; s.fade = UnityEngine.Object.FindObjectOfType(typeof(FadeIn)) as FadeIn; });
+        }
+
+        static void Service()
+        {
+            if (translations == null)
+                translations = new TextAsset { name = "translations", text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "translations.tsv")) };
+            Add<GUI_Service>(Make("GUI_Service"), s => { s.guiSkin = skin; s.translations = translations; });
+        }
+
+        /// <summary>MENU_MOBILE: the title screen and the menus at their MenuManager.Menu indexes.</summary>
+        static void Menus()
+        {
+            Music(true);
+            Add<FadeIn>(Make("Fade"), f => { f.fadeTexture = Tex("black"); f.fadeIn = true; f.fadeSpeed = 2f; });
+            Service();
+            var menus = Enum.GetValues(typeof(MenuManager.Menu)).Cast<MenuManager.Menu>().Where(m => m >= 0).OrderBy(m => (int)m)
+                .Select(m => Menu(m)).ToArray();
+            var manager = Make("MenuManager");
+            Add<MenuManager>(manager, m =>
+            {
+                m.menuList = menus;
+                m.guiSkin = skin;
+                m.whiteImage = Tex("white"); m.blackImage = Tex("black");
+                m.faceImage = Texs("face", 10); m.faceImageLarge = Texs("faceLarge", 10); m.faceStandalone = Texs("faceStandalone", 10);
+                m.handleImage = Tex("handle");
+                m.fotonicaImage = Tex("logo"); m.fotonicaImageLarge = Tex("logoLarge"); m.fotonicaImageStandalone = Tex("logoStandalone");
+                m.buttonDown = Sound(manager, "buttonDown"); m.buttonRelease = Sound(manager, "buttonRelease"); m.buttonLevel = Sound(manager, "buttonLevel");
+            });
+        }
+
+        static GameObject Menu(MenuManager.Menu menu)
+        {
+            var g = Make(menu.ToString());
+            switch (menu)
+            {
+                case MenuManager.Menu.MAIN: Add<GUI_MainMenu>(g, m => { m.guiSkin = skin; m.aTexture = Tex("select"); }); break;
+            }
+            return g;
+        }
+    }
+}

@@ -1,0 +1,46 @@
+// Stand-ins for the engine's scripting runtimes (UnityScript's Array and built-ins, Boo's string
+// addition), its UI Text, and the namespaces the scripts name with nothing used from them.
+using System;
+using System.Collections;
+using System.Globalization;
+
+namespace UnityScript.Lang
+{
+    /// <summary>UnityScript's growable array; one collection given to the constructor is spread into it.</summary>
+    public class Array : ArrayList
+    {
+        public Array() { }
+        public Array(params object[] items)
+        {
+            if (items.Length == 1 && items[0] is IEnumerable e && !(items[0] is string)) foreach (var x in e) Add(x);
+            else AddRange(items);
+        }
+        public void Push(object item) => Add(item);
+    }
+
+    public static class UnityBuiltins
+    {
+        public static float parseFloat(string s) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : float.NaN;
+    }
+}
+
+namespace Boo.Lang.Runtime
+{
+    public static class RuntimeServices
+    {
+        public static string op_Addition(string a, string b) => a + b;
+        public static string op_Addition(string a, object b) => a + Convert.ToString(b, CultureInfo.InvariantCulture);
+        public static string op_Addition(object a, string b) => Convert.ToString(a, CultureInfo.InvariantCulture) + b;
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Text : UnityEngine.Behaviour
+    {
+        public string text = "";
+    }
+}
+
+namespace UnityEngine.SceneManagement { internal static class Named { } }
+namespace UnityEngine.SocialPlatforms { internal static class Named { } }
