@@ -30,6 +30,7 @@ namespace Host
             {
                 case "SPLASH": Splash(); break;
                 case "MENU_MOBILE": Menus(); break;
+                case "LOADING": Add<LoadCurrentLevel>(Make("Loading")); break;
             }
         }
 
@@ -44,6 +45,26 @@ namespace Host
         {
             var c = g.AddComponent<T>();
             set?.Invoke(c);
+            return c;
+        }
+
+        /// <summary>Gives the component's empty inspector fields plain values: placeholder art and sounds, the skin, the scene's objects of a field's type.</summary>
+        static T Fill<T>(T c) where T : Component
+        {
+            foreach (var f in c.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+            {
+                if (f.GetValue(c) != null || f.DeclaringType.Assembly == typeof(Component).Assembly) continue;
+                var t = f.FieldType;
+                object v = t == typeof(GUISkin) ? skin
+                    : typeof(Texture).IsAssignableFrom(t) ? Tex(f.Name)
+                    : t == typeof(Texture2D[]) || t == typeof(Texture[]) ? Array.ConvertAll(Texs(f.Name, 10), x => (Texture)x)
+                    : t == typeof(AudioSource) ? Sound(c.gameObject, f.Name)
+                    : t == typeof(AudioClip) ? new AudioClip { name = f.Name }
+                    : typeof(Component).IsAssignableFrom(t) ? UnityEngine.Object.FindObjectOfType(t)
+                    : null;
+                if (v is Texture[] arr && t == typeof(Texture2D[])) v = Array.ConvertAll(arr, x => (Texture2D)x);
+                if (v != null) f.SetValue(c, v);
+            }
             return c;
         }
 
@@ -83,8 +104,7 @@ namespace Host
             Music(true);
             Add<FadeIn>(Make("Fade"), f => { f.fadeTexture = Tex("black"); f.fadeIn = true; f.fadeSpeed = 2f; });
             Service();
-            var menus = Enum.GetValues(typeof(MenuManager.Menu)).Cast<MenuManager.Menu>().Where(m => m >= 0).OrderBy(m => (int)m)
-                .Select(m => Menu(m)).ToArray();
+            var menus = DesktopMenus.Select((type, i) => Menu(i < 13 ? ((MenuManager.Menu)i).ToString() : "TWO_PLAYER", type)).ToArray();
             var manager = Make("MenuManager");
             Add<MenuManager>(manager, m =>
             {
@@ -98,13 +118,18 @@ namespace Host
             });
         }
 
-        static GameObject Menu(MenuManager.Menu menu)
+        /// <summary>The desktop menus by MenuManager.Menu index; the two-player menu follows them, opened by its name.</summary>
+        static readonly Type[] DesktopMenus = {
+            typeof(GUI_MainMenu), typeof(GUI_MenuPlay), typeof(GUI_Achievements), typeof(GUI_MenuCredits), typeof(GUI_MenuMulti),
+            typeof(GUI_MenuOptions), null, typeof(GUI_MenuRecords), typeof(GUI_VersusPlayers), typeof(GUI_MenuPlayEndless),
+            null, null, null, typeof(GUI_MenuPlay2Player) };
+
+        static GameObject Menu(string name, Type type)
         {
-            var g = Make(menu.ToString());
-            switch (menu)
-            {
-                case MenuManager.Menu.MAIN: Add<GUI_MainMenu>(g, m => { m.guiSkin = skin; m.aTexture = Tex("select"); }); break;
-            }
+            var g = Make(name);
+            g.SetActive(false);
+            Sound(g, "page");
+            if (type != null) Fill(g.AddComponent(type));
             return g;
         }
     }

@@ -94,7 +94,7 @@ public class GUI_Achievements : GUI_MenuBase
 		}
 		backAction = delegate
 		{
-			MenuManager.SetMenu(MenuManager.Menu.Extras);
+			MenuManager.SetMenu(MenuManager.Menu.RECORDS);
 		};
 		currentPage = 0;
 		PAGE_NUM = 2;
@@ -178,27 +178,27 @@ public class GUI_Achievements : GUI_MenuBase
 		if (currentPage == 0)
 		{
 			GUILayout.BeginHorizontal();
-			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_UNSPOKEN_RUNNER), currAchTextures[0]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
-			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_GOLDEN_GUN), currAchTextures[1]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_UNSPOKENRUNNER), currAchTextures[0]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_GOLDENGUN), currAchTextures[1]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal();
-			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_LIGHTSPEED), currAchTextures[2]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
-			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_KILLER_RUN), currAchTextures[3]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_LIGHTSPEED), currAchTextures[2]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_KILLERRUN), currAchTextures[3]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal();
-			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_LAST_STATION), currAchTextures[4]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
-			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_SILENT_SAGE), currAchTextures[5]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_LASTSTATION), currAchTextures[4]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_SILENTSAGE), currAchTextures[5]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
 			GUILayout.EndHorizontal();
 		}
 		else
 		{
 			GUILayout.BeginHorizontal();
-			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_GOLDEN_SAGE), currAchTextures[6]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
-			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_THE_FARMER), currAchTextures[7]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_GOLDENSAGE), currAchTextures[6]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_THEFARMER), currAchTextures[7]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal();
-			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_RANDOM_MIND), currAchTextures[8]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
-			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_LOVEPILLS), currAchTextures[9]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_RANDOMMIND), currAchTextures[8]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_LOVEPILLS), currAchTextures[9]), "trophynames", GUILayout.MaxWidth(menuRect.width / 2f));
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal();
 			// Empty labels fill the third row so page two keeps the same height as page one.

@@ -26,6 +26,7 @@ public class GUI_MenuBase : MonoBehaviour
     protected int PAGE_NUM;
 
     protected string title;
+    protected string[] pageTitle;
     private float t;
 
     public delegate void MoveSelectionDelegate(bool up, bool down, bool left, bool right);
@@ -59,11 +60,17 @@ public class GUI_MenuBase : MonoBehaviour
     /// </summary>
     public void Update()
     {
-        // Back is routed through onClick on the last button, so the last entry in buttonRect is
-        // treated as the back button.
+        // Back runs the menu's backAction; a menu without one routes it through onClick on the
+        // last button, so the last entry in buttonRect is treated as the back button.
         if (canMenuBack && InputManager.IsMenuBack())
         {
-            onClick(buttonRect.Length - 1, false);
+            if (backAction != null)
+            {
+                backAction();
+                // The menu it opens this frame must not take the same press as its own back.
+                InputManager.ResetInput();
+            }
+            else onClick(buttonRect.Length - 1, false);
         }
         animationTime += Time.deltaTime;
 		bool up = InputManager.IsUp(0);

@@ -184,7 +184,7 @@ ALL RIGHTS RESERVED";
 
     void Start()
     {
-        backAction = () => { MenuManager.SetMenu(MenuManager.Menu.backToMenu); };
+        backAction = () => { MenuManager.SetMenu(MenuManager.Menu.MAIN); };
         selectTextureWidht = new float[BTN_NUM];
         buttonRect = new Rect[BTN_NUM];
         menuButtonWidth = GUI_Service.getMenuButtonWidth();
@@ -235,7 +235,7 @@ ALL RIGHTS RESERVED";
         menuRect = GUI_Service.getMenuRect(LINES_STANDALONE);
         GUILayout.BeginArea(menuRect);
 
-        GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.credits), "newscore");
+        GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.CREDITS), "newscore");
         GUILayout.Space(margin);
 
         // text scroller

@@ -124,7 +124,7 @@ public class GUI_MenuMulti : GUI_MenuBase
 		  PlayerPrefs.SetInt("Difficulty", currentDifficulty);
 		  PlayerPrefs.SetInt("MultiVictories", victoryPrefs[currentVictories]);
 		  
-		  MenuManager.SetMenu(MenuManager.Menu.MULRI_PLAY);
+		  MenuManager.SetMenu(MenuManager.Menu.VERSUS);
 		};
 	}
 	
@@ -143,15 +143,15 @@ public class GUI_MenuMulti : GUI_MenuBase
 		if (bonusLevelUnlocked)
 		{
 			levelNames = new string[]{
-		GUI_Service.getString(GUI_Service.StringEnum.MULTI_ALL),
-		GUI_Service.getString(GUI_Service.StringEnum.MULTI_RANDOM),
-		GUI_Service.getString(GUI_Service.StringEnum.MAP1),
-		GUI_Service.getString(GUI_Service.StringEnum.MAP2),
-		GUI_Service.getString(GUI_Service.StringEnum.MAP3),
-		GUI_Service.getString(GUI_Service.StringEnum.MAP4),
-		GUI_Service.getString(GUI_Service.StringEnum.MAP5),
-		GUI_Service.getString(GUI_Service.StringEnum.MAP6),
-		GUI_Service.getString(GUI_Service.StringEnum.MAP7),
+		GUI_Service.getString(GUI_Service.StringEnum.ALL),
+		GUI_Service.getString(GUI_Service.StringEnum.RANDOM),
+		GUI_Service.getString(GUI_Service.StringEnum.COSENZ),
+		GUI_Service.getString(GUI_Service.StringEnum.CAVOUR),
+		GUI_Service.getString(GUI_Service.StringEnum.CAIROLI),
+		GUI_Service.getString(GUI_Service.StringEnum.CADORNA),
+		GUI_Service.getString(GUI_Service.StringEnum.CARDUCCI),
+		GUI_Service.getString(GUI_Service.StringEnum.BANDENERE),
+		GUI_Service.getString(GUI_Service.StringEnum.MOSCOVA),
 		GUI_Service.getString(GUI_Service.StringEnum.BONUS)
 		};
 		
@@ -174,15 +174,15 @@ public class GUI_MenuMulti : GUI_MenuBase
 		else
 		{
 			levelNames = new string[]{
-		GUI_Service.getString(GUI_Service.StringEnum.MULTI_ALL),
-		GUI_Service.getString(GUI_Service.StringEnum.MULTI_RANDOM),
-		GUI_Service.getString(GUI_Service.StringEnum.MAP1),
-		GUI_Service.getString(GUI_Service.StringEnum.MAP2),
-		GUI_Service.getString(GUI_Service.StringEnum.MAP3),
-		GUI_Service.getString(GUI_Service.StringEnum.MAP4),
-		GUI_Service.getString(GUI_Service.StringEnum.MAP5),
-		GUI_Service.getString(GUI_Service.StringEnum.MAP6),
-		GUI_Service.getString(GUI_Service.StringEnum.MAP7)
+		GUI_Service.getString(GUI_Service.StringEnum.ALL),
+		GUI_Service.getString(GUI_Service.StringEnum.RANDOM),
+		GUI_Service.getString(GUI_Service.StringEnum.COSENZ),
+		GUI_Service.getString(GUI_Service.StringEnum.CAVOUR),
+		GUI_Service.getString(GUI_Service.StringEnum.CAIROLI),
+		GUI_Service.getString(GUI_Service.StringEnum.CADORNA),
+		GUI_Service.getString(GUI_Service.StringEnum.CARDUCCI),
+		GUI_Service.getString(GUI_Service.StringEnum.BANDENERE),
+		GUI_Service.getString(GUI_Service.StringEnum.MOSCOVA)
 		};
 		
 			levelPrefs = new string[]{
@@ -201,21 +201,21 @@ public class GUI_MenuMulti : GUI_MenuBase
 		}
 		
 		difficultyNames = new string[]{
-	GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY1),
-	GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY2),
-	GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY3),
-	GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY4),
+	GUI_Service.getString(GUI_Service.StringEnum.DIFF_AGILE),
+	GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO),
+	GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO),
+	GUI_Service.getString(GUI_Service.StringEnum.DIFF_IMPETUOSO),
 	};
 	
 		victoryNames = new string[]{
-	GUI_Service.getString(GUI_Service.StringEnum.VICTORY1),
-	GUI_Service.getString(GUI_Service.StringEnum.VICTORY2),
-	GUI_Service.getString(GUI_Service.StringEnum.VICTORY3),
-	GUI_Service.getString(GUI_Service.StringEnum.VICTORY4),
-	GUI_Service.getString(GUI_Service.StringEnum.VICTORY5),
-	GUI_Service.getString(GUI_Service.StringEnum.VICTORY6),
-	GUI_Service.getString(GUI_Service.StringEnum.VICTORY7),
-	GUI_Service.getString(GUI_Service.StringEnum.VICTORY8),
+	GUI_Service.getString(GUI_Service.StringEnum.ONE),
+	GUI_Service.getString(GUI_Service.StringEnum.TWO),
+	GUI_Service.getString(GUI_Service.StringEnum.THREE),
+	GUI_Service.getString(GUI_Service.StringEnum.FOUR),
+	GUI_Service.getString(GUI_Service.StringEnum.FIVE),
+	GUI_Service.getString(GUI_Service.StringEnum.SIX),
+	GUI_Service.getString(GUI_Service.StringEnum.SEVEN),
+	GUI_Service.getString(GUI_Service.StringEnum.EIGHT),
 	};
 	
 		// Index i maps to i+1 victories; must match victoryNames in length.
@@ -224,11 +224,11 @@ public class GUI_MenuMulti : GUI_MenuBase
 		};
 		
 		buttonLabels = new string[]{
-						GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_MODE),
-						GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_LEVEL),
-						GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_DIFFICULTY),
-						GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_FRAGS),   
-						GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_CONTINUE),   
+						GUI_Service.getString(GUI_Service.StringEnum.MODE),
+						GUI_Service.getString(GUI_Service.StringEnum.LEVEL),
+						GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY),
+						GUI_Service.getString(GUI_Service.StringEnum.VICTORIES),   
+						GUI_Service.getString(GUI_Service.StringEnum.START),   
 		};
 	}
 	
@@ -242,7 +242,7 @@ public class GUI_MenuMulti : GUI_MenuBase
 		GUILayout.BeginArea (menuRect);
 		
 		GUILayout.BeginHorizontal();
-	GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.MULTI_TITLE),"newscore");
+	GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.MULTIPLAYER),"newscore");
 	GUILayout.EndHorizontal();
 	
 	// Index 0 is the mode button, which is not drawn, so selection starts at the level button.

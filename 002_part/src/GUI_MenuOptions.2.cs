@@ -1,6 +1,10 @@
 using UnityEngine;
 
-public class GUI_MenuOptions : GUI_MenuBase {
+/// <summary>
+/// Settings screen: the settings gameplay reads, then the toggles of GUI_MenuOptions.cs; leaving
+/// through either back path saves PlayerPrefs.
+/// </summary>
+public partial class GUI_MenuOptions : GUI_MenuBase {
 	const int BTN_DIFF		= 0;
 	const int BTN_MUSIC		= 1;
 	const int BTN_SFX		= 2;
@@ -10,9 +14,9 @@ public class GUI_MenuOptions : GUI_MenuBase {
 	const int BTN_CONTROL	= 6;
 	const int BTN_HANDS		= 7;
 	const int BTN_CAMERA_DIST = 8;
-	const int BTN_BACK		= 9;
+	const int BTN_BACK		= 14;
 	
-	const int BTN_NUM		= 10;
+	const int BTN_NUM		= 15;
 	
 	public GUISkin guiSkin;
 	public GUISkin guiSkinStandalone;
@@ -59,55 +63,61 @@ public class GUI_MenuOptions : GUI_MenuBase {
 	
 	private void getLocalizedString()
 	{
+		getLocalizedStringToggles();
 		difficultyNames = new string[] { 
-			GUI_Service.getString(GUI_Service.StringEnum.difficulty_easy), 
-			GUI_Service.getString(GUI_Service.StringEnum.difficulty_normal), 
-			GUI_Service.getString(GUI_Service.StringEnum.difficulty_hard), 
-			GUI_Service.getString(GUI_Service.StringEnum.difficulty_extreme) 
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_AGILE), 
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO), 
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO), 
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_IMPETUOSO) 
 		};
 		controlNames = new string[] { 
-			GUI_Service.getString(GUI_Service.StringEnum.fingers), 
-			GUI_Service.getString(GUI_Service.StringEnum.tapping)
+			GUI_Service.getString(GUI_Service.StringEnum.CONTROL_NORMAL), 
+			GUI_Service.getString(GUI_Service.StringEnum.CONTROL_ATOMIC)
 		};
 		onOff = new string[] { 
-			GUI_Service.getString(GUI_Service.StringEnum.on), 
-			GUI_Service.getString(GUI_Service.StringEnum.off)
+			GUI_Service.getString(GUI_Service.StringEnum.ON), 
+			GUI_Service.getString(GUI_Service.StringEnum.OFF)
 		};	
 		qualityNames = new string[] { 
-			GUI_Service.getString(GUI_Service.StringEnum.quality_low), 
-			GUI_Service.getString(GUI_Service.StringEnum.quality_medium), 
-			GUI_Service.getString(GUI_Service.StringEnum.quality_high)
+			GUI_Service.getString(GUI_Service.StringEnum.QUALITY_FAST), 
+			GUI_Service.getString(GUI_Service.StringEnum.QUALITY_MEDIUM), 
+			GUI_Service.getString(GUI_Service.StringEnum.QUALITY_BEAUTIFUL)
 		};
 		skinNames = new string[] { 
-			GUI_Service.getString(GUI_Service.StringEnum.skin_default),
-			GUI_Service.getString(GUI_Service.StringEnum.skin_alternate)
+			GUI_Service.getString(GUI_Service.StringEnum.SKIN_COMPLEX),
+			GUI_Service.getString(GUI_Service.StringEnum.SKIN_PURE)
 		};
 		languageNames = new string[] {
-			GUI_Service.getString(GUI_Service.StringEnum.english),
-			GUI_Service.getString(GUI_Service.StringEnum.italian),
-			GUI_Service.getString(GUI_Service.StringEnum.spanish),
-			GUI_Service.getString(GUI_Service.StringEnum.french),
-			GUI_Service.getString(GUI_Service.StringEnum.german),
-			GUI_Service.getString(GUI_Service.StringEnum.korean),
-			GUI_Service.getString(GUI_Service.StringEnum.chinese),
-			GUI_Service.getString(GUI_Service.StringEnum.russian),
-			GUI_Service.getString(GUI_Service.StringEnum.japanese),
-			GUI_Service.getString(GUI_Service.StringEnum.portuguese),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_ENGLISH),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_ITALIAN),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_SPANISH),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_FRENCH),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_GERMAN),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_KOREAN),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_CHINESE),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_RUSSIAN),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_JAPANESE),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_PORTUGUESE),
 		};	
 		buttonLabels = new string[] {
-			GUI_Service.getString(GUI_Service.StringEnum.difficulty),
-			GUI_Service.getString(GUI_Service.StringEnum.music),
-			GUI_Service.getString(GUI_Service.StringEnum.sound_effects),
-			GUI_Service.getString(GUI_Service.StringEnum.language),
-			GUI_Service.getString(GUI_Service.StringEnum.quality),
-			GUI_Service.getString(GUI_Service.StringEnum.skin),
-			GUI_Service.getString(GUI_Service.StringEnum.controls),
-			GUI_Service.getString(GUI_Service.StringEnum.hands),
-			GUI_Service.getString(GUI_Service.StringEnum.camera_distance),
-			GUI_Service.getString(GUI_Service.StringEnum.back),
+			GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY),
+			GUI_Service.getString(GUI_Service.StringEnum.MUSIC),
+			GUI_Service.getString(GUI_Service.StringEnum.SFX),
+			GUI_Service.getString(GUI_Service.StringEnum.LANGUAGE),
+			GUI_Service.getString(GUI_Service.StringEnum.QUALITY),
+			GUI_Service.getString(GUI_Service.StringEnum.SKIN),
+			GUI_Service.getString(GUI_Service.StringEnum.CONTROLS),
+			GUI_Service.getString(GUI_Service.StringEnum.HANDS),
+			GUI_Service.getString(GUI_Service.StringEnum.CAMERA_DISTANCE),
+			GUI_label[BTN_SOUND],
+			GUI_label[BTN_STEALTH],
+			GUI_label[BTN_HINT],
+			GUI_label[BTN_VIBRATION],
+			GUI_label[BTN_RETINA_DISPLAY],
+			GUI_Service.getString(GUI_Service.StringEnum.BACK),
 		};
 		
-		title = GUI_Service.getString(GUI_Service.StringEnum.options);
+		title = GUI_Service.getString(GUI_Service.StringEnum.OPTIONS);
 	}
 	
 	
@@ -120,7 +130,8 @@ public class GUI_MenuOptions : GUI_MenuBase {
 	void Start () {
 		backAction = new System.Action(
 	        () => {
-				MenuManager.SetMenu (MenuManager.Menu.MENU_MAIN);
+				PlayerPrefs.Save();
+				MenuManager.SetMenu (MenuManager.Menu.MAIN);
 	        }
 		);
 		
@@ -146,6 +157,7 @@ public class GUI_MenuOptions : GUI_MenuBase {
 		buttonRect = new Rect[BTN_NUM];
 		selectTextureWidht = new float[BTN_NUM];	
 		clickAction = new System.Action[BTN_NUM];
+		StartToggles();
 		
 		// These stored indices are used without a range check. An out-of-range value would index
 		// past the name arrays in OnGUI.
@@ -293,7 +305,8 @@ public class GUI_MenuOptions : GUI_MenuBase {
 		
 		clickAction[BTN_BACK] = new System.Action(
 	        () => { 
-				ChangeMenu (MenuManager.Menu.MENU_MAIN);
+				PlayerPrefs.Save();
+				ChangeMenu (MenuManager.Menu.MAIN);
 	        }
 		);
 		
@@ -307,6 +320,7 @@ public class GUI_MenuOptions : GUI_MenuBase {
 		getLocalizedString();
 		// Resetting entered makes the next OnGUI call run MenuEnter again.
 		entered = false;
+		OnEnableToggles();
 	}
 	
 	static System.Action at;
@@ -468,7 +482,9 @@ public class GUI_MenuOptions : GUI_MenuBase {
 						getButtonPos(BTN_CAMERA_DIST);
 				GUILayout.EndHorizontal();
 				
-				// Hover animation for buttons 0 to 8 runs only on Repaint, when buttonRect holds
+				OnGUIToggles();
+				
+				// Hover animation for the buttons before back runs only on Repaint, when buttonRect holds
 				// the layout rects from this pass. The back button is animated outside the scroll
 				// view.
 				if(Event.current.type == EventType.Repaint) { buttonAnimationUpdate(mouseOverTexture, 0, BTN_BACK, lastBtn1);  lastBtn1 = lastBtn; }

@@ -1,22 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// Settings screen. Each toggle flips a stored int between 0 and 1; PlayerPrefs.Save runs when
-/// leaving through either back path.
+/// Settings screen, the toggles part: each toggle flips a stored int between 0 and 1; they are
+/// rows of the scroll view that GUI_MenuOptions.2.cs draws, before its back button.
 /// </summary>
-public class GUI_MenuOptions : GUI_MenuBase
+public partial class GUI_MenuOptions : GUI_MenuBase
 {
 	//BUTTONS	
 	
-	private const int BTN_SOUND = 0;
-	private const int BTN_STEALTH = 1;
-	private const int BTN_HINT = 2;
-	private const int BTN_VIBRATION = 3;
+	private const int BTN_SOUND = 9;
+	private const int BTN_STEALTH = 10;
+	private const int BTN_HINT = 11;
+	private const int BTN_VIBRATION = 12;
 	
-	private const int	BTN_RETINA_DISPLAY = 4;
-	private const int	BTN_BACK = 5;
-	
-	private const int	BTN_NUM = 6;
+	private const int	BTN_RETINA_DISPLAY = 13;
 	//END BUTTONS
 	
 	//SETTINGS
@@ -29,12 +26,11 @@ public class GUI_MenuOptions : GUI_MenuBase
 	private const int TOGGLE_ENBLED = 1;
 	//END TOGGLES
 	
-	public GUISkin guiSkin;
-	public Texture mouseOverTexture;
-	
-	private string[] GUI_label;
-	private string[] GUI_toggle;
-	private string[] GUI_title;
+	// Only indexes 0 to 3 of GUI_toggle are filled: 0 and 1 for on/off settings, 2 and 3 for
+	// the display mode.
+	private string[] GUI_label = new string[BTN_NUM];
+	private string[] GUI_toggle = new string[BTN_NUM];
+	private string[] GUI_title = new string[SETTINGS_NUM];
 	
 	/// <summary>
 	/// Static, so they are bound once, by the first instance to be enabled, and later instances
@@ -45,25 +41,14 @@ public class GUI_MenuOptions : GUI_MenuBase
 	private static System.Action onHint;
 	private static System.Action onVib;
 	
-	private void Start()
+	/// <summary>
+	/// Called from Start once the button arrays are made.
+	/// </summary>
+	private void StartToggles()
 	{
 		pageTitle = new string[PAGE_NUM];
-		
-		currentPage = 0;
-		
-		// Save before switching menus so toggled preferences are written to disk rather than held
-		// only in memory.
-		backAction = delegate() {
-			
-			PlayerPrefs.Save();
-			
-			MenuManager.SetMenu(MenuManager.Menu.MAIN);
-		};
 				
 		InputManager.updateControllerList = true;
-		buttonRect = new Rect[BTN_NUM];
-		selectTextureWidht = new float[BTN_NUM];
-		clickAction = new System.Action[BTN_BACK+1];
 		
 		// Unity runs OnEnable before Start, so these statics are already assigned when copied
 		// here.
@@ -89,17 +74,6 @@ public class GUI_MenuOptions : GUI_MenuBase
 		  MenuManager.ReloadGUISetting();
 		  
 		};
-		
-		clickAction[BTN_BACK] = delegate() {
-		  PlayerPrefs.Save();
-			ChangeMenu(MenuManager.Menu.MAIN);
-		};
-		
-		// Only indexes 0 to 3 of GUI_toggle are filled: 0 and 1 for on/off settings, 2 and 3 for
-		// the display mode.
-		GUI_label = new string[BTN_NUM];
-		GUI_toggle = new string[BTN_NUM];
-		GUI_title = new string[SETTINGS_NUM];
 	}
 	
 	void onSoundTest()
@@ -155,13 +129,13 @@ public class GUI_MenuOptions : GUI_MenuBase
 		}
 	}
 
-	void getLocalizedString()
+	void getLocalizedStringToggles()
 	{		
-		GUI_label[BTN_BACK] = GUI_Service.getString(GUI_Service.StringEnum.GUI_BUTTON_BACK);
+		GUI_label[BTN_BACK] = GUI_Service.getString(GUI_Service.StringEnum.BACK);
 		
 		GUI_label[BTN_SOUND] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_SOUND);
-		GUI_toggle[0] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_ENABLED);
-		GUI_toggle[1] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_DISABLED);
+		GUI_toggle[0] = GUI_Service.getString(GUI_Service.StringEnum.ON);
+		GUI_toggle[1] = GUI_Service.getString(GUI_Service.StringEnum.OFF);
 		
 		GUI_label[BTN_STEALTH] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_STEALTH);
 		GUI_label[BTN_HINT] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_HINT);
@@ -173,16 +147,16 @@ public class GUI_MenuOptions : GUI_MenuBase
 		GUI_toggle[3] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_NEAREST);
 		
 		GUI_title[0] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_AUDIO);
-		GUI_title[1] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_CONTROLS);
+		GUI_title[1] = GUI_Service.getString(GUI_Service.StringEnum.CONTROLS);
 		GUI_title[2] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_VIBRATION);
 		GUI_title[3] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_GRAPHIC);
 		
-		pageTitle[0] = GUI_title[0];
+		if (pageTitle != null) pageTitle[0] = GUI_title[0];
 	}
 	
-	void OnEnable()
+	void OnEnableToggles()
 	{
-		getLocalizedString();
+		getLocalizedStringToggles();
 		
 		if (onSound == null) onSound = onSoundTest;
 		if (onStealth == null) onStealth = onStealthTest;
@@ -190,11 +164,10 @@ public class GUI_MenuOptions : GUI_MenuBase
 		if (onVib == null) onVib = onVibTest;
 	}
 	
-	void OnGUI () {
-	
-		GUI.skin = guiSkin;
-		
-		GUILayout.BeginArea (GUI_Service.getMenuRect());
+	/// <summary>
+	/// The toggle rows, drawn inside the settings scroll view.
+	/// </summary>
+	void OnGUIToggles () {
 		
 		//Audio
 		GUILayout.Label (GUI_label[BTN_SOUND], "label");
@@ -265,28 +238,5 @@ public class GUI_MenuOptions : GUI_MenuBase
 	  }
 	  getButtonPos(BTN_RETINA_DISPLAY);
 	  
-	  GUILayout.FlexibleSpace();
-      	GUILayout.BeginHorizontal();
-		GUILayout.FlexibleSpace();
-	  if (GUILayout.Button(new GUIContent(GUI_label[BTN_BACK]),"bottom_right")) {
-	  	onClick(BTN_BACK, false);
-	  }
-	  getButtonPos(BTN_BACK);
-
-	  GUILayout.EndHorizontal();
-	
-	  buttonAnimationUpdate(mouseOverTexture, BTN_NUM);
-	
-	  GUILayout.EndArea();
-	}
-	
-	void getButtonPos(int btn)
-	{
-		// GetLastRect gives a real rect only during Repaint; in the Layout pass it would overwrite
-		// the stored rect with a placeholder.
-		if (Event.current.type == EventType.Repaint)
-		{
-      buttonRect [btn] = GUILayoutUtility.GetLastRect ();
-		}
-	}
+}
 }

@@ -77,7 +77,7 @@ public class GUI_MenuPlay : GUI_MenuBase {
 		currentPage=0;
 		PAGE_NUM=2;
 		
-		backAction=()=>{MenuManager.SetMenu(MenuManager.Menu.StartMenu);};
+		backAction=()=>{MenuManager.SetMenu(MenuManager.Menu.MAIN);};
 		// GetInt returns 0 when the key is missing, so a first run starts at the first difficulty.
 		currentDifficulty=PlayerPrefs.GetInt("SingleDifficulty");
 		
@@ -352,30 +352,30 @@ public class GUI_MenuPlay : GUI_MenuBase {
 	private void getLocalizedString()
 	{
 		
-		title=GUI_Service.getString(GUI_Service.StringEnum.MENU_PLAY);
-		string lockedString = GUI_Service.getString(GUI_Service.StringEnum.MENU_LOCKED);
+		title=GUI_Service.getString(GUI_Service.StringEnum.PLAY);
+		string lockedString = GUI_Service.getString(GUI_Service.StringEnum.QUESTION_MARKS);
 		
 		unlockedLevels = GUI_Service.getUnlockedLevels(currentDifficulty);
 		
 		// The order must match the BTN_ indices; a locked level shows the locked string instead of
 		// its name.
 		buttonLabels = new string[]{
-		unlockedLevels.Contains("COSENZ")?GUI_Service.getString(GUI_Service.StringEnum.LEVEL_COSENZ):lockedString,
-		unlockedLevels.Contains("CAVOUR")?GUI_Service.getString(GUI_Service.StringEnum.LEVEL_CAVOUR):lockedString,
-		unlockedLevels.Contains("MOSCOVA")?GUI_Service.getString(GUI_Service.StringEnum.LEVEL_MOSCOVA):lockedString,
-		unlockedLevels.Contains("CAIROLI")?GUI_Service.getString(GUI_Service.StringEnum.LEVEL_CAIROLI):lockedString,
+		unlockedLevels.Contains("COSENZ")?GUI_Service.getString(GUI_Service.StringEnum.COSENZ):lockedString,
+		unlockedLevels.Contains("CAVOUR")?GUI_Service.getString(GUI_Service.StringEnum.CAVOUR):lockedString,
+		unlockedLevels.Contains("MOSCOVA")?GUI_Service.getString(GUI_Service.StringEnum.MOSCOVA):lockedString,
+		unlockedLevels.Contains("CAIROLI")?GUI_Service.getString(GUI_Service.StringEnum.CAIROLI):lockedString,
 		
-		unlockedLevels.Contains("CARDUCCI")?GUI_Service.getString(GUI_Service.StringEnum.LEVEL_CARDUCCI):lockedString,
-		unlockedLevels.Contains("BANDENERE")?GUI_Service.getString(GUI_Service.StringEnum.LEVEL_BANDENERE):lockedString,
-		unlockedLevels.Contains("CADORNA")?GUI_Service.getString(GUI_Service.StringEnum.LEVEL_CADORNA):lockedString,
-		unlockedLevels.Contains("BONUS")?GUI_Service.getString(GUI_Service.StringEnum.LEVEL_BONUS):lockedString,
+		unlockedLevels.Contains("CARDUCCI")?GUI_Service.getString(GUI_Service.StringEnum.CARDUCCI):lockedString,
+		unlockedLevels.Contains("BANDENERE")?GUI_Service.getString(GUI_Service.StringEnum.BANDENERE):lockedString,
+		unlockedLevels.Contains("CADORNA")?GUI_Service.getString(GUI_Service.StringEnum.CADORNA):lockedString,
+		unlockedLevels.Contains("BONUS")?GUI_Service.getString(GUI_Service.StringEnum.BONUS):lockedString,
 
-		GUI_Service.getString(GUI_Service.StringEnum.MENU_CHANGE_DIFFICULTY)
+		GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY)
 		};
 		
 		
-		difficultyNames=new string[]{GUI_Service.getString(GUI_Service.StringEnum.MENU_DIFFICULTY_I),GUI_Service.getString(GUI_Service.StringEnum.MENU_DIFFICULTY_II ),
-		    GUI_Service.getString(GUI_Service.StringEnum.MENU_DIFFICULTY_III), GUI_Service.getString(GUI_Service.StringEnum.MENU_DIFFICULTY_IV),  
+		difficultyNames=new string[]{GUI_Service.getString(GUI_Service.StringEnum.DIFF_AGILE),GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO ),
+		    GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO), GUI_Service.getString(GUI_Service.StringEnum.DIFF_IMPETUOSO),  
 		   };
 	}
 	

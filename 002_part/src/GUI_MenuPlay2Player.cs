@@ -88,17 +88,17 @@ public class GUI_MenuPlay2Player : GUI_MenuBase {
 				Application.LoadLevel("MAIN_MENU");  
 	    };
 	    
-	    difficultyLabel=GUI_Service.getString(GUI_Service.StringEnum.MENU_CHANGE_DIFFICULTY);
+	    difficultyLabel=GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY);
 	    
 	    // The order must match the BTN_ indices, because OnGUI focuses
 	    // buttonLabels[selectedButtonInt].
 	    buttonLabels = new string[]
-	    {GUI_Service.getString(GUI_Service.StringEnum.LEVEL_2PLAYER_1), GUI_Service.getString(GUI_Service.StringEnum.LEVEL_2PLAYER_2),
-	     GUI_Service.getString(GUI_Service.StringEnum.LEVEL_2PLAYER_3),  GUI_Service.getString(GUI_Service.StringEnum.LEVEL_2PLAYER_4),
-	   GUI_Service.getString(GUI_Service.StringEnum.MENU_BACK), difficultyLabel};
+	    {GUI_Service.getString(GUI_Service.StringEnum.TWO_PLAYER1), GUI_Service.getString(GUI_Service.StringEnum.TWO_PLAYER2),
+	     GUI_Service.getString(GUI_Service.StringEnum.TWO_PLAYER3),  GUI_Service.getString(GUI_Service.StringEnum.TWO_PLAYER4),
+	   GUI_Service.getString(GUI_Service.StringEnum.BACK), difficultyLabel};
 
-		difficultyNames=new string[]{GUI_Service.getString(GUI_Service.StringEnum.MENU_DIFFICULTY_I), GUI_Service.getString(GUI_Service.StringEnum.MENU_DIFFICULTY_II ),
-		    GUI_Service.getString(GUI_Service.StringEnum.MENU_DIFFICULTY_III), GUI_Service.getString(GUI_Service.StringEnum.MENU_DIFFICULTY_IV),  
+		difficultyNames=new string[]{GUI_Service.getString(GUI_Service.StringEnum.DIFF_AGILE), GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO ),
+		    GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO), GUI_Service.getString(GUI_Service.StringEnum.DIFF_IMPETUOSO),  
 		   };
 		// Rows are difficulties 0-2 from key suffixes -1 to -3, and columns are maps 1-4. Missing
 		// keys read as 0.
@@ -161,7 +161,7 @@ public class GUI_MenuPlay2Player : GUI_MenuBase {
         
         GUILayout.BeginHorizontal ();
         
-        GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.LEVEL_2PLAYER),"newscore");
+        GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.TWO_PLAYER),"newscore");
         
         GUILayout.EndHorizontal ();
         
@@ -207,7 +207,7 @@ public class GUI_MenuPlay2Player : GUI_MenuBase {
 		}
 		
         GUI.SetNextControlName(buttonLabels[BTN_BACK]);
-		if (GUILayout.Button(new GUIContent (GUI_Service.getString(GUI_Service.StringEnum.MENU_BACK)),"button_back", buttonWidth))
+		if (GUILayout.Button(new GUIContent (GUI_Service.getString(GUI_Service.StringEnum.BACK)),"button_back", buttonWidth))
 		{
 			onClick(BTN_BACK,false);
 		}

@@ -103,9 +103,9 @@ public class GUI_MenuPlayEndless : GUI_MenuBase {
 	}
 	
 	void getLocalizedString() {
-		title = GUI_Service.getString(GUI_Service.StringEnum.PLAY_ENDLESS);
-		difficultyNames = new string[] { GUI_Service.getString(GUI_Service.StringEnum.KIND), GUI_Service.getString(GUI_Service.StringEnum.SLIM), GUI_Service.getString(GUI_Service.StringEnum.CRUEL), GUI_Service.getString(GUI_Service.StringEnum.BRUTAL) };
-		buttonLabels = new string[] { GUI_Service.getString(GUI_Service.StringEnum.ENDLESS_BABY), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS_ADULT), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS_INSANE), GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY) };
+		title = GUI_Service.getString(GUI_Service.StringEnum.ENDLESS);
+		difficultyNames = new string[] { GUI_Service.getString(GUI_Service.StringEnum.DIFF_AGILE), GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO), GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO), GUI_Service.getString(GUI_Service.StringEnum.DIFF_IMPETUOSO) };
+		buttonLabels = new string[] { GUI_Service.getString(GUI_Service.StringEnum.ENDLESS1), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS2), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS3), GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY) };
 	}
 
 	public void CustomMoveSelection(bool up, bool down, bool left, bool right) {

@@ -40,7 +40,7 @@ public class GUI_MenuRecords : GUI_MenuBase {
 	}
 	
 	void getLocalizedString() {
-		buttonLabels = new string[] { GUI_Service.getString(GUI_Service.StringEnum.RANKINGS), GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENTS) };
+		buttonLabels = new string[] { GUI_Service.getString(GUI_Service.StringEnum.RANKINGS), GUI_Service.getString(GUI_Service.StringEnum.CHECK_ACHIEVEMENTS) };
 		
 	}
 
@@ -58,7 +58,7 @@ public class GUI_MenuRecords : GUI_MenuBase {
 
 		GUILayout.BeginArea(GUI_Service.getMenuRect(7));
 
-		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.STATISTICS_TITLE), "newscore");
+		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.STATISTICS), "newscore");
 
 
 		GUILayout.BeginHorizontal();
@@ -66,12 +66,12 @@ public class GUI_MenuRecords : GUI_MenuBase {
 
 		// Stats absent from PlayerPrefs read as 0, so a new player sees zero-padded zeros such as
 		// 0000000.
-		string strFrags = GUI_Service.getString(GUI_Service.StringEnum.END_STATS_DISTANCE) + " " + PlayerPrefs.GetInt("stat_totalDistance").ToString("0000000") + " " + GUI_Service.getString(GUI_Service.StringEnum.END_STATS_DISTANCE_METERS) + "\n\n" +
-			 				GUI_Service.getString(GUI_Service.StringEnum.END_STATS_TOP_SPEED) + " " + PlayerPrefs.GetFloat("stat_topSpeed").ToString("000.0") + " " + GUI_Service.getString(GUI_Service.StringEnum.END_STATS_TOP_SPEED_KPH) + "\n\n" +
-			 				GUI_Service.getString(GUI_Service.StringEnum.END_STATS_FALLEN) + " " + PlayerPrefs.GetInt("stat_fallen").ToString("0") + " " + GUI_Service.getString(GUI_Service.StringEnum.END_STATS_FALLEN_TIMES) + "\n\n" +
-			 				GUI_Service.getString(GUI_Service.StringEnum.END_STATS_TOTAL_DOTS) + " " + PlayerPrefs.GetInt("stat_totalDots").ToString("0000") + " " + GUI_Service.getString(GUI_Service.StringEnum.END_STATS_TOTAL_DOTS_CORRECT) + "\n\n" +
-			                        GUI_Service.getString(GUI_Service.StringEnum.END_STATS_MAX_GOLD) + " " + PlayerPrefs.GetInt("stat_bestGold").ToString("0000") + " " + GUI_Service.getString(GUI_Service.StringEnum.END_STATS_GOLD) + "\n\n" + 
-			                        GUI_Service.getString(GUI_Service.StringEnum.END_STATS_TOTAL_GOLD) + " " + PlayerPrefs.GetInt("stat_totalGold").ToString("0000") + " " + GUI_Service.getString(GUI_Service.StringEnum.END_STATS_GOLD);
+		string strFrags = GUI_Service.getString(GUI_Service.StringEnum.TOTAL_DISTANCE) + " " + PlayerPrefs.GetInt("stat_totalDistance").ToString("0000000") + " " + GUI_Service.getString(GUI_Service.StringEnum.METERS) + "\n\n" +
+			 				GUI_Service.getString(GUI_Service.StringEnum.MAX_SPEED) + " " + PlayerPrefs.GetFloat("stat_topSpeed").ToString("000.0") + " " + GUI_Service.getString(GUI_Service.StringEnum.METERS_PER_SECOND) + "\n\n" +
+			 				GUI_Service.getString(GUI_Service.StringEnum.FALLEN) + " " + PlayerPrefs.GetInt("stat_fallen").ToString("0") + " " + GUI_Service.getString(GUI_Service.StringEnum.TIMES) + "\n\n" +
+			 				GUI_Service.getString(GUI_Service.StringEnum.TOTAL_DOTS) + " " + PlayerPrefs.GetInt("stat_totalDots").ToString("0000") + " " + GUI_Service.getString(GUI_Service.StringEnum.COLLECTED) + "\n\n" +
+			                        GUI_Service.getString(GUI_Service.StringEnum.MAX_GOLD) + " " + PlayerPrefs.GetInt("stat_bestGold").ToString("0000") + " " + GUI_Service.getString(GUI_Service.StringEnum.FOILS) + "\n\n" + 
+			                        GUI_Service.getString(GUI_Service.StringEnum.TOTAL_GOLD) + " " + PlayerPrefs.GetInt("stat_totalGold").ToString("0000") + " " + GUI_Service.getString(GUI_Service.StringEnum.FOILS);
 					
 
 

@@ -42,7 +42,7 @@ public class GUI_VersusPlayers : GUI_MenuBase {
 		selectedButtonInt = -1;
 		// No button is preselected, so the back button is not highlighted by default.
 		defaultSelected = false;
-		backAction = () => { MenuManager.SetMenu(MenuManager.Menu.FULL); };
+		backAction = () => { MenuManager.SetMenu(MenuManager.Menu.MULTI); };
 		playerCounter = new float[PLAYER_NUM];
 		playerTimer = new float[PLAYER_NUM];
 
@@ -58,28 +58,28 @@ public class GUI_VersusPlayers : GUI_MenuBase {
 			selectTextureWidht[i] = 0;
 		}
 		clickAction = new Action[BTN_NUM];
-		clickAction[BTN_BACK] = () => { ChangeMenu(MenuManager.Menu.FULL); };
+		clickAction[BTN_BACK] = () => { ChangeMenu(MenuManager.Menu.MULTI); };
 
 	}
 
 	private void getLocalizedString() {
-		title = GUI_Service.getString(GUI_Service.StringEnum.SELECT_TITLE_VERSUS);
+		title = GUI_Service.getString(GUI_Service.StringEnum.VERSUS);
 		buttonLabels = new string[BTN_NUM] {
-			GUI_Service.getString(GUI_Service.StringEnum.SELECT_BACK)
+			GUI_Service.getString(GUI_Service.StringEnum.BACK)
 		};
 
 		playerLabel = new string[] {
-			GUI_Service.getString(GUI_Service.StringEnum.SELECT_PLAYER_1),
-			GUI_Service.getString(GUI_Service.StringEnum.SELECT_PLAYER_2),
-			GUI_Service.getString(GUI_Service.StringEnum.SELECT_PLAYER_3),
-			GUI_Service.getString(GUI_Service.StringEnum.SELECT_PLAYER_4)
+			GUI_Service.getString(GUI_Service.StringEnum.P1),
+			GUI_Service.getString(GUI_Service.StringEnum.P2),
+			GUI_Service.getString(GUI_Service.StringEnum.P3),
+			GUI_Service.getString(GUI_Service.StringEnum.P4)
 		};
 
 		playerInputLabel = new string[] {
-			GUI_Service.getString(GUI_Service.StringEnum.SELECT_PLAYER_INPUT_1),
-			GUI_Service.getString(GUI_Service.StringEnum.SELECT_PLAYER_INPUT_2),
-			GUI_Service.getString(GUI_Service.StringEnum.SELECT_PLAYER_INPUT_3),
-			GUI_Service.getString(GUI_Service.StringEnum.SELECT_PLAYER_INPUT_4)
+			GUI_Service.getString(GUI_Service.StringEnum.HOLD_P1),
+			GUI_Service.getString(GUI_Service.StringEnum.HOLD_P2),
+			GUI_Service.getString(GUI_Service.StringEnum.HOLD_P3),
+			GUI_Service.getString(GUI_Service.StringEnum.HOLD_P4)
 		};
 	}
 
@@ -192,7 +192,7 @@ public class GUI_VersusPlayers : GUI_MenuBase {
 				isEveryoneReady = true;
 			}
 		} else {
-			title = GUI_Service.getString(GUI_Service.StringEnum.SELECT_TITLE_VERSUS);
+			title = GUI_Service.getString(GUI_Service.StringEnum.VERSUS);
 			startInCounter = startInSeconds;
 		}
 	}
@@ -285,7 +285,7 @@ public class GUI_VersusPlayers : GUI_MenuBase {
 				stateColumn = 2;
 			}
 		} else if (playerState[playerNum] == PlayerState.READY) {
-			label = GUI_Service.getString(GUI_Service.StringEnum.SELECT_READY);
+			label = GUI_Service.getString(GUI_Service.StringEnum.READY);
 		}
 		
 		

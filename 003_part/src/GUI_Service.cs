@@ -20,6 +20,16 @@ public class GUI_Service : MonoBehaviour
 	
 	public static bool replayEnabled = true;
 
+	/// <summary>
+	/// Scales the menu font sizes; the options' display toggle sets it.
+	/// </summary>
+	public static float menuFontMult = 1.0f;
+
+	/// <summary>
+	/// The platform's vibration, set by the options when vibration is toggled.
+	/// </summary>
+	public static System.Action GUIVibrateAction;
+
 	//Landscape by default, for computers
 	private static bool landscape = true;
 
@@ -265,7 +275,18 @@ public class GUI_Service : MonoBehaviour
 		INPUT_USER_PASS,
 		USER_TAKEN_WRONG_PASS,
 		LOGIN_BTN,		
-		WELCOME
+		WELCOME,
+		QUALITY_MEDIUM,
+		CAMERA_DISTANCE,
+		OPTIONAL_SOUND,
+		OPTIONAL_STEALTH,
+		OPTIONAL_HINT,
+		OPTIONAL_VIBRATION,
+		OPTIONAL_PIXEL,
+		OPTIONAL_BLUR,
+		OPTIONAL_NEAREST,
+		OPTIONAL_AUDIO,
+		OPTIONAL_GRAPHIC
 		}
 
 	private static Dictionary<StringEnum, List<string>> dictionary = null;
@@ -590,7 +611,7 @@ public class GUI_Service : MonoBehaviour
 		{
 			// Desktop sizes follow screen height. Example: at 1080 px, font 31, help font 28,
 			// button 60, overlay button 72, margin 15. The Max floors apply below about 306 px.
-			fontSize = System.Math.Max((Screen.height / 34), 9);
+			fontSize = System.Math.Max((int)(Screen.height / 34 * menuFontMult), 9);
 			fontSizeFullScreenHelp = System.Math.Max((Screen.height / 38), 7);
 
 			buttonHeight = System.Math.Max(Screen.height / 18, 15);

@@ -73,7 +73,8 @@ public static class InputManager
 	public static bool IsRight(int player) { Read(); return player == 0 && rightKey; }
 	public static bool IsMovingDirection() { Read(); return upKey || downKey || leftKey || rightKey; }
 
-	public static bool GetConfirm(int player) { Read(); return down[player]; }
+	/// <summary>Confirm is held: the lobbies fill a player's gauge while it is.</summary>
+	public static bool GetConfirm(int player) { Read(); return held[player]; }
 	public static bool GetConfirmUp(int player) { Read(); return up[player]; }
 	public static bool GetConfirmAnyPlayer()
 	{

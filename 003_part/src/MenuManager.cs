@@ -105,6 +105,14 @@ public class MenuManager : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// Lays the menus out again, e.g. after the font size changed.
+	/// </summary>
+	public static void ReloadGUISetting() {
+		GUI_Service service = (GUI_Service)FindObjectOfType(typeof(GUI_Service));
+		service.changeLanguage(GUI_Service.getCurrentLanguage());
+	}
+
 	public static void PlayButtonDown() {
 		Music_Script.PlayOneShot(_instance.buttonDown);
 	}

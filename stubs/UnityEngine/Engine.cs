@@ -66,17 +66,17 @@ namespace UnityEngine
             Time.Advance();
             Input.BeginFrame();
             var live = Started();
-            foreach (var b in live) if (Alive(b)) Send(b, "FixedUpdate");
-            foreach (var b in live) if (Alive(b)) Send(b, "Update");
+            foreach (var b in live) if (Alive(b) && b.started) Send(b, "FixedUpdate");
+            foreach (var b in live) if (Alive(b) && b.started) Send(b, "Update");
             foreach (var c in coroutines.ToList())
                 if (!c.done && (c.waiting == null || c.waiting())) Step(c);
             coroutines.RemoveAll(c => c.done);
-            foreach (var b in Started()) if (Alive(b)) Send(b, "LateUpdate");
+            foreach (var b in Behaviours().Where(b => b.started)) if (Alive(b)) Send(b, "LateUpdate");
             foreach (var cam in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Camera>().Where(Alive).ToList())
                 foreach (var b in cam.gameObject.components.OfType<MonoBehaviour>().Where(Alive).ToList())
                     if (FindMessage(b.GetType(), "OnRenderImage") is MethodInfo m && m.GetParameters().Length == 2)
                         Invoke(b, m, new object[] { null, null });
-            GUI.RunFrame(Started().Where(b => FindMessage(b.GetType(), "OnGUI") != null).ToList());
+            GUI.RunFrame(Behaviours().Where(b => b.started && FindMessage(b.GetType(), "OnGUI") != null).ToList());
             foreach (var d in doomed.Where(d => d.at <= Time.time).ToList()) { doomed.Remove(d); DestroyNow(d.obj); }
             UnityEngine.Screen.ApplyPending();
             PlayerPrefs.Flush();
@@ -96,7 +96,7 @@ namespace UnityEngine
             QuitRequested = true;
         }
 
-        /// <summary>The live scripts, each started first: Start runs before a script's first Update, LateUpdate or OnGUI.</summary>
+        /// <summary>The live scripts, each started first: Start runs at the beginning of the frame after a script is enabled, before its first Update, LateUpdate or OnGUI.</summary>
         static List<MonoBehaviour> Started()
         {
             var live = Behaviours();

@@ -263,3 +263,11 @@ namespace UnityEngine
         Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
     }
 }
+
+namespace UnityEngine
+{
+    public static class Handheld
+    {
+        public static void Vibrate() => Engine.Output("[vibrate]");
+    }
+}
