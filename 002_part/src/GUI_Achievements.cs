@@ -62,20 +62,20 @@ public class GUI_Achievements : GUI_MenuBase
 		}
 		// Any one of the four score*-2 keys at 10000 or more is enough; the sage trophy at index 5
 		// needs all four.
-		if (PlayerPrefs.GetInt("score1-2") >= 10000 || PlayerPrefs.GetInt("score2-2") >= 10000 || PlayerPrefs.GetInt("score3-2") >= 10000 || PlayerPrefs.GetInt("score4-2") >= 10000)
+		if (PlayerPrefs.GetInt("scoreCosenz-2") >= 10000 || PlayerPrefs.GetInt("scoreCavour-2") >= 10000 || PlayerPrefs.GetInt("scoreCairoli-2") >= 10000 || PlayerPrefs.GetInt("scoreCadorna-2") >= 10000)
 		{
 			array[3] = true;
 		}
 		// All twelve complete*-* flags must be exactly 1; any other value keeps this locked.
-		if (PlayerPrefs.GetInt("complete1-1") == 1 && PlayerPrefs.GetInt("complete2-1") == 1 && PlayerPrefs.GetInt("complete3-1") == 1 && PlayerPrefs.GetInt("complete4-1") == 1 && PlayerPrefs.GetInt("complete1-2") == 1 && PlayerPrefs.GetInt("complete2-2") == 1 && PlayerPrefs.GetInt("complete3-2") == 1 && PlayerPrefs.GetInt("complete4-2") == 1 && PlayerPrefs.GetInt("complete1-3") == 1 && PlayerPrefs.GetInt("complete2-3") == 1 && PlayerPrefs.GetInt("complete3-3") == 1 && PlayerPrefs.GetInt("complete4-3") == 1)
+		if (PlayerPrefs.GetInt("completeCosenz-1") == 1 && PlayerPrefs.GetInt("completeCavour-1") == 1 && PlayerPrefs.GetInt("completeCairoli-1") == 1 && PlayerPrefs.GetInt("completeCadorna-1") == 1 && PlayerPrefs.GetInt("completeCosenz-2") == 1 && PlayerPrefs.GetInt("completeCavour-2") == 1 && PlayerPrefs.GetInt("completeCairoli-2") == 1 && PlayerPrefs.GetInt("completeCadorna-2") == 1 && PlayerPrefs.GetInt("completeCosenz-3") == 1 && PlayerPrefs.GetInt("completeCavour-3") == 1 && PlayerPrefs.GetInt("completeCairoli-3") == 1 && PlayerPrefs.GetInt("completeCadorna-3") == 1)
 		{
 			array[4] = true;
 		}
-		if (PlayerPrefs.GetInt("score1-2") >= 10000 && PlayerPrefs.GetInt("score2-2") >= 10000 && PlayerPrefs.GetInt("score3-2") >= 10000 && PlayerPrefs.GetInt("score4-2") >= 10000)
+		if (PlayerPrefs.GetInt("scoreCosenz-2") >= 10000 && PlayerPrefs.GetInt("scoreCavour-2") >= 10000 && PlayerPrefs.GetInt("scoreCairoli-2") >= 10000 && PlayerPrefs.GetInt("scoreCadorna-2") >= 10000)
 		{
 			array[5] = true;
 		}
-		if (PlayerPrefs.GetInt("score1-3") >= 10000 && PlayerPrefs.GetInt("score2-3") >= 10000 && PlayerPrefs.GetInt("score3-3") >= 10000 && PlayerPrefs.GetInt("score4-3") >= 10000)
+		if (PlayerPrefs.GetInt("scoreCosenz-3") >= 10000 && PlayerPrefs.GetInt("scoreCavour-3") >= 10000 && PlayerPrefs.GetInt("scoreCairoli-3") >= 10000 && PlayerPrefs.GetInt("scoreCadorna-3") >= 10000)
 		{
 			array[6] = true;
 		}
@@ -83,7 +83,7 @@ public class GUI_Achievements : GUI_MenuBase
 		{
 			array[7] = true;
 		}
-		if (PlayerPrefs.GetInt("random-1") >= 25000 || PlayerPrefs.GetInt("random-2") >= 25000 || PlayerPrefs.GetInt("random-3") >= 25000)
+		if (PlayerPrefs.GetInt("scoreEndless1-1") >= 25000 || PlayerPrefs.GetInt("scoreEndless1-2") >= 25000 || PlayerPrefs.GetInt("scoreEndless1-3") >= 25000)
 		{
 			array[8] = true;
 		}

@@ -37,6 +37,7 @@ namespace Game.Tests
             Session = new Session(Output);
             PlayerPrefs.Path = prefs;
             before?.Invoke(this);
+            PlayerPrefs.Save();
             Session.Start(scene, prefs, mobile);
         }
 
@@ -44,6 +45,11 @@ namespace Game.Tests
         public string Scene => Application.loadedLevelName;
         public bool Shows(string text) => Engine.Drawn.Any(d => d.Text == text);
         public GameObject Find(string name) => Engine.Roots.FirstOrDefault(g => g.name == name);
+        public bool Open(string menu) => Find(menu).activeSelf;
+
+        /// <summary>MENU_MOBILE past the title, on the main menu, the tutorial already played.</summary>
+        public static Play MainMenu(Action<Play> before = null) =>
+            new Play("MENU_MOBILE", before: p => { PlayerPrefs.SetInt("Tutorial", 1); before?.Invoke(p); }).Do("frames 30", "tap Action", "wait 2");
 
         public void Dispose()
         {
