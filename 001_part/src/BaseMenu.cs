@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class BaseMenu : MonoBehaviour{
 	
@@ -20,6 +21,24 @@ public class BaseMenu : MonoBehaviour{
 	protected bool requestPurchase;
 	
 	private float deltaTime;
+
+	// The messages and steps the menus built on this one override.
+	public virtual void Awake () {}
+	public virtual void Start () {}
+	public virtual void OnEnable () {}
+	public virtual void OnGUI () {}
+	public virtual void LateUpdate () {}
+	public virtual void Show () {}
+	public virtual void UpdateRank () {}
+	public virtual IEnumerator CaptureScreenshot () { yield break; }
+	public virtual IEnumerator StopRecording () { yield break; }
+	public virtual IEnumerator ReturnToMenuTimeout () { yield break; }
+	public virtual IEnumerator ResetLevelTimeout () { yield break; }
+	public virtual IEnumerator ReturnToCabinetMenu () { yield break; }
+	public virtual IEnumerator ReturnToMenu () { yield break; }
+	public virtual IEnumerator ResetLevel () { yield break; }
+	public virtual IEnumerator PlayerReachedTarget (Transform player) { yield break; }
+	public virtual IEnumerator ResetPlayerPosition (int index) { yield break; }
 
 	public virtual void Update ()
 	{

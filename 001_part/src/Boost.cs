@@ -116,17 +116,17 @@ public class Boost : MonoBehaviour {
 		// Standing still resets the vignette to its rest values at once instead of fading.
 		if (player1.velocity.z == 0) {
 						if (flatMode) {
-								effect.mode = FotonicaEffect.enMode.FlatColor;
+								effect.mode = FotonicaEffect.enMode.FlatMode;
 								effect.flatModeSceneColor = Color.white;
 						} else
-								effect.mode = FotonicaEffect.enMode.RGB_PostFX_Only;
+								effect.mode = FotonicaEffect.enMode.EdgeOnly;
 						//case di velocità 0 comune a tutti
 						vignetting.chromaticAberrationIntensity = 0;
 						vignetting.blurVignette = 0;
 						vignetting.vignetteIntensity = 0.375f;
 		} else if (!flatMode) {
 			if (player1.velocity.z < lento && player1.isGrounded && action != false) {
-					effect.mode = FotonicaEffect.enMode.Advanced;
+					effect.mode = FotonicaEffect.enMode.AberrationMode;
 					// Each frame closes timeEffect of the remaining gap, so at 0.01 about 37% of
 					// the gap is left after 100 frames; the rate depends on frame rate.
 					effect.aberrationColor1 = Color.Lerp (effect.aberrationColor1, aberrationColorOriginal1, timeEffect);  
@@ -142,7 +142,7 @@ public class Boost : MonoBehaviour {
 					if (effect.aberrationWarp1 < 0.01f) {
 							// Lerp never reaches zero, so below 0.01 the warp snaps to zero and
 							// the advanced mode is dropped.
-							effect.mode = FotonicaEffect.enMode.RGB_PostFX_Only;
+							effect.mode = FotonicaEffect.enMode.EdgeOnly;
 							effect.aberrationWarp1 = 0;
 							effect.aberrationWarp2 = 0;
 					} else {
@@ -165,11 +165,11 @@ public class Boost : MonoBehaviour {
 				vignetting.vignetteIntensity = Mathf.Lerp (vignetting.vignetteIntensity, 0, normalize);
 			}
 		} else if (player1.velocity.z < lento && player1.isGrounded && action != false) {
-			effect.mode = FotonicaEffect.enMode.FlatColor;
+			effect.mode = FotonicaEffect.enMode.FlatMode;
 			effect.flatModeSceneColor = Color.white;
 		}else if (flatMode) {
 			if (player1.velocity.z < 580) {
-				effect.mode = FotonicaEffect.enMode.FlatColor;
+				effect.mode = FotonicaEffect.enMode.FlatMode;
 				effect.flatModeSceneColor = Color.white;
 			}
 		}

@@ -177,23 +177,23 @@ public class MultiplayerManager : BaseMenu {
 				GUI_Service.getString(GUI_Service.StringEnum.MENU)
 			};
 
-			buyString = GUI_Service.getString(GUI_Service.StringEnum.WATCH_AD );
-			continueString = GUI_Service.getString(GUI_Service.StringEnum.CONTINUE_PLAYING);
+			buyString = GUI_Service.getString(GUI_Service.StringEnum.BUYNOW );
+			continueString = GUI_Service.getString(GUI_Service.StringEnum.CONTINUE);
 	
-			featureString = GUI_Service.getString(GUI_Service.StringEnum.FEATURE_UNLOCK) + Notification.price;
+			featureString = GUI_Service.getString(GUI_Service.StringEnum.FEATURES) + Notification.price;
 
 			pnString = new String[] {
-				GUI_Service.getString(GUI_Service.StringEnum.PN1),
-				GUI_Service.getString(GUI_Service.StringEnum.PN2),
-				GUI_Service.getString(GUI_Service.StringEnum.PN3),
-				GUI_Service.getString(GUI_Service.StringEnum.PN4)
+				GUI_Service.getString(GUI_Service.StringEnum.P1),
+				GUI_Service.getString(GUI_Service.StringEnum.P2),
+				GUI_Service.getString(GUI_Service.StringEnum.P3),
+				GUI_Service.getString(GUI_Service.StringEnum.P4)
 			};
 		  	
 			posString = new String[] {
-				GUI_Service.getString(GUI_Service.StringEnum.POS1),
-				GUI_Service.getString(GUI_Service.StringEnum.POS2),
-				GUI_Service.getString(GUI_Service.StringEnum.POS3),
-				GUI_Service.getString(GUI_Service.StringEnum.POS4)
+				GUI_Service.getString(GUI_Service.StringEnum._1ST),
+				GUI_Service.getString(GUI_Service.StringEnum._2ND),
+				GUI_Service.getString(GUI_Service.StringEnum._3RD),
+				GUI_Service.getString(GUI_Service.StringEnum._4TH)
 			};
 
 		    clickAction = new Action[BTN_NUM];
@@ -211,7 +211,7 @@ public class MultiplayerManager : BaseMenu {
 			};
 			clickAction[BTN_MENU] = delegate {
 
-				MenuManager.firstMenu = MenuManager.Menu.MULTIPLAYER;
+				MenuManager.firstMenu = MenuManager.Menu.MULTI;
 				Fade.FadeOut("MENU_MOBILE");
 				
 			};
@@ -650,13 +650,13 @@ public class MultiplayerManager : BaseMenu {
 				// playerOrder holds player slots, so the colour texture and the name both come
 				// from the slot index.
 				gs.normal.background = colorsTexture[ playerOrder[0]];
-				GUI.Button(new Rect(lefter,menuTop,buttonWidth, buttonHeight), pnString[playerOrder[0] ] + " " + GUI_Service.getString(GUI_Service.StringEnum.FIRSTPLACE), "newscore" );
+				GUI.Button(new Rect(lefter,menuTop,buttonWidth, buttonHeight), pnString[playerOrder[0] ] + " " + GUI_Service.getString(GUI_Service.StringEnum.WINNER), "newscore" );
 			
 				currentLine=2;
 
 				gs.normal.background = colorsTexture[playerOrder[1]];
 				GUI.Button(new Rect(lefter,menuTop + currentLine*buttonHeight + currentLine*topMargin,buttonWidth, buttonHeight), pnString[playerOrder[1] ] + " " 
-				           + GUI_Service.getString(GUI_Service.StringEnum.POS2) + " " + GUI_Service.getString(GUI_Service.StringEnum.PLACE), "newscore" );
+				           + GUI_Service.getString(GUI_Service.StringEnum._2ND) + " " + GUI_Service.getString(GUI_Service.StringEnum.PLACE), "newscore" );
 			
 				currentLine +=2;
 
@@ -665,7 +665,7 @@ public class MultiplayerManager : BaseMenu {
 				if(playerNum >2) {
 					gs.normal.background = colorsTexture[playerOrder[2]];
 					GUI.Button(new Rect(lefter,menuTop + currentLine*buttonHeight + currentLine*topMargin,buttonWidth, buttonHeight), pnString[playerOrder[2] ] + " " 
-					           + GUI_Service.getString(GUI_Service.StringEnum.POS3 ) + " " + GUI_Service.getString(GUI_Service.StringEnum.PLACE), "newscore" );
+					           + GUI_Service.getString(GUI_Service.StringEnum._3RD ) + " " + GUI_Service.getString(GUI_Service.StringEnum.PLACE), "newscore" );
 				
 					currentLine +=2;
 				}
@@ -673,7 +673,7 @@ public class MultiplayerManager : BaseMenu {
 				if(playerNum >3) {
 					gs.normal.background = colorsTexture[playerOrder[3]];
 					GUI.Button(new Rect(lefter,menuTop + currentLine*buttonHeight + currentLine*topMargin,buttonWidth, buttonHeight), pnString[playerOrder[3] ] + " " 
-					           + GUI_Service.getString(GUI_Service.StringEnum.POS4) + " " + GUI_Service.getString(GUI_Service.StringEnum.PLACE), "newscore" );
+					           + GUI_Service.getString(GUI_Service.StringEnum._4TH) + " " + GUI_Service.getString(GUI_Service.StringEnum.PLACE), "newscore" );
 					
 					currentLine +=2;
 				}
@@ -709,7 +709,7 @@ public class MultiplayerManager : BaseMenu {
 							
 							gs.normal.background = colorsTexture[playerColors[p]];
 							gs.normal.textColor = Color.black;
-							GUI.Label(new Rect(lefter + slotWidth*pn,menuTop+4*buttonHeight+4*topMargin,buttonWidth,buttonHeight), currentLine == 0 ? GUI_Service.getString(GUI_Service.StringEnum.WIN ) : GUI_Service.getString(GUI_Service.StringEnum.LOSE ), "newscore");
+							GUI.Label(new Rect(lefter + slotWidth*pn,menuTop+4*buttonHeight+4*topMargin,buttonWidth,buttonHeight), currentLine == 0 ? GUI_Service.getString(GUI_Service.StringEnum.YOU_WIN ) : GUI_Service.getString(GUI_Service.StringEnum.YOU_LOSE ), "newscore");
 								
 							
 							gs.normal.background = originalTexture;

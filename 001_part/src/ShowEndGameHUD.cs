@@ -130,8 +130,8 @@ public class ShowEndGameHUD : BaseMenu
         buttonLabels = new string[]
 			{
 				"_share",
-				GUI_Service.getString(GUI_Service.StringEnum.BACK_MENU),
-				GUI_Service.getString(GUI_Service.StringEnum.BTN_TXT_RETRY),
+				GUI_Service.getString(GUI_Service.StringEnum.BACK_TO_MENU),
+				GUI_Service.getString(GUI_Service.StringEnum.RESTART),
 				GUI_Service.getString(GUI_Service.StringEnum.NEXT_LEVEL)
 			};
         buttonRect = new Rect[BTN_NUM];
@@ -151,7 +151,7 @@ public class ShowEndGameHUD : BaseMenu
         clickAction[BTN_MENU] = delegate
         {
             clicked = true;
-            MenuManager.firstMenu = MenuManager.Menu.ARCADE_MENU;
+            MenuManager.firstMenu = MenuManager.Menu.PLAY;
             Fade.FadeOut("MENU_MOBILE");
         };
         // Retry moves on to the next level when one is waiting to be unlocked; otherwise it
@@ -197,10 +197,10 @@ public class ShowEndGameHUD : BaseMenu
         int difficultyIndex = PlayerPrefs.GetInt("Difficulty");
         string[] difficultyNames = new string[]
 			{
-				GUI_Service.getString(GUI_Service.StringEnum.BTN_TXT_EASY),
-				GUI_Service.getString(GUI_Service.StringEnum.BTN_TXT_NORMAL),
-				GUI_Service.getString(GUI_Service.StringEnum.BTN_TXT_HARD),
-				GUI_Service.getString(GUI_Service.StringEnum.BTN_TXT_TITANTIC)
+				GUI_Service.getString(GUI_Service.StringEnum.DIFF_AGILE),
+				GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO),
+				GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO),
+				GUI_Service.getString(GUI_Service.StringEnum.DIFF_IMPETUOSO)
 			};
         // The stored Difficulty must be between 0 and 3. Any other value goes out of range and
         // ends Awake here.
@@ -217,7 +217,7 @@ public class ShowEndGameHUD : BaseMenu
         TAP_ANYWHERE_TO_RETRY = GUI_Service.getString(GUI_Service.StringEnum.TAP_ANYWHERE_TO_RETRY);
         PRESS_O_TO_RETRY = GUI_Service.getString(GUI_Service.StringEnum.PRESS_O_TO_RETRY);
         PRESS_R_TO_RETRY = GUI_Service.getString(GUI_Service.StringEnum.PRESS_R_TO_RETRY);
-        MAX_SPEED = GUI_Service.getString(GUI_Service.StringEnum.SPEED);
+        MAX_SPEED = GUI_Service.getString(GUI_Service.StringEnum.MAX_SPEED);
     }
 
     public override void Update()
@@ -586,7 +586,7 @@ public class ShowEndGameHUD : BaseMenu
             {
                 row++;
                 GUI.Button(new Rect(x + 50, sectionSettingsY + row * buttonHeight + (float)(row * margin), menuButtonWidth / 8, buttonHeight), this.restartButton, "back_label");
-                GUI.Button(new Rect(x + buttonHeight / 4, sectionSettingsY + row * buttonHeight + (float)(row * margin) + 10, menuButtonWidth, buttonHeight), GUI_Service.getString(GUI_Service.StringEnum.RETRY_LEVEL_HELP), "button3");
+                GUI.Button(new Rect(x + buttonHeight / 4, sectionSettingsY + row * buttonHeight + (float)(row * margin) + 10, menuButtonWidth, buttonHeight), GUI_Service.getString(GUI_Service.StringEnum.PRESS_O_TO_RETRY), "button3");
             }
             else if (GUI_Service.isMobilePlatform())
             {

@@ -54,7 +54,7 @@ public class ShowPauseMenu : BaseMenu {
 			alphacolor.a = alpha;
 			pauseGuiTexture.color = alphacolor;
 		
-			buttonLabels = new string[BTN_NUM] { GUI_Service.getString(GUI_Service.StringEnum.RESUME),
+			buttonLabels = new string[BTN_NUM] { GUI_Service.getString(GUI_Service.StringEnum.RETURN_TO_GAME),
 				GUI_Service.getString(GUI_Service.StringEnum.MENU), GUI_Service.getString(GUI_Service.StringEnum.RESTART)};
 			
 			buttonRect = new Rect[BTN_NUM];
@@ -69,12 +69,12 @@ public class ShowPauseMenu : BaseMenu {
 				// Checked in order, so an endless level returns to the endless menu even in
 				// multiplayer.
 				if (currentLevel.Contains("ENDLESS"))
-					MenuManager.firstMenu = MenuManager.Menu.ENDLESSMODE;
+					MenuManager.firstMenu = MenuManager.Menu.ENDLESS;
 				else if (currentLevel == "TUTORIAL")
 					MenuManager.firstMenu = MenuManager.Menu.MAIN;
 				else if (singleplayer)
-					MenuManager.firstMenu = MenuManager.Menu.LEVELSELECTOR;
-				else MenuManager.firstMenu = MenuManager.Menu.WORLDMAP;
+					MenuManager.firstMenu = MenuManager.Menu.PLAY;
+				else MenuManager.firstMenu = MenuManager.Menu.MULTI;
 				// Unpause runs first so the fade and scene load are not held by the paused state.
 				Fade.FadeOut("MENU_MOBILE");
 			};
@@ -113,7 +113,7 @@ public class ShowPauseMenu : BaseMenu {
 			float X_right = Screen.width - X - width;
 			float deltaX = X - X_right - GUI.skin.button.margin.top;
 	
-			GUI.Label(new Rect(X, Yoriginal-height, width, height), GUI_Service.getString(GUI_Service.StringEnum.PAUSED), "button_overlay");
+			GUI.Label(new Rect(X, Yoriginal-height, width, height), GUI_Service.getString(GUI_Service.StringEnum.PAUSE_SCREEN), "button_overlay");
 			
 			
 			GUI.SetNextControlName(buttonLabels[BTN_RETURN]);

@@ -287,7 +287,7 @@ public IEnumerator GoGoldMobile(int i){
 			// Glow mode waits waitForGoldTime so the warp plays first.
 			yield return new WaitForSeconds(waitForGoldTime);
 			
-			effects[i].mode = FotonicaEffect.enMode.Glow;
+			effects[i].mode = FotonicaEffect.enMode.GoldMode;
 	
 	}
 

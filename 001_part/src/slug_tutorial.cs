@@ -142,7 +142,7 @@ public class slug_tutorial : MonoBehaviour
 			case 0:			// baby steps - introduce running
 				if (controlType == 0)
 				{
-					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_RUN);
+					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_HOLD_ANY_BUTTON_TO_RUN);
 					
 					if (newcon.action == true)
 					{
@@ -170,7 +170,7 @@ public class slug_tutorial : MonoBehaviour
 					else
 					{
 						slugSpent = (timeStep) - slugTotal;
-						(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_RUN2) + (((slugSpent / sg_c0_Run_Len * 100).ToString("0"))) + " %";
+						(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_KEEP_HOLDING_TO_RUN) + (((slugSpent / sg_c0_Run_Len * 100).ToString("0"))) + " %";
 						// While the second control type is running, the prompt drifts toward the
 						// player in proportion to progress. Pressing the action again resets it to
 						// z 120.
@@ -202,9 +202,9 @@ public class slug_tutorial : MonoBehaviour
 				if (slugSpent > slugSpentHoleBegin && slugSpent < (slugSpentHoleBegin + 3 + 20))
 				{
 					if (controlType == 0)
-						textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_JUMP);
+						textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_RELEASE_TO_JUMP);
 					else
-						textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_JUMP2);
+						textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_HOLD_ANY_BUTTON_TO_JUMP);
 				}
 				else
 				{
@@ -303,7 +303,7 @@ public class slug_tutorial : MonoBehaviour
 			
 				if (controlType == 0)
 				{
-					(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_RUNNING2);
+					(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_HOLD_TO_LAND);
 
 					if (newcon.action == true && player1Controller.isGrounded == true)
 					{
@@ -317,7 +317,7 @@ public class slug_tutorial : MonoBehaviour
 				}
 				else
 				{
-					(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_RUNNING3);
+					(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_RELEASE_TO_LAND);
 
 					if (newcon.action == false && player1Controller.isGrounded == true)
 					{
@@ -343,9 +343,9 @@ public class slug_tutorial : MonoBehaviour
 			case 5:		// baby steps - introduce landing
 			
 				if (controlType == 0)
-					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_RUNNING);	// Landing is usually not aided
+					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_LANDING_IS_IMPORTANT);	// Landing is usually not aided
 				else
-					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_RUNNING);	// Landing is usually not aided
+					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_LANDING_IS_IMPORTANT);	// Landing is usually not aided
 				
 				
 				slugSpent = (timeStep) - slugTotal;
@@ -379,12 +379,12 @@ public class slug_tutorial : MonoBehaviour
 					if (controlType == 0)
 					{						  
 						if (newcon.action == true)
-							(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_RUNNING_JUMP);
+							(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_LAND_AND_JUMP);
 					}
 					else
 					{
 						if (newcon.action == false)
-							(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_RUNNING_JUMP);
+							(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_LAND_AND_JUMP);
 					}
 					
 					// If neither branch set the jump prompt, the player is not in the wanted input
@@ -421,7 +421,7 @@ public class slug_tutorial : MonoBehaviour
 			case 61:
 				if (controlType == 0)
 				{
-					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_RUNNING2);
+					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_HOLD_TO_LAND);
 
 
 					if (newcon.action == true && player1Controller.isGrounded == true)
@@ -436,7 +436,7 @@ public class slug_tutorial : MonoBehaviour
 				}
 				else
 				{
-					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_RUNNING3);
+					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_RELEASE_TO_LAND);
 
 					if (newcon.action == false && player1Controller.isGrounded == true)
 					{
@@ -464,14 +464,14 @@ public class slug_tutorial : MonoBehaviour
 				  
 				if (controlType == 0)
 				{
-					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_HOVER);
+					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_LAND_ON_THE_NEXT_PLATFORM);
 
 					if (newcon.action == true)
 						isHolding = true;
 				}
 				else
 				{
-					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_HOVER2);
+					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_LAND_ON_THE_NEXT_PLATFORM);
 
 					if (newcon.action == false)
 						isHolding = true;
@@ -508,7 +508,7 @@ public class slug_tutorial : MonoBehaviour
 			  
 			case 8:		// baby steps - Realize what sprint jumping is
 				slugSpent = (timeStep) - slugTotal;					
-				textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_SPRINT2);
+				textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_JUMP);
 
 				slugSpent = (timeStep) - slugTotal;					
 				  
@@ -658,7 +658,7 @@ public class slug_tutorial : MonoBehaviour
 					}
 					else
 					{
-						(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_LAND_AGAIN);
+						(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_LAND_ON_EACH_PLATFORM);
 
 						if (slugSpent >= CumulativeHolesLenght)
 						{
@@ -727,7 +727,7 @@ public class slug_tutorial : MonoBehaviour
 				// slugSpent still holds last frame's value here, so these text windows lag by one
 				// update.
 				if ((slugSpent > 5) && (slugSpent < 35))
-					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_SPRINT2);
+					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_JUMP);
 				else
 					textMesh1.text = "";
 				  
@@ -735,14 +735,14 @@ public class slug_tutorial : MonoBehaviour
 				{
 					if (controlType == 0)
 					{
-						(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_OPENFINGER);
+						(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_RELEASE_TO_JUMP);
 						
 						if (newcon.action == true)
 							isHolding = true;
 					}
 					else
 					{
-						(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_OPENFINGER);
+						(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_RELEASE_TO_JUMP);
 						
 						if (newcon.action == false)
 							isHolding = true;
@@ -838,7 +838,7 @@ public class slug_tutorial : MonoBehaviour
 				
 				
 			case 999:
-				(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUTORIAL_OK);
+				(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_WELL_DONE);
 				
 				slugSpent = (timeStep) - slugTotal;
 				if (slugSpent >= 30)
@@ -959,7 +959,7 @@ public class slug_tutorial : MonoBehaviour
         tutorialendbool = true;
         LS.endLevelManaged = false;
         LS.isLevelComplete = 1;
-        MenuManager.firstMenu = MenuManager.Menu.Success;
+        MenuManager.firstMenu = MenuManager.Menu.PLAY;
         Fade.FadeOut("MENU_MOBILE");
 	}
     

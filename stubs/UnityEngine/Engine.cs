@@ -163,8 +163,10 @@ namespace UnityEngine
         internal static void Send(MonoBehaviour b, string name, params object[] args)
         {
             var m = FindMessage(b.GetType(), name);
-            if (m == null || m.GetParameters().Length != args.Length) return;
-            Invoke(b, m, args);
+            if (m == null) return;
+            int n = m.GetParameters().Length;
+            if (n == 0) Invoke(b, m, new object[0]);
+            else if (n == args.Length) Invoke(b, m, args);
         }
 
         static void Invoke(MonoBehaviour b, MethodInfo m, object[] args)

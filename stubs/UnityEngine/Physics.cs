@@ -37,7 +37,7 @@ namespace UnityEngine
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
         public CollisionFlags collisionFlags { get; private set; }
-        readonly HashSet<Collider> inside = new HashSet<Collider>();
+        readonly HashSet<(Collider, Collider)> inside = new HashSet<(Collider, Collider)>();
 
         internal override (Vector3 min, Vector3 max) Bounds
         {
@@ -71,17 +71,18 @@ namespace UnityEngine
             isGrounded = (flags & CollisionFlags.Below) != 0;
             collisionFlags = flags;
             velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
-            var bounds = Bounds;
+            var mine = gameObject.GetComponents(typeof(Collider)).Cast<Collider>().Where(c => c.Live && !c.isTrigger).ToList();
             foreach (var t in Physics.Colliders().Where(c => c.isTrigger && c.gameObject != gameObject).ToList())
-            {
-                bool now = Physics.Overlap(bounds, t.Bounds);
-                if (now && inside.Add(t))
+                foreach (var c in mine)
                 {
-                    Engine.SendToObject(t.gameObject, "OnTriggerEnter", this);
-                    Engine.SendToObject(gameObject, "OnTriggerEnter", t);
+                    bool now = Physics.Overlap(c.Bounds, t.Bounds);
+                    if (now && inside.Add((c, t)))
+                    {
+                        Engine.SendToObject(t.gameObject, "OnTriggerEnter", c);
+                        Engine.SendToObject(gameObject, "OnTriggerEnter", t);
+                    }
+                    else if (!now) inside.Remove((c, t));
                 }
-                else if (!now) inside.Remove(t);
-            }
             return flags;
         }
 
