@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public static readonly List<string> BuildList = new List<string> {
             "SPLASH", "CAVOUR", "CAIROLI", "CADORNA", "ENDLESS1", "BONUS", "COSENZ",
@@ -31,6 +31,8 @@ namespace Host
                 case "SPLASH": Splash(); break;
                 case "MENU_MOBILE": Menus(); break;
                 case "LOADING": Add<LoadCurrentLevel>(Make("Loading")); break;
+                case "COSENZ": case "CAVOUR": case "CAIROLI": case "CADORNA": case "CARDUCCI": case "BANDENERE": case "MOSCOVA": case "BONUS":
+                case "ENDLESS1": case "ENDLESS2": case "ENDLESS3": Level(!scene.StartsWith("ENDLESS")); break;
             }
         }
 
@@ -60,6 +62,13 @@ namespace Host
                     : t == typeof(Texture2D[]) || t == typeof(Texture[]) ? Array.ConvertAll(Texs(f.Name, 10), x => (Texture)x)
                     : t == typeof(AudioSource) ? Sound(c.gameObject, f.Name)
                     : t == typeof(AudioClip) ? new AudioClip { name = f.Name }
+                    : t == typeof(AudioSource[]) ? new[] { Sound(c.gameObject, f.Name + "0"), Sound(c.gameObject, f.Name + "1") }
+                    : t == typeof(AudioClip[]) ? new[] { new AudioClip { name = f.Name + "0" }, new AudioClip { name = f.Name + "1" } }
+                    : t == typeof(AnimationClip) ? new AnimationClip { name = f.Name }
+                    : t == typeof(Material) ? new Material { name = f.Name }
+                    : t == typeof(Shader) ? Shader.Find(f.Name)
+                    : t == typeof(AnimationCurve) ? Curve(0, 1, 1, 1)
+                    : t == typeof(Mesh[]) ? new[] { new Mesh { name = f.Name + "0" }, new Mesh { name = f.Name + "1" } }
                     : typeof(Component).IsAssignableFrom(t) ? UnityEngine.Object.FindObjectOfType(t)
                     : null;
                 if (v is Texture[] arr && t == typeof(Texture2D[])) v = Array.ConvertAll(arr, x => (Texture2D)x);
@@ -67,6 +76,10 @@ namespace Host
             }
             return c;
         }
+
+        /// <summary>A curve through (time, value) pairs.</summary>
+        static AnimationCurve Curve(params float[] tv) =>
+            new AnimationCurve(Enumerable.Range(0, tv.Length / 2).Select(i => new Keyframe(tv[2 * i], tv[2 * i + 1])).ToArray());
 
         static Texture2D Tex(string name) => new Texture2D { name = name };
         static Texture2D[] Texs(string name, int n) => Enumerable.Range(0, n).Select(i => Tex(name + i)).ToArray();

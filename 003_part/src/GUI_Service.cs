@@ -428,7 +428,7 @@ public class GUI_Service : MonoBehaviour
 		{
 			SystemLanguage language=MMSteamworks.SteamInterface.getCurrentLanguage();
 			
-			PlayerPrefs.SetInt("Language", (int)language);
+			PlayerPrefs.SetInt("Language", (int)changeLanguage(language));
 		} 
 		else 
 		{

@@ -91,6 +91,8 @@ namespace UnityEngine
             return c;
         }
 
+        internal IEnumerable<Transform> GetComponentsInChildrenAll() => new[] { transform }.Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildrenAll()));
+
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
         public AudioSource audio => GetComponent<AudioSource>();

@@ -45,6 +45,14 @@ namespace UnityEngine
             Random.InitState(seed);
         }
 
+        /// <summary>Takes the object out of the scene: a prefab, kept only to be instantiated.</summary>
+        public static T Prefab<T>(T g) where T : Object
+        {
+            var go = g as GameObject;
+            foreach (var t in go.GetComponentsInChildrenAll()) objects.Remove(t.gameObject);
+            return g;
+        }
+
         public static void LoadScene(string name)
         {
             if (!BuildList.Contains(name)) throw new ArgumentException("scene not in the build list: " + name);
@@ -73,7 +81,7 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
             foreach (var b in Behaviours().Where(b => b.started)) if (Alive(b)) Send(b, "LateUpdate");
             foreach (var cam in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Camera>().Where(Alive).ToList())
-                foreach (var b in cam.gameObject.components.OfType<MonoBehaviour>().Where(Alive).ToList())
+                foreach (var b in cam.gameObject.components.OfType<MonoBehaviour>().Where(b => Alive(b) && b.started).ToList())
                     if (FindMessage(b.GetType(), "OnRenderImage") is MethodInfo m && m.GetParameters().Length == 2)
                         Invoke(b, m, new object[] { null, null });
             GUI.RunFrame(Behaviours().Where(b => b.started && FindMessage(b.GetType(), "OnGUI") != null).ToList());
@@ -111,7 +119,7 @@ namespace UnityEngine
         internal static void Added(Component c)
         {
             if (building != null) { building.Add(c); return; }
-            if (c is MonoBehaviour b && c.gameObject.activeInHierarchy) Wake(b);
+            if (c is MonoBehaviour b && c.gameObject.activeInHierarchy && objects.Contains(c.gameObject)) Wake(b);
         }
 
         static void Wake(MonoBehaviour b)

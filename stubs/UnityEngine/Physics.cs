@@ -63,7 +63,8 @@ namespace UnityEngine
                 foreach (var solid in solids)
                 {
                     var b = solid.Bounds; var me = Bounds;
-                    if (Physics.Overlap(before, b) || !Physics.Overlap(me, b)) continue;
+                    var swept = (Vector3.Min(before.min, me.min), Vector3.Max(before.max, me.max));
+                    if (Physics.Overlap(before, b, 0.01f) || !Physics.Overlap(swept, b)) continue;
                     transform.position += Axis(axis, d > 0 ? Get(b.min, axis) - Get(me.max, axis) : Get(b.max, axis) - Get(me.min, axis));
                     flags |= axis == 1 ? (d < 0 ? CollisionFlags.Below : CollisionFlags.Above) : CollisionFlags.Sides;
                 }
@@ -108,8 +109,9 @@ namespace UnityEngine
         internal static IEnumerable<Collider> Colliders() =>
             Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>().Where(c => c.Live);
 
-        internal static bool Overlap((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b) =>
-            a.min.x < b.max.x && a.max.x > b.min.x && a.min.y < b.max.y && a.max.y > b.min.y && a.min.z < b.max.z && a.max.z > b.min.z;
+        /// <summary>True when the boxes overlap by more than e on every axis.</summary>
+        internal static bool Overlap((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b, float e = 0) =>
+            a.min.x < b.max.x - e && a.max.x > b.min.x + e && a.min.y < b.max.y - e && a.max.y > b.min.y + e && a.min.z < b.max.z - e && a.max.z > b.min.z + e;
 
         /// <summary>The nearest solid box the ray meets within distance (slab test).</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)

@@ -1,0 +1,105 @@
+// The host's builder for the level scenes: the player, the track generator with its segment
+// prefab, pickups, a launch pad, the finish (campaign levels), speed effects and music, the HUD.
+using System.Linq;
+using UnityEngine;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        static BoxCollider Box(GameObject g, Vector3 center, Vector3 size, bool trigger = false) =>
+            Add<BoxCollider>(g, b => { b.center = center; b.size = size; b.isTrigger = trigger; });
+
+        /// <summary>The track's segment: a box platform 40 long whose top is at the segment's height.</summary>
+        static GameObject Segment()
+        {
+            var segment = Make("Segment");
+            var platform = Make("Platform", segment.transform);
+            Add<MeshRenderer>(platform);
+            Box(platform, new Vector3(0, -1, 0), new Vector3(12, 2, 40));
+            return Engine.Prefab(segment);
+        }
+
+        static void Pickup<T>(string name, Vector3 at) where T : MonoBehaviour
+        {
+            var g = Make(name);
+            g.transform.position = at;
+            Add<MeshRenderer>(g);
+            Add<ParticleEmitter>(g);
+            Sound(g, "pickup");
+            Box(g, Vector3.zero, new Vector3(4, 4, 4), true);
+            Fill(Add<T>(g));
+        }
+
+        static void Level(bool campaign)
+        {
+            Service();
+            var player = Make("Player");
+            player.transform.position = new Vector3(0, 1.1f, 0);
+            var controller = Add<CharacterController>(player);
+            Box(player, Vector3.zero, new Vector3(1, 2, 1));
+            var motor = Add<CharacterMotor>(player);
+            var raycaster = Make("RAYCASTER", player.transform);
+            Add<NewCon>(raycaster);
+            var perno = Make("perno", player.transform);
+            var camera = Make("Main Camera", perno.transform);
+            Add<Camera>(camera);
+            Add<AudioListener>(camera);
+            Fill(Add<FotonicaEffect>(camera));
+            Add<Vignetting>(camera); Add<GlowEffect>(camera); Add<Fisheye>(camera); Add<FastBloom>(camera); Add<GrayscaleEffect>(camera);
+            var capriola = Make("Capriola", camera.transform);
+            Add<Capriola>(capriola);
+            Add<Animation>(capriola);
+            Fill(Add<FPSInputControllerOneButton>(player));
+            Fill(Add<GravityJump>(player, g => g.effect = Add<ParticleEmitter>(player)));
+            Fill(Add<Boost>(player, b => { b.lento = 150; b.boost = 100; b.normalAcceleration = 10; }));
+
+            var track = Make("Track");
+            var slugScript = Add<slug>(track, s =>
+            {
+                s.nSlug = 6; s.player1 = player.transform; s.player1Controller = controller; s.slugModel = Segment();
+                s.hole_chance = Curve(0, 0.4f, 1000, 0.4f);
+                s.hole_size = Curve(0, 2, 1000, 2);
+                s.height_trend = Curve(Enumerable.Range(0, 200).SelectMany(i => new float[] { i, i % 2 == 0 ? 1 : -1 }).ToArray());
+                s.hole_max = Curve(0, 3, 1000, 3);
+                s.hole_min = Curve(0, 1, 1000, 1);
+                s.platform_min = Curve(0, 2, 1000, 2);
+            });
+
+            Pickup<BonusScript>("Dot", new Vector3(0, 1, 50));
+            Pickup<BonusScript>("Dot", new Vector3(0, 1, 70));
+            Pickup<TriggerExplode>("Dot", new Vector3(0, 1, 90));
+            var pad = Make("Cannon");
+            pad.transform.position = new Vector3(0, 1, 160);
+            pad.transform.rotation = Quaternion.Euler(-30, 0, 0);
+            Sound(pad, "cannon");
+            Box(pad, Vector3.zero, new Vector3(12, 4, 6), true);
+            Add<Cannon>(pad, c => c.warpAnimation = Curve(0, 0, 1, 1));
+
+            FadeAndLoad finish = null;
+            if (campaign)
+            {
+                var line = Make("Finish");
+                line.transform.position = new Vector3(0, 0, 3000);
+                Box(line, Vector3.zero, new Vector3(100, 4000, 4), true);
+                var fondo = Make("fondopunti", line.transform);
+                Add<MeshRenderer>(fondo);
+                finish = Add<FadeAndLoad>(line, f => { f.pianofade = Add<MeshRenderer>(line); f.fondopunti = fondo; });
+            }
+
+            var hud = Make("HUD");
+            Fill(Add<SonicBoom>(hud, s => s.player1 = controller));
+            Fill(Add<SFXManager>(hud));
+            var pauseTexture = Make("PauseTexture");
+            Add<GUITexture>(pauseTexture);
+            var pauseMenu = Add<ShowPauseMenu>(hud, m => m.pauseGuiTexture = m.versusPauseGuiTexture = pauseTexture.GetComponent<GUITexture>());
+            pauseMenu.enabled = false;
+            Fill(Add<PauseTime>(hud, p => p.menuScript = pauseMenu));
+            var endHud = Fill(Add<ShowEndGameHUD>(hud));
+            var manager = Add<LoadAndScore_mysql>(hud, m => { m.player = controller; m.endGameHUD = endHud; m.track = slugScript; m.finish = finish; });
+            pauseMenu.gameManager = endHud.gameManager = manager;
+            Fill(pauseMenu);
+            Fill(Add<SaltoOK>(player));
+        }
+    }
+}
