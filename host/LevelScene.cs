@@ -50,6 +50,10 @@ namespace Host
             var capriola = Make("Capriola", camera.transform);
             Add<Capriola>(capriola);
             Add<Animation>(capriola);
+            Fill(Add<SpeedCameraFOV>(camera)); Add<Skin>(camera); Add<FlipCamera>(camera);
+            Add<Animation>(player);
+            Fill(Add<RunningAnimation>(player)); Fill(Add<AnimazioneSalto>(player)); Fill(Add<handsAnimation>(player));
+            var hands = Make("hands", camera.transform);
             Fill(Add<FPSInputControllerOneButton>(player));
             Fill(Add<GravityJump>(player, g => g.effect = Add<ParticleEmitter>(player)));
             Fill(Add<Boost>(player, b => { b.lento = 150; b.boost = 100; b.normalAcceleration = 10; }));
@@ -86,6 +90,25 @@ namespace Host
                 Add<MeshRenderer>(fondo);
                 finish = Add<FadeAndLoad>(line, f => { f.pianofade = Add<MeshRenderer>(line); f.fondopunti = fondo; });
             }
+
+            var dots = Engine.Roots.Where(g => g.name == "Dot").Select(g => g.GetComponent<BonusScript>()).Where(b => b != null).ToArray();
+            Add<PinkDaisy>(Make("PinkDaisy"), d => d.bonuses = dots);
+            foreach (var music in new[] { "MusicBase", "MusicGold" })
+            {
+                var g = Make(music);
+                Sound(g, music);
+                if (music == "MusicBase") Fill(Add<SpeedMusicBase>(g)); else Fill(Add<SpeedMusicGold>(g));
+            }
+            Fill(Add<RandomSound>(Make("RandomSound"), r => Sound(r.gameObject, "random")));
+            Fill(Add<EffettiVelocita>(Make("EffettiVelocita"), e => e.texturemani = hands.transform));
+            Fill(Add<NewEffect>(Make("NewEffect"), n => n.nomecamera = "Main Camera"));
+            var cube = Make("Cube");
+            Add<MeshFilter>(cube); Add<MeshRenderer>(cube);
+            Fill(Add<RANDOMIZER>(Make("RANDOMIZER"), r => { r.cubeWithShader = Engine.Prefab(cube); r.cubeNum = 10; }));
+            var trail = Make("Trail");
+            Add<TrailRenderer>(trail);
+            Fill(Add<SCIECHIMICHE>(Make("SCIECHIMICHE"), t => { t.trail = Engine.Prefab(trail); t.maxTrails = 4; }));
+            Add<makeblind>(Make("makeblind"), m => m.Player1 = player.transform);
 
             var hud = Make("HUD");
             Fill(Add<SonicBoom>(hud, s => s.player1 = controller));

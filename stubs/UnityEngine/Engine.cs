@@ -82,8 +82,11 @@ namespace UnityEngine
             foreach (var b in Behaviours().Where(b => b.started)) if (Alive(b)) Send(b, "LateUpdate");
             foreach (var cam in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Camera>().Where(Alive).ToList())
                 foreach (var b in cam.gameObject.components.OfType<MonoBehaviour>().Where(b => Alive(b) && b.started).ToList())
+                {
+                    Send(b, "OnPreCull"); Send(b, "OnPreRender");
                     if (FindMessage(b.GetType(), "OnRenderImage") is MethodInfo m && m.GetParameters().Length == 2)
                         Invoke(b, m, new object[] { null, null });
+                }
             GUI.RunFrame(Behaviours().Where(b => b.started && FindMessage(b.GetType(), "OnGUI") != null).ToList());
             foreach (var d in doomed.Where(d => d.at <= Time.time).ToList()) { doomed.Remove(d); DestroyNow(d.obj); }
             UnityEngine.Screen.ApplyPending();
