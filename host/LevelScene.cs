@@ -97,7 +97,7 @@ namespace Host
             {
                 var g = Make(music);
                 Sound(g, music);
-                if (music == "MusicBase") Fill(Add<SpeedMusicBase>(g)); else Fill(Add<SpeedMusicGold>(g));
+                if (music == "MusicBase") { Fill(Add<SpeedMusicBase>(g)); Add<MusicVolume>(g); } else Fill(Add<SpeedMusicGold>(g));
             }
             Fill(Add<RandomSound>(Make("RandomSound"), r => Sound(r.gameObject, "random")));
             Fill(Add<EffettiVelocita>(Make("EffettiVelocita"), e => e.texturemani = hands.transform));
@@ -110,11 +110,24 @@ namespace Host
             Fill(Add<SCIECHIMICHE>(Make("SCIECHIMICHE"), t => { t.trail = Engine.Prefab(trail); t.maxTrails = 4; }));
             Add<makeblind>(Make("makeblind"), m => m.Player1 = player.transform);
 
+            var decor = Make("Decor");
+            Add<Rotate>(decor); Add<MeshRenderer>(decor); Add<RenderEnable>(decor); Add<RenderOn>(decor); Add<ANImText>(decor); Add<gizmo>(decor);
+            Add<Rigidbody>(decor); Add<ForceUp>(decor);
+            var tools = Make("EditorTools");
+            Add<SceneViewCameraFollower>(tools); Add<RePrefabbatorAssets>(tools); Add<NormalsImportValues>(tools);
+            if (Mobile) { Add<UpdateGeoForMobile>(tools); Fill(Add<MobileWireframe>(tools)); }
+            Add<f>(Make("Restart"), r => r.player1 = player.transform);
+            Add<NoCursor>(Make("NoCursor"));
+            var fps = Make("FPS");
+            Add<GUIText>(fps);
+            Add<FPScounter>(fps);
+
             var hud = Make("HUD");
             Fill(Add<SonicBoom>(hud, s => s.player1 = controller));
             Fill(Add<SFXManager>(hud));
             var pauseTexture = Make("PauseTexture");
             Add<GUITexture>(pauseTexture);
+            Add<TextureSize>(pauseTexture);
             var pauseMenu = Add<ShowPauseMenu>(hud, m => m.pauseGuiTexture = m.versusPauseGuiTexture = pauseTexture.GetComponent<GUITexture>());
             pauseMenu.enabled = false;
             Fill(Add<PauseTime>(hud, p => p.menuScript = pauseMenu));

@@ -14,7 +14,7 @@ namespace Host
         public static readonly List<string> BuildList = new List<string> {
             "SPLASH", "CAVOUR", "CAIROLI", "CADORNA", "ENDLESS1", "BONUS", "COSENZ",
             "MENU_MOBILE", "LOADING", "CARDUCCI", "BANDENERE", "MOSCOVA", "ENDLESS2", "ENDLESS3",
-            "2PLAYER", "2PLAYER2", "2PLAYER3", "2PLAYER4", "TUTORIAL", "FANTASTIC_ATTRACT", "MAIN_MENU", "LOGIN" };
+            "2PLAYER", "2PLAYER2", "2PLAYER3", "2PLAYER4", "TUTORIAL", "FANTASTIC_ATTRACT", "MAIN_MENU", "LOGIN", "LOGO", "FINAL_SCORE" };
 
         public static bool Mobile;
         static GUISkin skin;
@@ -29,6 +29,9 @@ namespace Host
             switch (scene)
             {
                 case "SPLASH": Splash(); break;
+                case "MAIN_MENU": OneButtonMenu(); break;
+                case "LOGO": Logo(); break;
+                case "FINAL_SCORE": FinalScore(); break;
                 case "MENU_MOBILE": Menus(); break;
                 case "LOADING": Add<LoadCurrentLevel>(Make("Loading")); break;
                 case "COSENZ": case "CAVOUR": case "CAIROLI": case "CADORNA": case "CARDUCCI": case "BANDENERE": case "MOSCOVA": case "BONUS":
@@ -101,6 +104,7 @@ namespace Host
             Add<FadeIn>(Make("Fade"), f => { f.fadeTexture = Tex("black"); f.fadeIn = true; f.fadeSpeed = 2f; });
             var cam = Make("Main Camera");
             Add<Camera>(cam);
+            Add<SplashCapture>(cam);
             Add<SplashLoad>(cam, s => { s.music = music.transform; s.fade = UnityEngine.Object.FindObjectOfType(typeof(FadeIn)) as FadeIn; });
         }
 
@@ -115,6 +119,7 @@ namespace Host
         static void Menus()
         {
             Music(true);
+            Add<DontDestroy>(Make("DontDestroy"));
             Add<FadeIn>(Make("Fade"), f => { f.fadeTexture = Tex("black"); f.fadeIn = true; f.fadeSpeed = 2f; });
             Service();
             var menus = DesktopMenus.Select((type, i) => Menu(i < 13 ? ((MenuManager.Menu)i).ToString() : "TWO_PLAYER", type)).ToArray();

@@ -51,7 +51,7 @@ public class LoadAndScore_mysql : MonoBehaviour
 		Valori.distanza = 0;
 		Valori.maxSpeed = 0;
 		punteggio = 0;
-		level = PlayerPrefs.GetString("CurrentLevel");
+		level = Application.loadedLevelName;
 		difficulty = PlayerPrefs.GetInt("Difficulty");
 		unlockedBefore = GUI_Service.getUnlockedLevels(difficulty);
 		if (endGameHUD) endGameHUD.enabled = false;
@@ -95,6 +95,8 @@ public class LoadAndScore_mysql : MonoBehaviour
 		if (ended) return;
 		ended = true;
 		SonicBoom.endgame = true;
+		// The player stops where the run ended.
+		((CharacterMotor)player.GetComponent(typeof(CharacterMotor))).enabled = false;
 		string suffix = KeyName(level) + "-" + (difficulty + 1);
 		if (PlayerPrefs.GetInt("score" + suffix) < punteggio) PlayerPrefs.SetInt("score" + suffix, punteggio);
 		if (isLevelComplete == 1) PlayerPrefs.SetInt("complete" + suffix, 1);

@@ -102,9 +102,9 @@ namespace UnityEngine
 
         public static void Quit()
         {
+            QuitRequested = true;
             foreach (var b in Behaviours()) Send(b, "OnApplicationQuit");
             PlayerPrefs.Flush();
-            QuitRequested = true;
         }
 
         /// <summary>The live scripts, each started first: Start runs at the beginning of the frame after a script is enabled, before its first Update, LateUpdate or OnGUI.</summary>

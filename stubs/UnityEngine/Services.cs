@@ -96,7 +96,12 @@ namespace UnityEngine
             LoadLevel(name);
             return Engine.pendingAsync = new AsyncOperation();
         }
-        public static void Quit() { if (Engine.QuitRequested) return; Engine.Output("[quit]"); Engine.Quit(); }
+        public static void Quit()
+        {
+            if (Engine.QuitRequested) return;
+            Engine.Quit();
+            Engine.Output(Engine.QuitRequested ? "[quit]" : "[quit cancelled]");
+        }
         public static void CancelQuit() => Engine.QuitRequested = false;
         public static void OpenURL(string url) => Engine.Output("[open-url] " + url);
         public static void ExternalEval(string script) => Engine.Output("[external-eval] " + script);

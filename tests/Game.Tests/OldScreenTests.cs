@@ -1,0 +1,75 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class OldScreenTests
+    {
+        static void Until(Play play, Func<bool> done)
+        {
+            for (int i = 0; i < 600 && !done(); i++) play.Do("frames 1");
+            Assert.True(done());
+        }
+
+        [Fact]
+        public void TheOneButtonMenuGoesFromTheStartPageToALevelAtTheChosenDifficulty()
+        {
+            using var play = new Play("MAIN_MENU");
+            play.Do("frames 2", "press Action", "wait 1", "release Action", "wait 2.5");
+            Assert.Equal(2, CurrentMenu.fh);
+            Until(play, () => PlayMenu.CurrentSelection == 1);
+            play.Do("tap Action");
+            Assert.Equal(4, CurrentMenu.fh);
+            Until(play, () => LevelMenu.CurrentSelection == 1);
+            play.Do("tap Action");
+            Assert.Equal(5, CurrentMenu.fh);
+            Until(play, () => DifficultyMenu.CurrentSelection == 2);
+            play.Do("tap Action");
+            Assert.Equal("CAVOUR", play.Scene);
+            Assert.Equal(1, PlayerPrefs.GetInt("Difficulty"));
+        }
+
+        [Fact]
+        public void QuitFromTheOneButtonMenuIsHeldBackOutsideTheFirstScene()
+        {
+            using var play = new Play("MAIN_MENU");
+            play.Do("frames 2", "press Action", "wait 1", "release Action", "wait 2.5");
+            Until(play, () => PlayMenu.CurrentSelection == 3);
+            play.Do("tap Action");
+            Assert.False(play.Session.Ended);
+            Assert.Contains("[quit cancelled]", play.Output.ToString());
+        }
+
+        [Fact]
+        public void TheFinalScoreScreenShowsTheScoreAndGoesBackToTheFirstScene()
+        {
+            using var play = new Play("FINAL_SCORE");
+            TotalScore.score = 4321;
+            play.Do("frames 2");
+            Assert.Equal("4321", ((TextMesh)GameObject.Find("FinalScore").GetComponent(typeof(TextMesh))).text);
+            play.Do("wait 7.1");
+            Assert.Equal("SPLASH", play.Scene);
+        }
+
+        [Fact]
+        public void TheLogoScreenLoadsTheFirstLevel()
+        {
+            using var play = new Play("LOGO");
+            play.Do("wait 3.1");
+            Assert.Equal("CAVOUR", play.Scene);
+        }
+
+        [Fact]
+        public void FallingBelowTheFloorRestartsTheLevelThroughLoading()
+        {
+            using var play = new Play("CAIROLI");
+            play.Do("frames 2");
+            GameObject.Find("Player").transform.position = new Vector3(0, -700, 0);
+            play.Do("frames 3");
+            Assert.Equal("CAIROLI", PlayerPrefs.GetString("CurrentLevel"));
+            Assert.Contains("[scene] LOADING", play.Output.ToString());
+            Assert.Equal("CAIROLI", play.Scene);
+        }
+    }
+}
