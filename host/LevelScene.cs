@@ -31,7 +31,32 @@ namespace Host
             Fill(Add<T>(g));
         }
 
-        static void Level(bool campaign)
+        /// <summary>The tutorial's track: slug_tutorial with its named curves, the instruction text, the hold/release zones.</summary>
+        static slug_tutorial Tutorial(GameObject track, GameObject player, CharacterController controller)
+        {
+            var text = Make("text1");
+            Add<GUIText>(text);
+            Add<MeshRenderer>(Make("TUTORIAL"));
+            Make("RELEASE", Make("txtHOLD").transform);
+            foreach (var (z, hold) in new[] { (200f, true), (400f, false) })
+            {
+                var zone = Make(hold ? "HoldZone" : "ReleaseZone");
+                zone.transform.position = new Vector3(0, 0, z);
+                Box(zone, Vector3.zero, new Vector3(10, 60, 10), true);
+                Add<TutorialHoldRelease>(zone, t => t.hold = hold);
+            }
+            var segments = Add<level_segment>(track, l => l.curveList = new[] { new myCurve { platform_name = "tutorial",
+                platform_height = Curve(0, 0, 10, 0, 11, -10, 13, -10, 14, 0, 1000, 0), platform_land = Curve(0, 1, 1000, 1) } });
+            return Add<slug_tutorial>(track, s =>
+            {
+                s.nSlug = 8; s.player1 = player.transform; s.player1Controller = controller; s.slugModel = Segment();
+                s.text1 = text; s.newcon = player.GetComponentInChildren(typeof(NewCon)) as NewCon; s.segments = segments;
+                s.height_jump_curve = Curve(0, 0, 33, 0, 34, -10, 36, -10, 37, 0, 1000, 0);
+                s.height_landing_curve = Curve(0, 0, 39, 0, 40, -10, 42, -10, 43, 0, 1000, 0);
+            });
+        }
+
+        static void Level(bool campaign, bool tutorial = false)
         {
             Service();
             var player = Make("Player");
@@ -59,7 +84,12 @@ namespace Host
             Fill(Add<Boost>(player, b => { b.lento = 150; b.boost = 100; b.normalAcceleration = 10; }));
 
             var track = Make("Track");
-            var slugScript = Add<slug>(track, s =>
+            slug slugScript = null;
+            slug_tutorial lesson = null;
+            if (tutorial)
+                lesson = Tutorial(track, player, controller);
+            else
+            slugScript = Add<slug>(track, s =>
             {
                 s.nSlug = 6; s.player1 = player.transform; s.player1Controller = controller; s.slugModel = Segment();
                 s.hole_chance = Curve(0, 0.4f, 1000, 0.4f);
@@ -70,15 +100,18 @@ namespace Host
                 s.platform_min = Curve(0, 2, 1000, 2);
             });
 
-            Pickup<BonusScript>("Dot", new Vector3(0, 1, 50));
-            Pickup<BonusScript>("Dot", new Vector3(0, 1, 70));
-            Pickup<TriggerExplode>("Dot", new Vector3(0, 1, 90));
-            var pad = Make("Cannon");
-            pad.transform.position = new Vector3(0, 1, 160);
-            pad.transform.rotation = Quaternion.Euler(-30, 0, 0);
-            Sound(pad, "cannon");
-            Box(pad, Vector3.zero, new Vector3(12, 4, 6), true);
-            Add<Cannon>(pad, c => c.warpAnimation = Curve(0, 0, 1, 1));
+            if (!tutorial)
+            {
+                Pickup<BonusScript>("Dot", new Vector3(0, 1, 50));
+                Pickup<BonusScript>("Dot", new Vector3(0, 1, 70));
+                Pickup<TriggerExplode>("Dot", new Vector3(0, 1, 90));
+                var pad = Make("Cannon");
+                pad.transform.position = new Vector3(0, 1, 160);
+                pad.transform.rotation = Quaternion.Euler(-30, 0, 0);
+                Sound(pad, "cannon");
+                Box(pad, Vector3.zero, new Vector3(12, 4, 6), true);
+                Add<Cannon>(pad, c => c.warpAnimation = Curve(0, 0, 1, 1));
+            }
 
             FadeAndLoad finish = null;
             if (campaign)
@@ -134,6 +167,12 @@ namespace Host
             var endHud = Fill(Add<ShowEndGameHUD>(hud));
             var manager = Add<LoadAndScore_mysql>(hud, m => { m.player = controller; m.endGameHUD = endHud; m.track = slugScript; m.finish = finish; });
             pauseMenu.gameManager = endHud.gameManager = manager;
+            if (tutorial)
+            {
+                manager.endLevelManaged = false;
+                lesson.LS = manager;
+                Add<TutorialPush>(Make("TutorialPush"), t => t.LS = manager);
+            }
             Fill(pauseMenu);
             Fill(Add<SaltoOK>(player));
         }

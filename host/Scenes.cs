@@ -36,6 +36,7 @@ namespace Host
                 case "LOADING": Add<LoadCurrentLevel>(Make("Loading")); break;
                 case "COSENZ": case "CAVOUR": case "CAIROLI": case "CADORNA": case "CARDUCCI": case "BANDENERE": case "MOSCOVA": case "BONUS":
                 case "ENDLESS1": case "ENDLESS2": case "ENDLESS3": Level(!scene.StartsWith("ENDLESS")); break;
+                case "TUTORIAL": Level(false, tutorial: true); break;
             }
         }
 

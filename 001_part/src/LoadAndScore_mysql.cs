@@ -23,7 +23,7 @@ public class LoadAndScore_mysql : MonoBehaviour
 	/// <summary>How far below the lowest platform ahead the player counts as fallen.</summary>
 	public float fallDepth = 100f;
 
-	/// <summary>False when the scene ends the level itself (the tutorial).</summary>
+	/// <summary>False when the scene ends the level itself (the tutorial): endLevel then does nothing.</summary>
 	public bool endLevelManaged = true;
 	/// <summary>1 once the level is complete.</summary>
 	public int isLevelComplete = 0;
@@ -70,7 +70,7 @@ public class LoadAndScore_mysql : MonoBehaviour
 		punteggio = Valori.distanza + (int)(10 * bonus * bonus) + SonicBoom.gold;
 		if (finish && finish.impatto == 1) isLevelComplete = 1;
 		if (level.Contains("ENDLESS") && punteggio >= ENDLESS_TARGET) isLevelComplete = 1;
-		if (endLevelManaged && track && track.DistanceToLowestPlatform(player.transform.position) < -fallDepth)
+		if (track && track.DistanceToLowestPlatform(player.transform.position) < -fallDepth)
 			endLevel();
 	}
 
@@ -92,7 +92,7 @@ public class LoadAndScore_mysql : MonoBehaviour
 	/// </summary>
 	public void endLevel()
 	{
-		if (ended) return;
+		if (ended || !endLevelManaged) return;
 		ended = true;
 		SonicBoom.endgame = true;
 		// The player stops where the run ended.

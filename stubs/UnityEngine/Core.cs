@@ -93,7 +93,18 @@ namespace UnityEngine
 
         internal IEnumerable<Transform> GetComponentsInChildrenAll() => new[] { transform }.Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildrenAll()));
 
-        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        /// <summary>By name, or by a path of names from a top object ("a/b").</summary>
+        public static GameObject Find(string name)
+        {
+            var path = name.Split('/');
+            var found = Engine.objects.Where(g => g.name == path[path.Length - 1] && g.activeInHierarchy);
+            return found.FirstOrDefault(g =>
+            {
+                var t = g.transform;
+                for (int i = path.Length - 2; i >= 0; i--) { t = t.parent; if (t == null || t.gameObject.name != path[i]) return false; }
+                return path.Length == 1 || t.parent == null;
+            });
+        }
 
         public AudioSource audio => GetComponent<AudioSource>();
         public Renderer renderer => GetComponent<Renderer>();
