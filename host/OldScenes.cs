@@ -79,3 +79,29 @@ namespace Host
         }
     }
 }
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        /// <summary>LOGIN: the boot login (Begin) with the play-session calls and the portal API.</summary>
+        static void Login()
+        {
+            var boot = Make("Begin");
+            Add<Begin>(boot, b => { b.intro = Tex("intro"); b.mySkin = skin; });
+            Add<login_script>(boot);
+            Add<Startsession>(Make("Startsession"));
+            Add<push_session>(Make("push_session"));
+            Add<KongregateAPI>(Make("KongregateAPI"), k => k.mySkin = skin);
+        }
+
+        /// <summary>SCORES: the high-score test panel and the status post.</summary>
+        static void Scores()
+        {
+            var panel = Make("HSController");
+            Add<GUIText>(panel);
+            Add<HSController>(panel);
+            Add<Twitter>(Make("Twitter"));
+        }
+    }
+}

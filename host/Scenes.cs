@@ -14,7 +14,7 @@ namespace Host
         public static readonly List<string> BuildList = new List<string> {
             "SPLASH", "CAVOUR", "CAIROLI", "CADORNA", "ENDLESS1", "BONUS", "COSENZ",
             "MENU_MOBILE", "LOADING", "CARDUCCI", "BANDENERE", "MOSCOVA", "ENDLESS2", "ENDLESS3",
-            "2PLAYER", "2PLAYER2", "2PLAYER3", "2PLAYER4", "TUTORIAL", "FANTASTIC_ATTRACT", "MAIN_MENU", "LOGIN", "LOGO", "FINAL_SCORE" };
+            "2PLAYER", "2PLAYER2", "2PLAYER3", "2PLAYER4", "TUTORIAL", "FANTASTIC_ATTRACT", "MAIN_MENU", "LOGIN", "LOGO", "FINAL_SCORE", "SCORES" };
 
         public static bool Mobile;
         static GUISkin skin;
@@ -32,6 +32,8 @@ namespace Host
                 case "MAIN_MENU": OneButtonMenu(); break;
                 case "LOGO": Logo(); break;
                 case "FINAL_SCORE": FinalScore(); break;
+                case "LOGIN": Login(); break;
+                case "SCORES": Scores(); break;
                 case "MENU_MOBILE": Menus(); break;
                 case "LOADING": Add<LoadCurrentLevel>(Make("Loading")); break;
                 case "COSENZ": case "CAVOUR": case "CAIROLI": case "CADORNA": case "CARDUCCI": case "BANDENERE": case "MOSCOVA": case "BONUS":
@@ -106,6 +108,7 @@ namespace Host
             var cam = Make("Main Camera");
             Add<Camera>(cam);
             Add<SplashCapture>(cam);
+            Add<Notification>(Make("Notification"));
             Add<SplashLoad>(cam, s => { s.music = music.transform; s.fade = UnityEngine.Object.FindObjectOfType(typeof(FadeIn)) as FadeIn; });
         }
 
@@ -123,6 +126,8 @@ namespace Host
             Add<DontDestroy>(Make("DontDestroy"));
             Add<FadeIn>(Make("Fade"), f => { f.fadeTexture = Tex("black"); f.fadeIn = true; f.fadeSpeed = 2f; });
             Service();
+            Add<LoginManager>(Make("LoginManager"));
+            Add<GUIScoreOnline>(Make("GUIScoreOnline"));
             var menus = DesktopMenus.Select((type, i) => Menu(i < 13 ? ((MenuManager.Menu)i).ToString() : "TWO_PLAYER", type)).ToArray();
             var manager = Make("MenuManager");
             Add<MenuManager>(manager, m =>
@@ -141,7 +146,7 @@ namespace Host
         static readonly Type[] DesktopMenus = {
             typeof(GUI_MainMenu), typeof(GUI_MenuPlay), typeof(GUI_Achievements), typeof(GUI_MenuCredits), typeof(GUI_MenuMulti),
             typeof(GUI_MenuOptions), null, typeof(GUI_MenuRecords), typeof(GUI_VersusPlayers), typeof(GUI_MenuPlayEndless),
-            null, null, null, typeof(GUI_MenuPlay2Player) };
+            null, typeof(GUI_MenuRankings), typeof(GUI_MenuLogin), typeof(GUI_MenuPlay2Player) };
 
         static GameObject Menu(string name, Type type)
         {

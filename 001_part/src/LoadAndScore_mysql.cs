@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
@@ -106,6 +107,8 @@ public class LoadAndScore_mysql : MonoBehaviour
 		PlayerPrefs.SetInt("stat_bestGold", Mathf.Max(PlayerPrefs.GetInt("stat_bestGold"), SonicBoom.gold));
 		PlayerPrefs.SetInt("stat_totalGold", PlayerPrefs.GetInt("stat_totalGold") + SonicBoom.gold);
 		PlayerPrefs.Save();
+		if (login_script.user_id_volatile > 0)
+			StartCoroutine(postScore(login_script.user_id_volatile, punteggio, difficulty, level));
 		if (!endGameHUD) return;
 		endGameHUD.endLevel = isLevelComplete == 1;
 		endGameHUD.enabled = true;
@@ -114,6 +117,19 @@ public class LoadAndScore_mysql : MonoBehaviour
 			endGameHUD.StartCoroutine(endGameHUD.ReturnToMenuTimeout());
 		else
 			endGameHUD.StartCoroutine(endGameHUD.ResetLevelTimeout());
+	}
+
+	/// <summary>
+	/// Sends the run's score to the game's web server, signed as HSController signs it, for the
+	/// rankings.
+	/// </summary>
+	IEnumerator postScore(int user_id, int score, int difficulty_id, string level_id)
+	{
+		string hash = Md5.Md5Sum(user_id + "" + score + difficulty_id + "YOUR_SECRET_KEY");
+		WWW hs_post = new WWW(PlayerPrefs.GetString("GlobalUrl") + "addscore.php?user_id=" + user_id + "&score=" + score +
+			"&difficulty_id=" + difficulty_id + "&level_id=" + level_id + "&hash=" + hash);
+		yield return hs_post;
+		if (hs_post.error != null) Debug.Log("There was an error posting the score: " + hs_post.error);
 	}
 
 	/// <summary>

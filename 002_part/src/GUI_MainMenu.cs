@@ -169,7 +169,7 @@ public class GUI_MainMenu : GUI_MenuBase
 	{
 		title = GUI_Service.getString(GUI_Service.StringEnum.MAIN_MENU);
 		// The labels come in the same order as the clickAction slots; the last entry is empty
-		// because slot 7 has no drawn button.
+		// because the login button in slot 7 shows the login state instead.
 		buttonLabels = new string[8]
 		{
 			GUI_Service.getString(GUI_Service.StringEnum.PLAY),
@@ -185,11 +185,6 @@ public class GUI_MainMenu : GUI_MenuBase
 
 	private void OnGUI()
 	{
-		// Only buttons 0-6 are drawn, so keyboard selection is kept away from slot 7.
-		if (selectedButtonInt > 6)
-		{
-			selectedButtonInt = 6;
-		}
 		int menuButtonWidth = GUI_Service.getMenuButtonWidth();
 		int menuButtonLargeWidth = GUI_Service.getMenuButtonLargeWidth();
 		int menuWidth = GUI_Service.getMenuWidth();
@@ -273,6 +268,8 @@ public class GUI_MainMenu : GUI_MenuBase
 		}
 		getButtonPos(6);
 		GUILayout.EndHorizontal();
+		AddLoginButton(7, buttonLabels[7]);
+		getButtonPos(7);
 		GUILayout.EndVertical();
 		GUILayout.EndArea();
 		// Back on the main menu quits the game, since there is no menu above it.

@@ -31,11 +31,11 @@ public class GUI_MenuLogin : GUI_MenuBase
 		// text is chosen each frame in OnGUI.
 		buttonLabels = new string[]{
 						string.Empty,
-						GUI_Service.getString(GUI_Service.StringEnum.GUI_BUTTON_BACK),
+						GUI_Service.getString(GUI_Service.StringEnum.BACK),
 						string.Empty
 		};
 		
-		title = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_LOGIN);
+		title = GUI_Service.getString(GUI_Service.StringEnum.LOGIN);
 	}
 	
 	void Start()
@@ -118,17 +118,17 @@ public class GUI_MenuLogin : GUI_MenuBase
 		switch (LoginManager.status)
 		{
 			case LoginManager.LoginStatus.STATUS_LOGGED:
-				title = LoginManager.loginName + " " + GUI_Service.getString(GUI_Service.StringEnum.LOGIN_PROFILE);
-				buttonLabel = GUI_Service.getString(GUI_Service.StringEnum.LOGIN_DISCONNECT);
+				title = LoginManager.loginName + " " + GUI_Service.getString(GUI_Service.StringEnum.ONLINE);
+				buttonLabel = GUI_Service.getString(GUI_Service.StringEnum.LOGOFF);
 				break;
 			case LoginManager.LoginStatus.STATUS_ERROR:
-				message = GUI_Service.getString(GUI_Service.StringEnum.MESSAGE_WRONG_USER);
+				message = GUI_Service.getString(GUI_Service.StringEnum.USER_TAKEN_WRONG_PASS);
 				break;
 			case LoginManager.LoginStatus.STATUS_TIMEOUT:
-				message = GUI_Service.getString(GUI_Service.StringEnum.MESSAGE_OFFLINE_MODE);
+				message = GUI_Service.getString(GUI_Service.StringEnum.UNABLE_TO_CONNECT);
 				break;
 			case LoginManager.LoginStatus.STATUS_NONE:
-				message = GUI_Service.getString(GUI_Service.StringEnum.MESSAGE_RETYPE_USER);
+				message = GUI_Service.getString(GUI_Service.StringEnum.FIRST_TIME);
 				break;
 		}
 		
@@ -136,23 +136,23 @@ public class GUI_MenuLogin : GUI_MenuBase
 		// profile title.
 		if (LoginManager.status != LoginManager.LoginStatus.STATUS_LOGGED)
 		{
-			title = GUI_Service.getString(GUI_Service.StringEnum.MESSAGE_INSERT_USER);
-			buttonLabel = GUI_Service.getString(GUI_Service.StringEnum.LOGIN_CONNECT);
+			title = GUI_Service.getString(GUI_Service.StringEnum.INPUT_USER_PASS);
+			buttonLabel = GUI_Service.getString(GUI_Service.StringEnum.CONNECT);
 		}
 		
 		GUILayout.Label (title, "standaloneTitle");
 		float labelMaxWidth = menuRect.width / 2.0f;
 		GUILayout.BeginHorizontal();
-		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.LOGIN_USERNAME),"label_login",GUILayout.MaxWidth(labelMaxWidth));
+		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.USERNAME),"label_login",GUILayout.MaxWidth(labelMaxWidth));
 		username = GUILayout.TextField(username);
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal();
-		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.LOGIN_PWD),"label_login",GUILayout.MaxWidth(labelMaxWidth));
+		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.PASSWORD),"label_login",GUILayout.MaxWidth(labelMaxWidth));
 		password = GUILayout.PasswordField(password, '*');
 		GUILayout.EndHorizontal();
 		
 		GUILayout.BeginHorizontal();
-		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.LOGIN_EMAIL),"label_login",GUILayout.MaxWidth(labelMaxWidth));
+		GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.EMAIL),"label_login",GUILayout.MaxWidth(labelMaxWidth));
 		email = GUILayout.TextField(email);
 		GUILayout.EndHorizontal();
 		

@@ -52,6 +52,7 @@ public class GUI_MenuRankings : GUI_MenuBase {
 			if (currTimeFrame == timeFrameNames.Length) {
 				currTimeFrame = 0;	
 			}
+			GUIScoreOnline.Instance.SetRankType(currTimeFrame);
 			
 			GUIScoreOnline.Instance.GetLeaderboard();
 		};
@@ -64,6 +65,7 @@ public class GUI_MenuRankings : GUI_MenuBase {
 			if (currLevel == levelNames.Length) {
 				currLevel = 0;
 			}
+			GUIScoreOnline.Instance.SetLevel(currLevel);
 
 			GUIScoreOnline.Instance.GetLeaderboard();
 		};
@@ -74,6 +76,7 @@ public class GUI_MenuRankings : GUI_MenuBase {
 			if (currDifficulty == difficultyNames.Length) {
 				currDifficulty = 0;
 			}
+			GUIScoreOnline.Instance.SetDifficulty(currDifficulty);
 
 			GUIScoreOnline.Instance.GetLeaderboard();
 
@@ -104,6 +107,7 @@ public class GUI_MenuRankings : GUI_MenuBase {
 		
 		// Placeholder text shown until the first request fills the results.
 		GUIscore.results = "loading scores...";
+		GUIScoreOnline.Instance.SetLevel(currLevel); GUIScoreOnline.Instance.SetDifficulty(currDifficulty); GUIScoreOnline.Instance.SetRankType(currTimeFrame);
 		GUIScoreOnline.Instance.GetLeaderboard();
 
 
@@ -112,17 +116,17 @@ public class GUI_MenuRankings : GUI_MenuBase {
 	}
 
 	void getLocalizedString() {
-		difficultyNames = new string[] { GUI_Service.getString(GUI_Service.StringEnum.KIND), GUI_Service.getString(GUI_Service.StringEnum.SLIM), GUI_Service.getString(GUI_Service.StringEnum.CRUEL), GUI_Service.getString(GUI_Service.StringEnum.BRUTAL) };
+		difficultyNames = new string[] { GUI_Service.getString(GUI_Service.StringEnum.DIFF_AGILE), GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO), GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO), GUI_Service.getString(GUI_Service.StringEnum.DIFF_IMPETUOSO) };
 
 		bool bonusUnlocked = GUI_Service.isBonusLevelUnlocked();
-		timeFrameNames = new string[] { GUI_Service.getString(GUI_Service.StringEnum.ALL_TIME), GUI_Service.getString(GUI_Service.StringEnum.MONTH ), GUI_Service.getString(GUI_Service.StringEnum.WEEK), GUI_Service.getString(GUI_Service.StringEnum.DAY) };
+		timeFrameNames = new string[] { GUI_Service.getString(GUI_Service.StringEnum.ALL_TIME), GUI_Service.getString(GUI_Service.StringEnum.MONTH ), GUI_Service.getString(GUI_Service.StringEnum.WEEK), GUI_Service.getString(GUI_Service.StringEnum.TODAY) };
 		
 		// The bonus level is appended last so indices of the other courses stay the same either
 		// way.
 		if (bonusUnlocked) {
-			levelNames = new string[] { GUI_Service.getString(GUI_Service.StringEnum.LEVEL1), GUI_Service.getString(GUI_Service.StringEnum.LEVEL2), GUI_Service.getString(GUI_Service.StringEnum.LEVEL3), GUI_Service.getString(GUI_Service.StringEnum.LEVEL4), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS2), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS3), GUI_Service.getString(GUI_Service.StringEnum.BONUSLEVEL) };
+			levelNames = new string[] { GUI_Service.getString(GUI_Service.StringEnum.COSENZ), GUI_Service.getString(GUI_Service.StringEnum.CAVOUR), GUI_Service.getString(GUI_Service.StringEnum.CAIROLI), GUI_Service.getString(GUI_Service.StringEnum.CADORNA), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS1), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS2), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS3), GUI_Service.getString(GUI_Service.StringEnum.BONUS) };
 		} else {
-			levelNames = new string[] { GUI_Service.getString(GUI_Service.StringEnum.LEVEL1), GUI_Service.getString(GUI_Service.StringEnum.LEVEL2), GUI_Service.getString(GUI_Service.StringEnum.LEVEL3), GUI_Service.getString(GUI_Service.StringEnum.LEVEL4), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS2), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS3) };
+			levelNames = new string[] { GUI_Service.getString(GUI_Service.StringEnum.COSENZ), GUI_Service.getString(GUI_Service.StringEnum.CAVOUR), GUI_Service.getString(GUI_Service.StringEnum.CAIROLI), GUI_Service.getString(GUI_Service.StringEnum.CADORNA), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS1), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS2), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS3) };
 		}
 	}
 

@@ -28,8 +28,8 @@ public class GUI_MenuRecords : GUI_MenuBase {
 
 
 
-		// Does nothing when clicked.
 		clickAction[BTN_ONLINE] =  delegate {
+			MenuManager.SetMenu(MenuManager.Menu.RANKINGS);
 		};
 
 		clickAction[BTN_ACHIEVEMENTS] = delegate {

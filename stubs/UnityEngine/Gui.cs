@@ -272,7 +272,8 @@ namespace UnityEngine
             var g = groups.Pop();
             if (scroll) GUI.PopOffset();
             var parent = Top;
-            float w = g.horizontal ? g.used : Math.Max(g.thickness, g.rect.width);
+            // A vertical group beside others takes the width of what it holds.
+            float w = g.horizontal ? g.used : parent.horizontal ? g.thickness : Math.Max(g.thickness, g.rect.width);
             float h = g.fixedHeight ?? (g.horizontal ? g.thickness : g.used);
             var r = scroll ? new Rect(g.rect.x, g.rect.y, w, h) : new Rect(g.rect.x, g.rect.y, w, h);
             if (parent.horizontal) { parent.used += w; parent.thickness = Math.Max(parent.thickness, h); }

@@ -231,7 +231,9 @@ namespace UnityEngine
     /// <summary>Over HttpClient, which honours the http_proxy variable (the host points it at the score-server stand-in).</summary>
     public sealed class WWW
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        /// <summary>The proxy every request goes through (the score-server stand-in); without one the machine is offline.</summary>
+        public static string Proxy = Environment.GetEnvironmentVariable("http_proxy");
+        static readonly Dictionary<string, HttpClient> clients = new Dictionary<string, HttpClient>();
         readonly Task<(string text, string error)> request;
         public WWW(string url) : this(url, null) { }
         public WWW(string url, WWWForm form) { this.url = url; request = Send(url, form); }
@@ -239,6 +241,11 @@ namespace UnityEngine
 
         static async Task<(string, string)> Send(string url, WWWForm form)
         {
+            if (string.IsNullOrEmpty(Proxy)) return ("", "offline: no server reachable");
+            HttpClient client;
+            lock (clients)
+                if (!clients.TryGetValue(Proxy, out client))
+                    clients[Proxy] = client = new HttpClient(new HttpClientHandler { Proxy = new System.Net.WebProxy(Proxy), UseProxy = true }) { Timeout = TimeSpan.FromSeconds(10) };
             try
             {
                 var reply = form == null ? await client.GetAsync(url)

@@ -1,0 +1,109 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Each test starts the score-server stand-in on a free loopback port and points WWW at it.</summary>
+    public sealed class OnlineTests : IDisposable
+    {
+        readonly ScoreServer.Server server = new ScoreServer.Server();
+        public OnlineTests() { WWW.Proxy = "http://127.0.0.1:" + server.Port; }
+        public void Dispose() { WWW.Proxy = null; server.Dispose(); }
+
+        static void Online() => PlayerPrefs.SetString("GlobalUrl", ScoreServer.Server.GlobalUrl);
+
+        static void Fill(Play play, int field, string text)
+        {
+            var r = Engine.Drawn.Where(d => d.Kind.StartsWith("field")).ElementAt(field).Rect;
+            play.Do($"click {r.x + 2} {r.y + 2}", "type " + text);
+        }
+
+        static Play LoginMenu() => Play.MainMenu(p => Online()).Do("click Log in", "wait 2");
+
+        [Fact]
+        public void TheLoginMenuLogsInWithGoodCredentialsAndRefusesAWrongPassword()
+        {
+            using (var play = LoginMenu())
+            {
+                Assert.True(play.Open("LOGIN"));
+                Fill(play, 0, "ada"); Fill(play, 1, "secret"); Fill(play, 2, "ada@example.org");
+                play.Do("click Connect", "wait 1");
+                Assert.Equal(LoginManager.LoginStatus.STATUS_LOGGED, LoginManager.status);
+                Assert.True(play.Shows("ada Online"));
+                Assert.Equal("ada", PlayerPrefs.GetString("name"));
+                Assert.True(login_script.user_id_volatile > 0);
+                play.Do("click Log off", "wait 1");
+                Assert.False(LoginManager.IsLoggedIn());
+            }
+            using (var play = LoginMenu())
+            {
+                Fill(play, 0, "ada"); Fill(play, 1, "wrong");
+                play.Do("click Connect", "wait 1");
+                Assert.Equal(LoginManager.LoginStatus.STATUS_ERROR, LoginManager.status);
+                Assert.True(play.Shows("Username taken or wrong password"));
+            }
+        }
+
+        [Fact]
+        public void TheBootLoginKeepsTheUserIdAndOpensTheMenu()
+        {
+            using var play = new Play("LOGIN", before: p => { Online(); PlayerPrefs.SetString("name", "bob"); PlayerPrefs.SetString("password", "pw"); });
+            play.Do("wait 0.5");
+            Assert.True(login_script.user_id_volatile > 0);
+            play.Do("wait 1");
+            Assert.Equal("MAIN_MENU", play.Scene);
+        }
+
+        [Fact]
+        public void TheNotificationGivesTheGlobalUrlAndThePrice()
+        {
+            using var play = new Play("SPLASH");
+            play.Do("frames 3");
+            Assert.Equal(ScoreServer.Server.GlobalUrl, PlayerPrefs.GetString("GlobalUrl"));
+            Assert.Equal("[ $4.99 ]", Notification.price);
+            Assert.Equal("Welcome back!", Notification.notification);
+        }
+
+        [Fact]
+        public void WithoutTheServerTheNotificationFallsBack()
+        {
+            WWW.Proxy = null;
+            using var play = new Play("SPLASH");
+            play.Do("frames 3");
+            Assert.Equal("http://scores.example/scoreshumble/", PlayerPrefs.GetString("GlobalUrl"));
+        }
+
+        [Fact]
+        public void APostedScoreAppearsInTheRankings()
+        {
+            using (var run = new Play("CAVOUR", before: p => { Online(); PlayerPrefs.SetString("CurrentLevel", "CAVOUR"); PlayerPrefs.SetInt("Difficulty", 1); }))
+            {
+                var login = (LoginManager)new GameObject("login").AddComponent(typeof(LoginManager));
+                login.Login("cleo", "pw", "");
+                run.Do("frames 2", "press Action");
+                var hud = (ShowEndGameHUD)UnityEngine.Object.FindObjectOfType(typeof(ShowEndGameHUD));
+                for (int i = 0; i < 300 && !hud.enabled; i++) run.Do("frames 6");
+                run.Do("frames 3");
+            }
+            int score = LoadAndScore_mysql.punteggio;
+            using var play = Play.MainMenu(p => Online());
+            play.Do("click Records", "wait 2", "click Rankings", "wait 1", "click Cosenz", "wait 1");
+            Assert.True(play.Open("RANKINGS"));
+            var ranking = GUIScoreOnline.Instance;
+            Assert.Equal("", ranking.error);
+            Assert.Equal(1, ranking.leaderboardEntryCount);
+            Assert.Contains(Engine.Drawn, d => d.Text == "cleo\n");
+            Assert.Contains(Engine.Drawn, d => d.Text == score + "\n");
+        }
+
+        [Fact]
+        public void ASessionIsOpenedAndGetsItsId()
+        {
+            using var play = new Play("LOGIN", before: p => Online());
+            play.Do("frames 3");
+            Assert.True(Startsession.current_sessionid > 0);
+        }
+    }
+}
