@@ -33,11 +33,14 @@ namespace Host
                 case "LOGO": Logo(); break;
                 case "FINAL_SCORE": FinalScore(); break;
                 case "LOGIN": Login(); break;
+                case "FANTASTIC_ATTRACT": Attract(); break;
                 case "SCORES": Scores(); break;
                 case "MENU_MOBILE": Menus(); break;
                 case "LOADING": Add<LoadCurrentLevel>(Make("Loading")); break;
                 case "COSENZ": case "CAVOUR": case "CAIROLI": case "CADORNA": case "CARDUCCI": case "BANDENERE": case "MOSCOVA": case "BONUS":
-                case "ENDLESS1": case "ENDLESS2": case "ENDLESS3": Level(!scene.StartsWith("ENDLESS")); break;
+                case "2PLAYER": case "2PLAYER2": case "2PLAYER3": case "2PLAYER4":
+                    if (Versus) Race(); else Level(true); break;
+                case "ENDLESS1": case "ENDLESS2": case "ENDLESS3": Level(false); break;
                 case "TUTORIAL": Level(false, tutorial: true); break;
             }
         }

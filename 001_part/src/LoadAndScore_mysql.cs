@@ -84,6 +84,8 @@ public class LoadAndScore_mysql : MonoBehaviour
 		{
 			case "BANDENERE": return "BandeNere";
 			case "BONUS": return "Memorie";
+			case "2PLAYER": return "-2player1";
+			case "2PLAYER2": case "2PLAYER3": case "2PLAYER4": return "-2player" + level.Substring(7);
 			default: return level.Substring(0, 1) + level.Substring(1).ToLower();
 		}
 	}

@@ -51,7 +51,7 @@ public class GUI_VersusFantastic : GUI_MenuBase {
 		PlayerPrefs.DeleteKey("randomLevels");
 		
 		backAction = ()=>{ 
-			MenuManager.SetMenu(MenuManager.Menu.FULL) ;};
+			MenuManager.SetMenu(MenuManager.Menu.MAIN) ;};
 		playerCounter = new float[PLAYER_NUM];
 		playerState = new PlayerState[PLAYER_NUM];
 		playerState[0] = PlayerState.INACTIVE;
@@ -75,10 +75,10 @@ public class GUI_VersusFantastic : GUI_MenuBase {
 
 		takenColors = new List<int>();
 		playerLabel = new string[] {
-			GUI_Service.getString(GUI_Service.StringEnum.SELECT_PLAYER_1),
-			GUI_Service.getString(GUI_Service.StringEnum.SELECT_PLAYER_2),
-			GUI_Service.getString(GUI_Service.StringEnum.SELECT_PLAYER_3),
-			GUI_Service.getString(GUI_Service.StringEnum.SELECT_PLAYER_4)
+			GUI_Service.getString(GUI_Service.StringEnum.P1),
+			GUI_Service.getString(GUI_Service.StringEnum.P2),
+			GUI_Service.getString(GUI_Service.StringEnum.P3),
+			GUI_Service.getString(GUI_Service.StringEnum.P4)
 			};
 
 		for(int i = 0; i < BTN_NUM; i++) {
@@ -316,13 +316,13 @@ public class GUI_VersusFantastic : GUI_MenuBase {
 		// The count includes ready players, so a lone joined player is told that readying starts a
 		// single player game.
 		if (playersActive + playersReady == 1) {
-				label = GUI_Service.getString(GUI_Service.StringEnum.SELECT_READY) + " (1 player)";
+				label = GUI_Service.getString(GUI_Service.StringEnum.HOLD_O) + " (1 player)";
 			} else {
-				label = GUI_Service.getString(GUI_Service.StringEnum.SELECT_READY);
+				label = GUI_Service.getString(GUI_Service.StringEnum.HOLD_O);
 				stateColumn = 2;
 			}
 		} else if (playerState[playerNum] == PlayerState.READY) {
-			label = GUI_Service.getString(GUI_Service.StringEnum.SELECT_READY_ON);
+			label = GUI_Service.getString(GUI_Service.StringEnum.READY);
 		}
 
 

@@ -123,6 +123,8 @@ namespace UnityEngine
             foreach (var c in Colliders().Where(c => !c.isTrigger && (layerMask & (1 << c.gameObject.layer)) != 0))
             {
                 var (min, max) = c.Bounds;
+                // A ray that starts inside a box does not hit it.
+                if (origin.x > min.x && origin.x < max.x && origin.y > min.y && origin.y < max.y && origin.z > min.z && origin.z < max.z) continue;
                 float t0 = 0, t1 = best;
                 bool miss = false;
                 for (int i = 0; i < 3 && !miss; i++)
