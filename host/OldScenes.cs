@@ -105,3 +105,16 @@ namespace Host
         }
     }
 }
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        /// <summary>OUYA: the console's store check and controller reading.</summary>
+        static void Ouya()
+        {
+            Add<OuyaGetInfo>(Make("OuyaGetInfo"));
+            Add<InputHandlerPattern>(Make("InputHandlerPattern"));
+        }
+    }
+}

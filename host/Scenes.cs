@@ -14,7 +14,7 @@ namespace Host
         public static readonly List<string> BuildList = new List<string> {
             "SPLASH", "CAVOUR", "CAIROLI", "CADORNA", "ENDLESS1", "BONUS", "COSENZ",
             "MENU_MOBILE", "LOADING", "CARDUCCI", "BANDENERE", "MOSCOVA", "ENDLESS2", "ENDLESS3",
-            "2PLAYER", "2PLAYER2", "2PLAYER3", "2PLAYER4", "TUTORIAL", "FANTASTIC_ATTRACT", "MAIN_MENU", "LOGIN", "LOGO", "FINAL_SCORE", "SCORES" };
+            "2PLAYER", "2PLAYER2", "2PLAYER3", "2PLAYER4", "TUTORIAL", "FANTASTIC_ATTRACT", "MAIN_MENU", "LOGIN", "LOGO", "FINAL_SCORE", "SCORES", "OUYA" };
 
         public static bool Mobile;
         static GUISkin skin;
@@ -34,6 +34,7 @@ namespace Host
                 case "FINAL_SCORE": FinalScore(); break;
                 case "LOGIN": Login(); break;
                 case "FANTASTIC_ATTRACT": Attract(); break;
+                case "OUYA": Ouya(); break;
                 case "SCORES": Scores(); break;
                 case "MENU_MOBILE": Menus(); break;
                 case "LOADING": Add<LoadCurrentLevel>(Make("Loading")); break;

@@ -7,7 +7,7 @@ using ManagedSteam;
 using MMSteamworks;
 using UnityEngine;
 
-namespace Steamworks { }
+namespace Steamworks { internal static class Named { } }
 
 namespace ManagedSteam
 {
