@@ -80,23 +80,23 @@ public class Mobile_MainMenu : GUI_MenuBase
 					PlayerPrefs.SetString ("CurrentLevel", "TUTORIAL");
 					Fade.FadeOut("LOADING");
 				}else{
-					ChangeMenu(MenuManager.Menu.Difficulty);
+					ChangeMenu(MenuManager.Menu.PLAY);
 				}
 			},
 			delegate{ 
-				ChangeMenu(MenuManager.Menu.Endless);
+				ChangeMenu(MenuManager.Menu.ENDLESS);
 			},
 			delegate{ 
-				ChangeMenu(MenuManager.Menu.TwoPlayersDifficulty);
+				ChangeMenu(MenuManager.Menu.MULTI);
 			},
 			delegate{
-				ChangeMenu(MenuManager.Menu.Options);
+				ChangeMenu(MenuManager.Menu.OPTIONS);
 			},
 			delegate{ 
-				ChangeMenu(MenuManager.Menu.Help);
+				ChangeMenu(MenuManager.Menu.HELP);
 			},
 			delegate{
-				ChangeMenu(MenuManager.Menu.Records);
+				ChangeMenu(MenuManager.Menu.RECORDS);
 			}};
 
 		getLocalizedString ();
@@ -113,15 +113,15 @@ public class Mobile_MainMenu : GUI_MenuBase
 	}
 
 	private void getLocalizedString(){
-		title = GUI_Service.getString (GUI_Service.StringEnum.TITLE);
+		title = GUI_Service.getString (GUI_Service.StringEnum.MAIN_MENU);
 		// Index 4 is a fixed "?" rather than a localized string, so the help button reads the same
 		// in every language.
-		buttonLabels = new string[6]{GUI_Service.getString(GUI_Service.StringEnum.BTN_SINGLE),
-			GUI_Service.getString(GUI_Service.StringEnum.BTN_ENDLESS),
-			GUI_Service.getString(GUI_Service.StringEnum.BTN_2PL),
-			GUI_Service.getString(GUI_Service.StringEnum.BTN_OPTIONS),
+		buttonLabels = new string[6]{GUI_Service.getString(GUI_Service.StringEnum.PLAY),
+			GUI_Service.getString(GUI_Service.StringEnum.ENDLESS),
+			GUI_Service.getString(GUI_Service.StringEnum.TWO_PLAYER),
+			GUI_Service.getString(GUI_Service.StringEnum.OPTIONS),
 			"?",
-			GUI_Service.getString(GUI_Service.StringEnum.BTN_RECORDS)};
+			GUI_Service.getString(GUI_Service.StringEnum.RECORDS)};
 	}
 	
 	void OnGUI () 
@@ -160,7 +160,7 @@ public class Mobile_MainMenu : GUI_MenuBase
 
 		GUILayoutOption width;
 		if (d_landscape) {
-			GUILayout.Box (GUI_Service.getString(GUI_Service.StringEnum.PLANET_IMAGE), "box4", GUILayout.MaxWidth(tthewidth),  GUILayout.MaxHeight(heightCeil));
+			GUILayout.Box (GUI_Service.getString(GUI_Service.StringEnum.INSTRUCTIONS_MOBILE), "box4", GUILayout.MaxWidth(tthewidth),  GUILayout.MaxHeight(heightCeil));
 			width = GUILayout.MaxWidth (buttonWidth);
 		} else {
 			width = GUILayout.MaxWidth (buttonLargeWidth);
@@ -207,7 +207,7 @@ public class Mobile_MainMenu : GUI_MenuBase
 		// buttonRect[4] stays empty.
 		if (GUILayout.Button(buttonLabels[4], "help")) {
 			MenuManager.PlayButtonDown();
-			ChangeMenu(MenuManager.Menu.Help);
+			ChangeMenu(MenuManager.Menu.HELP);
 		}
 		GUILayout.FlexibleSpace();
 		if (GUILayout.Button(buttonLabels[5], "bottom_right")) {

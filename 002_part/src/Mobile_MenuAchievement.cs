@@ -17,14 +17,14 @@ public class Mobile_MenuAchievement : GUI_MenuBase
 
 	void Start()
 	{
-		backAction = delegate{ChangeMenu(MenuManager.Menu.Records);};
+		backAction = delegate{ChangeMenu(MenuManager.Menu.RECORDS);};
 		
 		buttonRect = new Rect[BTN_NUM];
 		selectTextureWidht = new float[BTN_NUM];
 		
 		clickAction = new Action[]{
 			delegate{	
-				ChangeMenu(MenuManager.Menu.Records);
+				ChangeMenu(MenuManager.Menu.RECORDS);
 			}};
 		
 		// The count of 20 trophies is tied to CheckAchievements.unlocked, achTextures and the
@@ -75,9 +75,9 @@ public class Mobile_MenuAchievement : GUI_MenuBase
 	}
 	
 	private void getLocalizedString(){
-		title = GUI_Service.getString (GUI_Service.StringEnum.ACHIEVEMENTS);
+		title = GUI_Service.getString (GUI_Service.StringEnum.CHECK_ACHIEVEMENTS);
 		buttonLabels = new string[1]{
-			GUI_Service.getString(GUI_Service.StringEnum.BTN_BACK)};
+			GUI_Service.getString(GUI_Service.StringEnum.BACK)};
 	}
 	
 	void OnGUI()
@@ -116,12 +116,12 @@ public class Mobile_MenuAchievement : GUI_MenuBase
 			
 			GUILayout.BeginHorizontal ();
 				
-			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_FRANTIC_TITLE + i),
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_UNSPOKENRUNNER + i),
 				currAchTextures[i]), "trophynames", GUILayout.MaxWidth (mywidth));
 			// The loop draws trophies i and i+1 on one row, so it advances by two each time; an
 			// odd count would index past the end.
 			i += 1;
-			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT_FRANTIC_TITLE + i),
+			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_UNSPOKENRUNNER + i),
 				currAchTextures[i]), "trophynames", GUILayout.MaxWidth (mywidth));
 
 			GUILayout.EndHorizontal ();

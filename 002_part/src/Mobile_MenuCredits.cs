@@ -32,7 +32,7 @@ public class Mobile_MenuCredits : GUI_MenuBase {
 	protected float bottomSpace;
 	
 	void Start () {
-		backAction = delegate{ChangeMenu(MenuManager.Menu.Main);};
+		backAction = delegate{ChangeMenu(MenuManager.Menu.MAIN);};
 		selectTextureWidht = new float[BTN_NUM];
 		buttonRect = new Rect[BTN_NUM];
 		
@@ -42,7 +42,7 @@ public class Mobile_MenuCredits : GUI_MenuBase {
 		
 		clickAction = new Action[]{
 			delegate{	
-				ChangeMenu(MenuManager.Menu.Main);
+				ChangeMenu(MenuManager.Menu.MAIN);
 			}};
 		
 		scrollViewVector = new Vector2(0f, SCROLL_RANGE);
@@ -201,7 +201,7 @@ public class Mobile_MenuCredits : GUI_MenuBase {
 		GUILayout.BeginHorizontal();
 
 		GUILayout.FlexibleSpace();
-		if (GUILayout.Button(GUI_Service.getString(GUI_Service.StringEnum.BTN_BACK), "bottom_right"))
+		if (GUILayout.Button(GUI_Service.getString(GUI_Service.StringEnum.BACK), "bottom_right"))
 		{
 			onClick(0);
 		}

@@ -47,7 +47,7 @@ public class Mobile_MenuEndless : GUI_MenuBase {
 		PAGE_NUM = 1;
 		
 		backAction = delegate() {
-			ChangeMenu(MenuManager.Menu.MENU_MAIN);
+			ChangeMenu(MenuManager.Menu.MAIN);
 		};
 		
 		// The single-player choice is copied into the shared "Difficulty" key so the loaded stage
@@ -104,7 +104,7 @@ public class Mobile_MenuEndless : GUI_MenuBase {
 			PlayerPrefs.SetInt("Difficulty", currentDifficulty);
 		};
 		clickAction[BTN_BACK] = delegate() {
-			ChangeMenu(MenuManager.Menu.MENU_MAIN);
+			ChangeMenu(MenuManager.Menu.MAIN);
 		};
 
 		// Rows are difficulties 1..4 and columns stages 1..3, so scoreMatrix[d][s] reads
@@ -135,23 +135,23 @@ public class Mobile_MenuEndless : GUI_MenuBase {
 	}
 
 	private void getLocalizedString () {
-		title = GUI_Service.getString(GUI_Service.StringEnum.MENU_SINGLE);
+		title = GUI_Service.getString(GUI_Service.StringEnum.ENDLESS);
 		
-		difficultyNames = new string[]{GUI_Service.getString(GUI_Service.StringEnum.DIFF_EASY),
-			GUI_Service.getString(GUI_Service.StringEnum.DIFF_MEDIUM),
+		difficultyNames = new string[]{GUI_Service.getString(GUI_Service.StringEnum.DIFF_AGILE),
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO),
 				GUI_Service.getString(GUI_Service.StringEnum.DIFF_HARD),
-				GUI_Service.getString(GUI_Service.StringEnum.DIFF_HELL)};
+				GUI_Service.getString(GUI_Service.StringEnum.DIFF_IMPETUOSO)};
 
 		// Unlocks depend on difficulty, yet this list and the labels are only rebuilt here, not
 		// when the difficulty button is pressed.
 		unlockedLevels = GUI_Service.getUnlockedLevels(currentDifficulty);
 
-		string labelLocked = GUI_Service.getString(GUI_Service.StringEnum.ENDLESS_LOCKED);
+		string labelLocked = GUI_Service.getString(GUI_Service.StringEnum.QUESTION_MARKS);
 		buttonLabels = new string[]{
-			(unlockedLevels.Contains("ENDLESS1") ? GUI_Service.getString(GUI_Service.StringEnum.MENU_ENDLESS1) : labelLocked),
-			(unlockedLevels.Contains("ENDLESS2") ? GUI_Service.getString(GUI_Service.StringEnum.MENU_ENDLESS2) : labelLocked),
-			(unlockedLevels.Contains("ENDLESS3") ? GUI_Service.getString(GUI_Service.StringEnum.MENU_ENDLESS3) : labelLocked),
-			GUI_Service.getString(GUI_Service.StringEnum.SINGLE_DIFFICULTY),
+			(unlockedLevels.Contains("ENDLESS1") ? GUI_Service.getString(GUI_Service.StringEnum.ENDLESS1) : labelLocked),
+			(unlockedLevels.Contains("ENDLESS2") ? GUI_Service.getString(GUI_Service.StringEnum.ENDLESS2) : labelLocked),
+			(unlockedLevels.Contains("ENDLESS3") ? GUI_Service.getString(GUI_Service.StringEnum.ENDLESS3) : labelLocked),
+			GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY),
 			GUI_Service.getString(GUI_Service.StringEnum.BACK)
 
 		};

@@ -20,7 +20,7 @@ public class Mobile_MenuHelp : GUI_MenuBase {
 	void Start() {
 		
 		backAction = delegate() {
-			ChangeMenu(MenuManager.Menu.MENU_MAIN);
+			ChangeMenu(MenuManager.Menu.MAIN);
 		};
 		
 		buttonRect = new Rect[BTN_NUM];
@@ -39,10 +39,10 @@ public class Mobile_MenuHelp : GUI_MenuBase {
 		clickAction[BTN_RATE] = delegate() {
 		};
 		clickAction[BTN_CREDITS] = delegate() {
-			ChangeMenu(MenuManager.Menu.MENU_CREDITS);
+			ChangeMenu(MenuManager.Menu.CREDITS);
 		};
 		clickAction[BTN_BACK] = delegate() {
-			ChangeMenu(MenuManager.Menu.MENU_MAIN);
+			ChangeMenu(MenuManager.Menu.MAIN);
 		};
 		
 		getLocalizedString ();
@@ -54,10 +54,10 @@ public class Mobile_MenuHelp : GUI_MenuBase {
 	}
 
 	private void getLocalizedString () {
-		title = GUI_Service.getString(GUI_Service.StringEnum.MENU_HELP);
+		title = GUI_Service.getString(GUI_Service.StringEnum.INFO);
 
 		buttonLabels = new string[]{GUI_Service.getString (GUI_Service.StringEnum.CONTROLS),
-			GUI_Service.getString (GUI_Service.StringEnum.RATING),
+			GUI_Service.getString (GUI_Service.StringEnum.RATE),
 			GUI_Service.getString (GUI_Service.StringEnum.CREDITS),
 			GUI_Service.getString (GUI_Service.StringEnum.BACK) };
 	}

@@ -36,7 +36,7 @@ public class Mobile_MenuMulti : GUI_MenuBase {
 		currentPage = 0;
 		
 		backAction = delegate() {
-			ChangeMenu(MenuManager.Menu.MENU_MAIN);
+			ChangeMenu(MenuManager.Menu.MAIN);
 		};
 		
 		buttonRect = new Rect[BTN_NUM];
@@ -83,11 +83,11 @@ public class Mobile_MenuMulti : GUI_MenuBase {
 			PlayerPrefs.SetInt("MultiDifficulty", currentDifficulty);
 			PlayerPrefs.SetInt("Difficulty", currentDifficulty);
 			PlayerPrefs.SetInt("MultiVictories", victoryPrefs[currentVictories]);
-			ChangeMenu(MenuManager.Menu.MENU_LOBBY);
+			ChangeMenu(MenuManager.Menu.VERSUS);
 		};
 		
 		clickAction[BTN_BACK] = delegate() {
-			ChangeMenu(MenuManager.Menu.MENU_MAIN);
+			ChangeMenu(MenuManager.Menu.MAIN);
 		};
 	}
 
@@ -103,16 +103,16 @@ public class Mobile_MenuMulti : GUI_MenuBase {
 		if(bonusLevelUnlocked){
 			// With the bonus unlocked a tenth entry is added; if it is later locked, a stored
 			// currentLevel of 9 would exceed the shorter list.
-			levelNames = new string[]{GUI_Service.getString(GUI_Service.StringEnum.LEVEL_ALL),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_RANDOM),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_COSENZ),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_CAVOUR),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_CAIROLI),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_CADORNA),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_CARDUCCI),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_BANDIERE),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_MOSCOVA),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_ENDLESS)};
+			levelNames = new string[]{GUI_Service.getString(GUI_Service.StringEnum.ALL),
+				GUI_Service.getString(GUI_Service.StringEnum.RANDOM),
+				GUI_Service.getString(GUI_Service.StringEnum.COSENZ),
+				GUI_Service.getString(GUI_Service.StringEnum.CAVOUR),
+				GUI_Service.getString(GUI_Service.StringEnum.CAIROLI),
+				GUI_Service.getString(GUI_Service.StringEnum.CADORNA),
+				GUI_Service.getString(GUI_Service.StringEnum.CARDUCCI),
+				GUI_Service.getString(GUI_Service.StringEnum.BANDENERE),
+				GUI_Service.getString(GUI_Service.StringEnum.MOSCOVA),
+				GUI_Service.getString(GUI_Service.StringEnum.ENDLESS)};
 
 			levelPrefs = new string[]{"ALL", 
 				"RANDOM", 
@@ -125,15 +125,15 @@ public class Mobile_MenuMulti : GUI_MenuBase {
 				"MOSCOVA",
 				"BONUS"};
 		}else{
-			levelNames = new string[]{GUI_Service.getString(GUI_Service.StringEnum.LEVEL_ALL),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_RANDOM),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_COSENZ),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_CAVOUR),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_CAIROLI),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_CADORNA),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_CARDUCCI),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_BANDIERE),
-				GUI_Service.getString(GUI_Service.StringEnum.LEVEL_MOSCOVA)};
+			levelNames = new string[]{GUI_Service.getString(GUI_Service.StringEnum.ALL),
+				GUI_Service.getString(GUI_Service.StringEnum.RANDOM),
+				GUI_Service.getString(GUI_Service.StringEnum.COSENZ),
+				GUI_Service.getString(GUI_Service.StringEnum.CAVOUR),
+				GUI_Service.getString(GUI_Service.StringEnum.CAIROLI),
+				GUI_Service.getString(GUI_Service.StringEnum.CADORNA),
+				GUI_Service.getString(GUI_Service.StringEnum.CARDUCCI),
+				GUI_Service.getString(GUI_Service.StringEnum.BANDENERE),
+				GUI_Service.getString(GUI_Service.StringEnum.MOSCOVA)};
 
 			levelPrefs = new string[]{"ALL", 
 				"RANDOM", 
@@ -148,33 +148,33 @@ public class Mobile_MenuMulti : GUI_MenuBase {
 
 
 		// difficoltà 
-		difficultyNames = new string[]{GUI_Service.getString(GUI_Service.StringEnum.DIFF_EASY),
-			GUI_Service.getString(GUI_Service.StringEnum.DIFF_MEDIUM),
+		difficultyNames = new string[]{GUI_Service.getString(GUI_Service.StringEnum.DIFF_AGILE),
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO),
 			GUI_Service.getString(GUI_Service.StringEnum.DIFF_HARD),
-			GUI_Service.getString(GUI_Service.StringEnum.DIFF_HELL)};
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_IMPETUOSO)};
 
 
 		// vittorie
-		victoryNames = new string[]{GUI_Service.getString(GUI_Service.StringEnum.VICTORIES_1),
-			GUI_Service.getString(GUI_Service.StringEnum.VICTORIES_2),
-			GUI_Service.getString(GUI_Service.StringEnum.VICTORIES_3),
-			GUI_Service.getString(GUI_Service.StringEnum.VICTORIES_4),
-			GUI_Service.getString(GUI_Service.StringEnum.VICTORIES_5),
-			GUI_Service.getString(GUI_Service.StringEnum.VICTORIES_6),
-			GUI_Service.getString(GUI_Service.StringEnum.VICTORIES_7),
-			GUI_Service.getString(GUI_Service.StringEnum.VICTORIES_8)};
+		victoryNames = new string[]{GUI_Service.getString(GUI_Service.StringEnum.ONE),
+			GUI_Service.getString(GUI_Service.StringEnum.TWO),
+			GUI_Service.getString(GUI_Service.StringEnum.THREE),
+			GUI_Service.getString(GUI_Service.StringEnum.FOUR),
+			GUI_Service.getString(GUI_Service.StringEnum.FIVE),
+			GUI_Service.getString(GUI_Service.StringEnum.SIX),
+			GUI_Service.getString(GUI_Service.StringEnum.SEVEN),
+			GUI_Service.getString(GUI_Service.StringEnum.EIGHT)};
 
 		// Index i stores i+1 wins, matching victoryNames.
 		victoryPrefs = new int[]{1, 2, 3, 4, 5, 6, 7, 8};
 
 		// labels
 		buttonLabels = new string[]{GUI_Service.getString(GUI_Service.StringEnum.LEVEL), 
-			GUI_Service.getString(GUI_Service.StringEnum.SINGLE_DIFFICULTY),
+			GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY),
 			GUI_Service.getString(GUI_Service.StringEnum.VICTORIES),
-			GUI_Service.getString(GUI_Service.StringEnum.CONFIRM),
+			GUI_Service.getString(GUI_Service.StringEnum.START),
 			GUI_Service.getString(GUI_Service.StringEnum.BACK)};
 
-		title = GUI_Service.getString(GUI_Service.StringEnum.MENU_MULTI);
+		title = GUI_Service.getString(GUI_Service.StringEnum.MULTIPLAYER);
 	}
 	
 	void StartVersus() {

@@ -35,33 +35,33 @@ public class Mobile_MenuOptions : GUI_MenuBase {
 	private void getLocalizedString ()
 	{
 		languageNames = new string[] {
-						GUI_Service.getString (GUI_Service.StringEnum.Lang_English), 
-						GUI_Service.getString (GUI_Service.StringEnum.Lang_Italian),
-						GUI_Service.getString (GUI_Service.StringEnum.Lang_Spanish),
-						GUI_Service.getString (GUI_Service.StringEnum.Lang_French),
-						GUI_Service.getString (GUI_Service.StringEnum.Lang_German),
-						GUI_Service.getString (GUI_Service.StringEnum.Lang_Korean),
-						GUI_Service.getString (GUI_Service.StringEnum.Lang_Chinese),
-						GUI_Service.getString (GUI_Service.StringEnum.Lang_Russian),
-						GUI_Service.getString (GUI_Service.StringEnum.Lang_Japanese),
-						GUI_Service.getString (GUI_Service.StringEnum.Lang_Portuguese)};
+						GUI_Service.getString (GUI_Service.StringEnum.LANG_ENGLISH), 
+						GUI_Service.getString (GUI_Service.StringEnum.LANG_ITALIAN),
+						GUI_Service.getString (GUI_Service.StringEnum.LANG_SPANISH),
+						GUI_Service.getString (GUI_Service.StringEnum.LANG_FRENCH),
+						GUI_Service.getString (GUI_Service.StringEnum.LANG_GERMAN),
+						GUI_Service.getString (GUI_Service.StringEnum.LANG_KOREAN),
+						GUI_Service.getString (GUI_Service.StringEnum.LANG_CHINESE),
+						GUI_Service.getString (GUI_Service.StringEnum.LANG_RUSSIAN),
+						GUI_Service.getString (GUI_Service.StringEnum.LANG_JAPANESE),
+						GUI_Service.getString (GUI_Service.StringEnum.LANG_PORTUGUESE)};
 		resolutionNames = new string[] 
 						{
-						GUI_Service.getString (GUI_Service.StringEnum.High_Resolution),
-						GUI_Service.getString (GUI_Service.StringEnum.Low_Resolution) };
+						GUI_Service.getString (GUI_Service.StringEnum.HIGH_RESOLUTION),
+						GUI_Service.getString (GUI_Service.StringEnum.LOW_RESOLUTION) };
 		onOff = new string[] 
 						{
 						GUI_Service.getString (GUI_Service.StringEnum.ON),
 						GUI_Service.getString (GUI_Service.StringEnum.OFF) };
 		buttonLabels = new string[] {
-        		GUI_Service.getString (GUI_Service.StringEnum.Music),
-        		GUI_Service.getString (GUI_Service.StringEnum.SoundFx),
-        		GUI_Service.getString (GUI_Service.StringEnum.Language),
-				GUI_Service.getString (GUI_Service.StringEnum.Replay),
-        		GUI_Service.getString (GUI_Service.StringEnum.Resolution),
-				GUI_Service.getString (GUI_Service.StringEnum.Back),
+        		GUI_Service.getString (GUI_Service.StringEnum.MUSIC),
+        		GUI_Service.getString (GUI_Service.StringEnum.SFX),
+        		GUI_Service.getString (GUI_Service.StringEnum.LANGUAGE),
+				GUI_Service.getString (GUI_Service.StringEnum.REPLAYS),
+        		GUI_Service.getString (GUI_Service.StringEnum.RESOLUTION),
+				GUI_Service.getString (GUI_Service.StringEnum.BACK),
 	    };
-		base.title = GUI_Service.getString (GUI_Service.StringEnum.Options);
+		base.title = GUI_Service.getString (GUI_Service.StringEnum.OPTIONS);
 	}
 	private void Awake ()
 	{
@@ -73,7 +73,7 @@ public class Mobile_MenuOptions : GUI_MenuBase {
 	private void Start ()
 	{
 		backAction = delegate() {
-			this.ChangeMenu(MenuManager.Menu.Main);
+			this.ChangeMenu(MenuManager.Menu.MAIN);
 		};
 		getLocalizedString ();
 		int i;
@@ -178,7 +178,7 @@ public class Mobile_MenuOptions : GUI_MenuBase {
 			}
 		};
 		this.clickAction[BTN_BACK] = delegate() {
-			this.ChangeMenu(MenuManager.Menu.Main);
+			this.ChangeMenu(MenuManager.Menu.MAIN);
 		};
 	}
 

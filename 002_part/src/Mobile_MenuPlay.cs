@@ -65,7 +65,7 @@ public class Mobile_MenuPlay : GUI_MenuBase {
 
 	// Use this for initialization
 	void Start () {
-		backAction = () => {ChangeMenu(MenuManager.Menu.Start);};
+		backAction = () => {ChangeMenu(MenuManager.Menu.MAIN);};
 		// A missing key reads as 0, the first difficulty. The value is copied to "Difficulty",
 		// which is the key the chosen level reads.
 		currentDifficulty = PlayerPrefs.GetInt ("SingleDifficulty");
@@ -139,7 +139,7 @@ public class Mobile_MenuPlay : GUI_MenuBase {
 		};
 
 		clickAction [BTN_BACK] = () => {
-			ChangeMenu(MenuManager.Menu.Start);
+			ChangeMenu(MenuManager.Menu.MAIN);
 		};
 
 		clickAction[BTN_BANDENERE] = () => {
@@ -402,9 +402,9 @@ public class Mobile_MenuPlay : GUI_MenuBase {
 	/// </summary>
 	private void getLocalizedString(){
 
-		title = GUI_Service.getString(GUI_Service.StringEnum.TITLE_PLAY);
+		title = GUI_Service.getString(GUI_Service.StringEnum.PLAY);
 		
-		string lock_string = GUI_Service.getString (GUI_Service.StringEnum.LOCKED_LEVEL);
+		string lock_string = GUI_Service.getString (GUI_Service.StringEnum.QUESTION_MARKS);
 
 		unlockedLevels = GUI_Service.getUnlockedLevels (currentDifficulty);
 
@@ -423,10 +423,10 @@ public class Mobile_MenuPlay : GUI_MenuBase {
 
 		// Must stay in difficulty order, since currentDifficulty indexes this array and its length
 		// sets the wrap point.
-		difficultyNames = new string[]{GUI_Service.getString(GUI_Service.StringEnum.EASY), 
-									   GUI_Service.getString(GUI_Service.StringEnum.NORMAL), 
-									   GUI_Service.getString(GUI_Service.StringEnum.HARD), 
-									   GUI_Service.getString(GUI_Service.StringEnum.INSANE)};
+		difficultyNames = new string[]{GUI_Service.getString(GUI_Service.StringEnum.DIFF_AGILE), 
+									   GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO), 
+									   GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO), 
+									   GUI_Service.getString(GUI_Service.StringEnum.DIFF_IMPETUOSO)};
 	}
 	
 	void OnGUI(){

@@ -36,7 +36,7 @@ public class Mobile_MenuRankings : GUI_MenuBase
 	{
 		backAction = new Action(delegate()
 		{
-			ChangeMenu(MenuManager.Menu.MenuRecords);
+			ChangeMenu(MenuManager.Menu.RECORDS);
 		});
 		
 		// All three per-button arrays are sized by Button.NUM, so a new button goes before NUM in
@@ -76,10 +76,10 @@ public class Mobile_MenuRankings : GUI_MenuBase
 		
 		clickAction[(int)Button.BACK] = new Action(delegate()
 		{
-			ChangeMenu(MenuManager.Menu.MenuRecords);
+			ChangeMenu(MenuManager.Menu.RECORDS);
 		});
 		clickAction[(int) Button.LOGIN] = new Action(delegate() {
-			ChangeMenu(MenuManager.Menu.FacebookLoginMenu);
+			ChangeMenu(MenuManager.Menu.LOGIN);
 		});
 		
 		prevPageAction = new Action(delegate()
@@ -103,11 +103,11 @@ public class Mobile_MenuRankings : GUI_MenuBase
 		// Order must match the Button enum, because labels are looked up by (int)Button. The LOGIN
 		// slot is empty and never drawn.
 		buttonLabels = new string[] {"level","difficulty","ranktype", GUI_Service.getString(GUI_Service.StringEnum.BACK), ""};
-		difficultyNames= new string[]{ GUI_Service.getString(GUI_Service.StringEnum.EXPLORER), GUI_Service.getString(GUI_Service.StringEnum.ALPIN_50), GUI_Service.getString(GUI_Service.StringEnum.BERSAGLIERE), GUI_Service.getString(GUI_Service.StringEnum.BERSAGLIERE_PLUS) };
-		rankTypeNames = new string[] { GUI_Service.getString(GUI_Service.StringEnum.GLOBAL), GUI_Service.getString(GUI_Service.StringEnum.FRIENDS), GUI_Service.getString(GUI_Service.StringEnum.WORLD) };
+		difficultyNames= new string[]{ GUI_Service.getString(GUI_Service.StringEnum.DIFF_AGILE), GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO), GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO), GUI_Service.getString(GUI_Service.StringEnum.DIFF_IMPETUOSO) };
+		rankTypeNames = new string[] { GUI_Service.getString(GUI_Service.StringEnum.OVERALL), GUI_Service.getString(GUI_Service.StringEnum.FRIENDS), GUI_Service.getString(GUI_Service.StringEnum.ALL_TIME) };
 		
-		levelNames = new string[] {  GUI_Service.getString(GUI_Service.StringEnum.MAZOT), GUI_Service.getString(GUI_Service.StringEnum.CANTONE), GUI_Service.getString(GUI_Service.StringEnum.FIORUCCI), GUI_Service.getString(GUI_Service.StringEnum.COSENZ), GUI_Service.getString(GUI_Service.StringEnum.CAVOUR), GUI_Service.getString(GUI_Service.StringEnum.CADORNA), GUI_Service.getString(GUI_Service.StringEnum.CAIROLI), GUI_Service.getString (GUI_Service.StringEnum.CARDUCCI), GUI_Service.getString(GUI_Service.StringEnum.BANDE_NERE), GUI_Service.getString(GUI_Service.StringEnum.MOSCOVA), GUI_Service.getString(GUI_Service.StringEnum.MARGHERITA)};
-		title = GUI_Service.getString(GUI_Service.StringEnum.RANKING);
+		levelNames = new string[] {  GUI_Service.getString(GUI_Service.StringEnum.ENDLESS1), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS2), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS3), GUI_Service.getString(GUI_Service.StringEnum.COSENZ), GUI_Service.getString(GUI_Service.StringEnum.CAVOUR), GUI_Service.getString(GUI_Service.StringEnum.CADORNA), GUI_Service.getString(GUI_Service.StringEnum.CAIROLI), GUI_Service.getString (GUI_Service.StringEnum.CARDUCCI), GUI_Service.getString(GUI_Service.StringEnum.BANDENERE), GUI_Service.getString(GUI_Service.StringEnum.MOSCOVA), GUI_Service.getString(GUI_Service.StringEnum.BONUS)};
+		title = GUI_Service.getString(GUI_Service.StringEnum.RANKINGS);
 	}
 	void OnEnable() {
 		getLocalizedString();

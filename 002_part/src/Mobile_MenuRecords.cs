@@ -42,7 +42,7 @@ public class Mobile_MenuRecords : GUI_MenuBase
 	{
 		backAction = new Action(delegate()
 		{
-			ChangeMenu(MenuManager.Menu.MainMenu);
+			ChangeMenu(MenuManager.Menu.MAIN);
 		});
 		
 		buttonRect = new Rect[(int)Button.NUM];
@@ -67,7 +67,7 @@ public class Mobile_MenuRecords : GUI_MenuBase
 		
 		clickAction[(int)Button.ONLINE] = new Action(delegate()
 		{
-			ChangeMenu(MenuManager.Menu.MenuRankings);
+			ChangeMenu(MenuManager.Menu.RANKINGS);
 		});
 		
 		clickAction[(int)Button.ACHIEVEMENTS] = new Action(delegate()
@@ -77,12 +77,12 @@ public class Mobile_MenuRecords : GUI_MenuBase
 		
 		clickAction[(int)Button.STATS] = new Action(delegate()
 		{
-			ChangeMenu(MenuManager.Menu.Stats);
+			ChangeMenu(MenuManager.Menu.STATS);
 		});
 		
 		clickAction[(int)Button.BACK] = new Action(delegate()
 		{
-			ChangeMenu(MenuManager.Menu.MainMenu);
+			ChangeMenu(MenuManager.Menu.MAIN);
 		});
 		
 		// Achievement state is read once in Start, so achievements earned later do not show until
@@ -109,9 +109,9 @@ public class Mobile_MenuRecords : GUI_MenuBase
 	
 	void getLocalizedString() {
 		title=GUI_Service.getString(GUI_Service.StringEnum.RECORDS);
-		buttonLabels =new string[6]{GUI_Service.getString(GUI_Service.StringEnum.LEVEL), GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY), GUI_Service.getString(GUI_Service.StringEnum.ONLINE_RANKING), GUI_Service.getString(GUI_Service.StringEnum.ACHIEVEMENT), GUI_Service.getString(GUI_Service.StringEnum.STATISTIC), GUI_Service.getString(GUI_Service.StringEnum.BACK)};
-		levelNames = new string[] { GUI_Service.getString(GUI_Service.StringEnum.MAZOT), GUI_Service.getString(GUI_Service.StringEnum.CANTONE), GUI_Service.getString(GUI_Service.StringEnum.FIORUCCI), GUI_Service.getString(GUI_Service.StringEnum.COSENZ), GUI_Service.getString(GUI_Service.StringEnum.CAVOUR), GUI_Service.getString(GUI_Service.StringEnum.CADORNA), GUI_Service.getString(GUI_Service.StringEnum.CAIROLI) };
-		difficultyNames = new string[4]{GUI_Service.getString(GUI_Service.StringEnum.EXPLORER), GUI_Service.getString(GUI_Service.StringEnum._2_ENEMY), GUI_Service.getString(GUI_Service.StringEnum._3_ENEMY), GUI_Service.getString(GUI_Service.StringEnum.BERSAGLIERE_PLUS)};
+		buttonLabels =new string[6]{GUI_Service.getString(GUI_Service.StringEnum.LEVEL), GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY), GUI_Service.getString(GUI_Service.StringEnum.RANKINGS), GUI_Service.getString(GUI_Service.StringEnum.CHECK_ACHIEVEMENTS), GUI_Service.getString(GUI_Service.StringEnum.STATISTICS), GUI_Service.getString(GUI_Service.StringEnum.BACK)};
+		levelNames = new string[] { GUI_Service.getString(GUI_Service.StringEnum.ENDLESS1), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS2), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS3), GUI_Service.getString(GUI_Service.StringEnum.COSENZ), GUI_Service.getString(GUI_Service.StringEnum.CAVOUR), GUI_Service.getString(GUI_Service.StringEnum.CADORNA), GUI_Service.getString(GUI_Service.StringEnum.CAIROLI) };
+		difficultyNames = new string[4]{GUI_Service.getString(GUI_Service.StringEnum.DIFF_AGILE), GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO), GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO), GUI_Service.getString(GUI_Service.StringEnum.DIFF_IMPETUOSO)};
 		levelCode = new string[] { "Cosenz", "Cavour", "Cairoli", "Cadorna", "Carducci", "BandeNere", "Moscova" };
 		difficultyCode = new string[4] {"1","2","3","4"};
 				

@@ -23,7 +23,7 @@ public class Mobile_MenuStats : GUI_MenuBase
 	{
 		backAction = new Action(delegate()
 		{
-			ChangeMenu(MenuManager.Menu.MenuRecords);
+			ChangeMenu(MenuManager.Menu.RECORDS);
 		});
 		
 		buttonRect = new Rect[(int)Button.NUM];
@@ -31,7 +31,7 @@ public class Mobile_MenuStats : GUI_MenuBase
 		clickAction = new Action[(int)Button.NUM];
 		clickAction[(int)Button.BACK] = new Action(delegate()
 		{
-			ChangeMenu(MenuManager.Menu.MenuRecords);
+			ChangeMenu(MenuManager.Menu.RECORDS);
 		});
 
 		// Called in both Start and OnEnable so labels exist on first draw and pick up a language
@@ -46,7 +46,7 @@ public class Mobile_MenuStats : GUI_MenuBase
     }
 	
 	void getLocalizedString() {
-		title=GUI_Service.getString(GUI_Service.StringEnum.STATISTIC);
+		title=GUI_Service.getString(GUI_Service.StringEnum.STATISTICS);
 		buttonLabels = new string[1] {GUI_Service.getString(GUI_Service.StringEnum.BACK)};
 	}
 	
@@ -73,26 +73,26 @@ public class Mobile_MenuStats : GUI_MenuBase
 		// Missing keys read as 0, so a fresh install shows zero-padded values such as 0000000
 		// metres. The fixed formats pad but do not truncate: a distance of 12345678 still prints
 		// all eight digits, and top speed 7.25 prints as 007.3 or 007.2 depending on rounding.
-		string stats = 	GUI_Service.getString(GUI_Service.StringEnum.STATS_DIST) + 
+		string stats = 	GUI_Service.getString(GUI_Service.StringEnum.TOTAL_DISTANCE) + 
 				" " + 
 				PlayerPrefs.GetInt("stat_totalDistance").ToString("0000000")+ 
 				" " + GUI_Service.getString(GUI_Service.StringEnum.METERS) + "\n\n" + 
-						GUI_Service.getString(GUI_Service.StringEnum.STATS_SPEED) + 
+						GUI_Service.getString(GUI_Service.StringEnum.MAX_SPEED) + 
 				" " + 
 				PlayerPrefs.GetFloat("stat_topSpeed").ToString("000.0")+ 
-				" " + GUI_Service.getString(GUI_Service.StringEnum.KMS) + "\n\n" + 
-						GUI_Service.getString(GUI_Service.StringEnum.STATS_DITCH) + 
+				" " + GUI_Service.getString(GUI_Service.StringEnum.METERS_PER_SECOND) + "\n\n" + 
+						GUI_Service.getString(GUI_Service.StringEnum.FALLEN) + 
 				" " + 
 				PlayerPrefs.GetInt("stat_fallen").ToString("0")+
 				" " + GUI_Service.getString(GUI_Service.StringEnum.TIMES) + "\n\n" +	
-						GUI_Service.getString(GUI_Service.StringEnum.STATS_DOTS) + 
+						GUI_Service.getString(GUI_Service.StringEnum.TOTAL_DOTS) + 
 				" " + 
 				PlayerPrefs.GetInt("stat_totalDots").ToString("0000")+ 
 				" " + GUI_Service.getString(GUI_Service.StringEnum.DOTS) + "\n\n" +	
-						GUI_Service.getString(GUI_Service.StringEnum.STATS_BEST_GOLD) + 
+						GUI_Service.getString(GUI_Service.StringEnum.MAX_GOLD) + 
 				" " + 
 				PlayerPrefs.GetInt("stat_bestGold").ToString("0000") + " " + GUI_Service.getString(GUI_Service.StringEnum.GOLD) + "\n\n" +	
-						GUI_Service.getString(GUI_Service.StringEnum.STATS_TOTAL_GOLD) + 
+						GUI_Service.getString(GUI_Service.StringEnum.TOTAL_GOLD) + 
 				" " + 
 				PlayerPrefs.GetInt("stat_totalGold").ToString("0000")+ 
 				" " + GUI_Service.getString(GUI_Service.StringEnum.GOLD);

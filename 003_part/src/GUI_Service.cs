@@ -286,7 +286,10 @@ public class GUI_Service : MonoBehaviour
 		OPTIONAL_BLUR,
 		OPTIONAL_NEAREST,
 		OPTIONAL_AUDIO,
-		OPTIONAL_GRAPHIC
+		OPTIONAL_GRAPHIC,
+		RESOLUTION,
+		HIGH_RESOLUTION,
+		LOW_RESOLUTION
 		}
 
 	private static Dictionary<StringEnum, List<string>> dictionary = null;
