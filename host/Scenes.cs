@@ -132,7 +132,7 @@ namespace Host
             Service();
             Add<LoginManager>(Make("LoginManager"));
             Add<GUIScoreOnline>(Make("GUIScoreOnline"));
-            var menus = DesktopMenus.Select((type, i) => Menu(i < 13 ? ((MenuManager.Menu)i).ToString() : "TWO_PLAYER", type)).ToArray();
+            var menus = (Mobile ? MobileMenus : DesktopMenus).Select((type, i) => Menu(i < 13 ? ((MenuManager.Menu)i).ToString() : "TWO_PLAYER", type)).ToArray();
             var manager = Make("MenuManager");
             Add<MenuManager>(manager, m =>
             {
@@ -151,6 +151,12 @@ namespace Host
             typeof(GUI_MainMenu), typeof(GUI_MenuPlay), typeof(GUI_Achievements), typeof(GUI_MenuCredits), typeof(GUI_MenuMulti),
             typeof(GUI_MenuOptions), null, typeof(GUI_MenuRecords), typeof(GUI_VersusPlayers), typeof(GUI_MenuPlayEndless),
             null, typeof(GUI_MenuRankings), typeof(GUI_MenuLogin), typeof(GUI_MenuPlay2Player) };
+
+        /// <summary>The touch-screen menus by MenuManager.Menu index (--mobile); the versus lobby and login are shared.</summary>
+        static readonly Type[] MobileMenus = {
+            typeof(Mobile_MainMenu), typeof(Mobile_MenuPlay), typeof(Mobile_MenuAchievement), typeof(Mobile_MenuCredits), typeof(Mobile_MenuMulti),
+            typeof(Mobile_MenuOptions), typeof(Mobile_MenuStats), typeof(Mobile_MenuRecords), typeof(GUI_VersusPlayers), typeof(Mobile_MenuEndless),
+            typeof(Mobile_MenuHelp), typeof(Mobile_MenuRankings), typeof(GUI_MenuLogin) };
 
         static GameObject Menu(string name, Type type)
         {

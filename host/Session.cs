@@ -46,6 +46,8 @@ namespace Host
                 case "release": Input.Release(arg); break;
                 case "tap": Input.Press(arg); Frames(1); Input.Release(arg); Frames(1); break;
                 case "click": Click(arg); break;
+                case "touch": Touch(arg, false); break;
+                case "drag": Touch(arg, true); break;
                 case "type": Input.Type(arg.Replace("\\n", "\n").Replace("\\b", "\b")); Frames(1); break;
                 case "screen": foreach (var d in Engine.Drawn) output.WriteLine(d); break;
                 case "prefs": foreach (var p in PlayerPrefs.All) output.WriteLine(p.Key + " = " + Convert.ToString(p.Value, CultureInfo.InvariantCulture)); break;
@@ -72,6 +74,19 @@ namespace Host
             Input.MoveMouse(at.x, at.y);
             Input.Press("mouse0"); Frames(1);
             Input.Release("mouse0"); Frames(1);
+        }
+
+        /// <summary>A tap at X Y, or a drag from X Y by DX DY over ten frames; a touch also moves and presses the mouse, as on a phone.</summary>
+        void Touch(string arg, bool drag)
+        {
+            var n = arg.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+            var at = new Vector2(n[0], n[1]);
+            var step = drag ? new Vector2(n[2] / 10, n[3] / 10) : Vector2.zero;
+            void Set(TouchPhase phase, Vector2 delta) { Input.SetTouches(new[] { new UnityEngine.Touch { position = at, deltaPosition = delta, phase = phase } }); Input.MoveMouse(at.x, at.y); }
+            Set(TouchPhase.Began, Vector2.zero); Input.Press("mouse0"); Frames(1);
+            for (int i = 0; drag && i < 10; i++) { at += step; Set(TouchPhase.Moved, step); Frames(1); }
+            Set(TouchPhase.Ended, Vector2.zero); Input.Release("mouse0"); Frames(1);
+            Input.SetTouches(new UnityEngine.Touch[0]);
         }
 
         void Print(Transform t, string indent)

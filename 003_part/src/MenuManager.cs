@@ -66,7 +66,7 @@ public class MenuManager : MonoBehaviour {
 		if(startScreen) {
 			menuPos = 0;
 		} else {
-			menuList[(int)firstMenu].SetActive(true);
+			Show(menuList[(int)firstMenu]);
 			GUIdepth=10;
 		}
 	
@@ -86,10 +86,19 @@ public class MenuManager : MonoBehaviour {
 
 	}
 
+	/// <summary>
+	/// Activates a menu, enabling the menu scripts that start disabled (the mobile ones).
+	/// </summary>
+	static void Show(GameObject menu) {
+		menu.SetActive(true);
+		foreach (GUI_MenuBase script in menu.GetComponents(typeof(GUI_MenuBase)))
+			script.enabled = true;
+	}
+
 	public static void SetMenu(string menuName) {
 		foreach (GameObject go in _instance.menuList) {
 			if(go.name==menuName)
-				go.SetActive(true);
+				Show(go);
 			else
 				go.SetActive(false);
 		}
@@ -99,7 +108,7 @@ public class MenuManager : MonoBehaviour {
 	
 		for(int i=0; i<_instance.menuList.Length; i++) {
 			if(i==(int)menu)
-				_instance.menuList[i].SetActive(true);
+				Show(_instance.menuList[i]);
 			else
 				_instance.menuList[i].SetActive(false);
 		}
@@ -144,7 +153,7 @@ public class MenuManager : MonoBehaviour {
 				}	
 				
 				if(menuPos<-50 && menuPos>-200)
-					menuList[(int)firstMenu].SetActive(true);
+					Show(menuList[(int)firstMenu]);
 			}
 			else 
 				menuPos=targetPos;

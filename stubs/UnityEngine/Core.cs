@@ -33,8 +33,11 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type t)
         {
             var live = Engine.objects.Where(g => g.activeInHierarchy);
-            if (t == typeof(GameObject)) return live.Cast<Object>().ToArray();
-            return live.SelectMany(g => g.components).Where(c => t.IsInstanceOfType(c) && !c.destroyed).Cast<Object>().ToArray();
+            var found = (t == typeof(GameObject) ? live.Cast<Object>() : live.SelectMany(g => g.components).Where(c => t.IsInstanceOfType(c) && !c.destroyed)).ToArray();
+            // The array has the type asked for, so "as MeshFilter[]" works as on the player.
+            var typed = Array.CreateInstance(t, found.Length);
+            Array.Copy(found, typed, found.Length);
+            return (Object[])typed;
         }
         public static Object Instantiate(Object o) => Engine.Clone(o, null, null);
         public static Object Instantiate(Object o, Vector3 position, Quaternion rotation) => Engine.Clone(o, position, rotation);

@@ -85,6 +85,7 @@ namespace UnityEngine
         static GUISkin currentSkin;
         static readonly Stack<Vector2> offsets = new Stack<Vector2>();
         static string nextName, focused, ownerName;
+        internal static string Owner => ownerName;
         static int fieldIndex;
         static Vector2 downAt;
         public static Color color = Color.white;
@@ -192,13 +193,16 @@ namespace UnityEngine
         sealed class Group
         {
             public Rect rect; public bool horizontal, area; public float used, thickness; public float? fixedHeight;
-            public Vector2 scroll;
+            public Vector2 scroll; public string key;
             public float Free => horizontal ? rect.width - used : rect.height - used;
         }
         static readonly Stack<Group> groups = new Stack<Group>();
+        /// <summary>Each scroll view's content size, measured the frame before, by owner and order: positions are kept within it.</summary>
+        static readonly Dictionary<string, Vector2> contentSizes = new Dictionary<string, Vector2>();
+        static int scrollIndex;
         internal static Rect lastRect;
 
-        internal static void Clear() { groups.Clear(); lastRect = default; }
+        internal static void Clear() { groups.Clear(); lastRect = default; scrollIndex = 0; }
 
         static Group Top
         {
@@ -258,6 +262,9 @@ namespace UnityEngine
             var g = new Group { rect = avail, horizontal = horizontal, fixedHeight = h >= 0 ? h : (float?)null };
             if (scroll.HasValue)
             {
+                g.key = GUI.Owner + "#" + scrollIndex++;
+                if (contentSizes.TryGetValue(g.key, out var content))
+                    scroll = new Vector2(Mathf.Clamp(scroll.Value.x, 0, Math.Max(0, content.x - avail.width)), Mathf.Clamp(scroll.Value.y, 0, Math.Max(0, content.y - avail.height)));
                 g.scroll = scroll.Value;
                 GUI.PushOffset(new Vector2(avail.x - scroll.Value.x, avail.y - scroll.Value.y));
                 g.rect = new Rect(0, 0, avail.width, float.MaxValue / 4);
@@ -270,7 +277,7 @@ namespace UnityEngine
         {
             if (groups.Count == 0) return;
             var g = groups.Pop();
-            if (scroll) GUI.PopOffset();
+            if (scroll) { GUI.PopOffset(); if (Event.current.type == EventType.Repaint) contentSizes[g.key] = new Vector2(g.thickness, g.used); }
             var parent = Top;
             // A vertical group beside others takes the width of what it holds.
             float w = g.horizontal ? g.used : parent.horizontal ? g.thickness : Math.Max(g.thickness, g.rect.width);
@@ -296,7 +303,7 @@ namespace UnityEngine
         public static void EndHorizontal() => End();
         public static void BeginVertical(params GUILayoutOption[] o) => Begin(false, o);
         public static void EndVertical() => End();
-        public static Vector2 BeginScrollView(Vector2 pos, params GUILayoutOption[] o) { Begin(false, o, pos); return pos; }
+        public static Vector2 BeginScrollView(Vector2 pos, params GUILayoutOption[] o) { Begin(false, o, pos); return groups.Peek().scroll; }
         public static Vector2 BeginScrollView(Vector2 pos, bool alwaysH, bool alwaysV, params GUILayoutOption[] o) => BeginScrollView(pos, o);
         public static void EndScrollView() => End(true);
 
