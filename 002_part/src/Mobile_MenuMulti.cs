@@ -83,7 +83,7 @@ public class Mobile_MenuMulti : GUI_MenuBase {
 			PlayerPrefs.SetInt("MultiDifficulty", currentDifficulty);
 			PlayerPrefs.SetInt("Difficulty", currentDifficulty);
 			PlayerPrefs.SetInt("MultiVictories", victoryPrefs[currentVictories]);
-			ChangeMenu(MenuManager.Menu.VERSUS);
+			StartVersus();
 		};
 		
 		clickAction[BTN_BACK] = delegate() {

@@ -35,6 +35,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMobileVersusSetupStartsATwoPlayerRace()
+        {
+            using var play = Phone();
+            play.Do("frames 30", "touch 600 400", "wait 2");
+            Tap(play, "Two players");
+            Tap(play, "Start");
+            play.Do("wait 1");
+            Assert.Equal("COSENZ", play.Scene);
+            Assert.Equal(2, PlayerPrefs.GetInt("MultiPlayerNum"));
+            Assert.NotNull(GameObject.Find("Player2"));
+        }
+
+        [Fact]
         public void AMobileOptionPersistsAfterARestart()
         {
             string saved;
