@@ -6,11 +6,6 @@ namespace Game.Tests
 {
     public class OldScreenTests
     {
-        static void Until(Play play, Func<bool> done)
-        {
-            for (int i = 0; i < 600 && !done(); i++) play.Do("frames 1");
-            Assert.True(done());
-        }
 
         [Fact]
         public void TheOneButtonMenuGoesFromTheStartPageToALevelAtTheChosenDifficulty()
@@ -18,13 +13,13 @@ namespace Game.Tests
             using var play = new Play("MAIN_MENU");
             play.Do("frames 2", "press Action", "wait 1", "release Action", "wait 2.5");
             Assert.Equal(2, CurrentMenu.fh);
-            Until(play, () => PlayMenu.CurrentSelection == 1);
+            play.Until(() => PlayMenu.CurrentSelection == 1);
             play.Do("tap Action");
             Assert.Equal(4, CurrentMenu.fh);
-            Until(play, () => LevelMenu.CurrentSelection == 1);
+            play.Until(() => LevelMenu.CurrentSelection == 1);
             play.Do("tap Action");
             Assert.Equal(5, CurrentMenu.fh);
-            Until(play, () => DifficultyMenu.CurrentSelection == 2);
+            play.Until(() => DifficultyMenu.CurrentSelection == 2);
             play.Do("tap Action");
             Assert.Equal("CAVOUR", play.Scene);
             Assert.Equal(1, PlayerPrefs.GetInt("Difficulty"));
@@ -35,7 +30,7 @@ namespace Game.Tests
         {
             using var play = new Play("MAIN_MENU");
             play.Do("frames 2", "press Action", "wait 1", "release Action", "wait 2.5");
-            Until(play, () => PlayMenu.CurrentSelection == 3);
+            play.Until(() => PlayMenu.CurrentSelection == 3);
             play.Do("tap Action");
             Assert.False(play.Session.Ended);
             Assert.Contains("[quit cancelled]", play.Output.ToString());

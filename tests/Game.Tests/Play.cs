@@ -42,6 +42,13 @@ namespace Game.Tests
         }
 
         public Play Do(params string[] commands) { foreach (var c in commands) Session.Run(c); return this; }
+
+        /// <summary>Runs frames until the condition holds (at most the given number).</summary>
+        public void Until(Func<bool> done, int frames = 3000)
+        {
+            for (int i = 0; i < frames && !done(); i++) Do("frames 1");
+            Assert.True(done());
+        }
         public string Scene => Application.loadedLevelName;
         public bool Shows(string text) => Engine.Drawn.Any(d => d.Text == text);
         public GameObject Find(string name) => Engine.Roots.FirstOrDefault(g => g.name == name);

@@ -22,18 +22,13 @@ namespace Game.Tests
 
         static Transform Player(int n) => GameObject.Find("Player" + n).transform;
 
-        static void Until(Play play, Func<bool> done, int frames = 3000)
-        {
-            for (int i = 0; i < frames && !done(); i++) play.Do("frames 1");
-            Assert.True(done());
-        }
 
         [Fact]
         public void ThePlayerWhoHoldsWinsTheRaceAndTheMatchEndsAtTheTarget()
         {
             using var play = Race(1);
             play.Do("press Player1");
-            Until(play, () => PlayerPrefsX.GetIntArray("PlayersVictories")[0] == 1);
+            play.Until(() => PlayerPrefsX.GetIntArray("PlayersVictories")[0] == 1);
             Assert.Equal(0, PlayerPrefsX.GetIntArray("PlayersVictories")[1]);
             Assert.True(Player(2).position.z < 1);
             play.Do("release Player1", "wait 7");
@@ -48,7 +43,7 @@ namespace Game.Tests
         {
             using var play = Race(2);
             play.Do("press Player1");
-            Until(play, () => PlayerPrefsX.GetIntArray("PlayersVictories")[0] == 1);
+            play.Until(() => PlayerPrefsX.GetIntArray("PlayersVictories")[0] == 1);
             play.Do("release Player1", "wait 7.5");
             Assert.Equal("CAVOUR", PlayerPrefs.GetString("CurrentLevel"));
             Assert.Equal("CAVOUR", play.Scene);
@@ -73,7 +68,7 @@ namespace Game.Tests
         {
             using var play = new Play("FANTASTIC_ATTRACT");
             play.Do("frames 2", "tap Player1", "press Player1");
-            Until(play, () => play.Scene == "ENDLESS1", 600);
+            play.Until(() => play.Scene == "ENDLESS1", 600);
             play.Do("release Player1");
             Assert.Equal(1, PlayerPrefs.GetInt("MultiPlayerNum"));
             play.Do("wait 21");
