@@ -115,6 +115,8 @@ public class LoadAndScore_mysql : MonoBehaviour
 		endGameHUD.endLevel = isLevelComplete == 1;
 		endGameHUD.enabled = true;
 		endGameHUD.Show();
+		// On the arcade cabinet the end screen takes the initials and returns by itself.
+		if (FindObjectOfType(typeof(ReturnToMenu)) != null) return;
 		if (endGameHUD.endLevel)
 			endGameHUD.StartCoroutine(endGameHUD.ReturnToMenuTimeout());
 		else

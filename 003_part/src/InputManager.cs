@@ -92,8 +92,13 @@ public static class InputManager
 	public static bool isKeyPressed(int player) { Read(); return held[player]; }
 
 	public static bool HasTouched() { Read(); return anyDown; }
-	/// <summary>A retry is asked by letting go of what was pressed, or by the Restart button.</summary>
-	public static bool RestartLevel() { Read(); return anyUp || Input.GetButtonDown("Restart"); }
+	/// <summary>A retry is asked with the Restart button (R), or by a tap on a touch screen.</summary>
+	public static bool RestartLevel()
+	{
+		Read();
+		return Input.GetButtonDown("Restart") || Input.GetKeyDown(KeyCode.R)
+			|| Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended;
+	}
 	public static bool IsBuyButton() { Read(); return Input.GetButtonDown("Buy"); }
 	public static bool IsContinueButton() { Read(); return anyDown; }
 }

@@ -64,6 +64,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnTheCabinetARunThatBeatsTheTableTakesInitialsAndReturns()
+        {
+            using var play = new Play("FANTASTIC_ATTRACT", before: p =>
+            {
+                PlayerPrefsX.SetStringArray("FANames", new[] { "X X X", "Y Y Y", "Z Z Z" });
+                PlayerPrefsX.SetIntArray("FAScores", new[] { 30, 20, 10 });
+            });
+            play.Do("frames 2", "tap Player1", "press Player1");
+            play.Until(() => play.Scene == "ENDLESS1", 600);
+            var hud = (ShowEndGameHUD)UnityEngine.Object.FindObjectOfType(typeof(ShowEndGameHUD));
+            play.Until(() => hud.enabled);
+            play.Do("release Player1", "wait 1", "tap Player1", "tap Player1", "tap Player2");
+            play.Until(() => play.Scene == "FANTASTIC_ATTRACT", 60 * 20);
+            Assert.Equal(new[] { "C B A", "X X X", "Y Y Y" }, PlayerPrefsX.GetStringArray("FANames"));
+            Assert.Equal(LoadAndScore_mysql.punteggio, PlayerPrefsX.GetIntArray("FAScores")[0]);
+        }
+
+        [Fact]
         public void TheAttractModeStartsARunForOneReadyPlayerAndReturnsWhenIdle()
         {
             using var play = new Play("FANTASTIC_ATTRACT");
