@@ -192,7 +192,6 @@ namespace UnityEngine
         public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
         static Vector3 Inverse(Vector3 s) => new Vector3(s.x == 0 ? 0 : 1 / s.x, s.y == 0 ? 0 : 1 / s.y, s.z == 0 ? 0 : 1 / s.z);
 
-        public Vector3 forward => rotation * Vector3.forward;
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
         public void Translate(Vector3 d) => position += rotation * d;
         public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler.x, euler.y, euler.z);

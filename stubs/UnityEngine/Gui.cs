@@ -38,7 +38,6 @@ namespace UnityEngine
         public int fontSize;
         public Font font;
         public TextAnchor alignment;
-        public bool wordWrap;
         public GUIStyle() { }
         public GUIStyle(string name) { this.name = name; }
         public static implicit operator GUIStyle(string name) => GUI.skin.GetStyle(name);

@@ -123,7 +123,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1, pitch = 1, time;
-        public bool playOnAwake = true, loop;
+        public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; time = 0; }
         public void PlayOneShot(AudioClip c) { }

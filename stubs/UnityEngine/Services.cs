@@ -74,7 +74,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float def) => values.TryGetValue(key, out var v) && v is float f ? f : def;
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string def) => values.TryGetValue(key, out var v) && v is string s ? s : def;
-        public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteKey(string key) { if (values.Remove(key)) dirty = true; }
         public static void Save() => Flush();
     }
@@ -181,10 +180,8 @@ namespace UnityEngine
         public static bool GetButtonUp(string n) => Up(n);
         public static bool GetKey(KeyCode k) => Held(k.ToString());
         public static bool GetKeyDown(KeyCode k) => Down(k.ToString());
-        public static bool GetKeyUp(KeyCode k) => Up(k.ToString());
         public static bool GetMouseButton(int b) => Held("mouse" + b);
         public static bool GetMouseButtonDown(int b) => Down("mouse" + b);
-        public static bool GetMouseButtonUp(int b) => Up("mouse" + b);
         public static bool anyKey => now.Count > 0;
         public static bool anyKeyDown => now.Any(n => !before.Contains(n));
         public static string inputString => typedNow;
