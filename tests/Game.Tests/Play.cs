@@ -14,6 +14,10 @@ namespace Game.Tests
 {
     public sealed class Play : IDisposable
     {
+        /// <summary>Tests are offline unless they start the score-server stand-in themselves, whatever the machine's http_proxy says.</summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Offline() => WWW.Proxy = null;
+
         public readonly StringWriter Output = new StringWriter();
         public readonly Session Session;
         readonly string prefs = Path.GetTempFileName();
