@@ -35,6 +35,7 @@ namespace Host
         static slug_tutorial Tutorial(GameObject track, GameObject player, CharacterController controller)
         {
             var text = Make("text1");
+            text.transform.position = new Vector3(0.5f, 0.5f, 0);
             Add<GUIText>(text);
             Add<MeshRenderer>(Make("TUTORIAL"));
             Make("RELEASE", Make("txtHOLD").transform);

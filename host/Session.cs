@@ -1,5 +1,5 @@
 // The host's session: starts a scene and carries out the typed commands (frames, wait, press,
-// release, tap, click, type, screen, prefs, objects, quit).
+// release, tap, click, touch, drag, scroll, type, screen, prefs, objects, quit).
 using System;
 using System.Globalization;
 using System.IO;
@@ -48,6 +48,7 @@ namespace Host
                 case "click": Click(arg); break;
                 case "touch": Touch(arg, false); break;
                 case "drag": Touch(arg, true); break;
+                case "scroll": Scroll(arg); break;
                 case "type": Input.Type(arg.Replace("\\n", "\n").Replace("\\b", "\b")); Frames(1); break;
                 case "screen": foreach (var d in Engine.Drawn) output.WriteLine(d); break;
                 case "prefs": foreach (var p in PlayerPrefs.All) output.WriteLine(p.Key + " = " + Convert.ToString(p.Value, CultureInfo.InvariantCulture)); break;
@@ -87,6 +88,14 @@ namespace Host
             for (int i = 0; drag && i < 10; i++) { at += step; Set(TouchPhase.Moved, step); Frames(1); }
             Set(TouchPhase.Ended, Vector2.zero); Input.Release("mouse0"); Frames(1);
             Input.SetTouches(new UnityEngine.Touch[0]);
+        }
+
+        /// <summary>The mouse wheel turned by DY pixels over X Y; the scroll view under the point takes it.</summary>
+        void Scroll(string arg)
+        {
+            var n = arg.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+            Input.MoveMouse(n[0], n[1]);
+            Input.Scroll(n[2]); Frames(1);
         }
 
         void Print(Transform t, string indent)

@@ -41,15 +41,15 @@ public static class InputManager
 		downKey = Input.GetKey(KeyCode.DownArrow);
 		leftKey = Input.GetKey(KeyCode.LeftArrow);
 		rightKey = Input.GetKey(KeyCode.RightArrow);
-		menuAction = Input.GetButtonDown("Action") || Input.GetButtonDown("Jump") || Input.GetKeyDown(KeyCode.Return)
-			|| Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended;
+		bool keyAction = Input.GetButtonDown("Action") || Input.GetButtonDown("Jump") || Input.GetKeyDown(KeyCode.Return);
+		menuAction = keyAction || Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended;
 		menuBack = Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Backspace);
 		pauseDown = Input.GetButtonDown("Pause");
 		// The mouse takes over the selection when it moves or clicks, and gives it back to the
 		// keys as soon as one of them moves or confirms.
 		if (Input.mousePosition != lastMouse || Input.GetMouseButtonDown(0))
 			mouseActive = true;
-		else if (IsMovingDirection() || menuAction)
+		else if (IsMovingDirection() || keyAction)
 			mouseActive = false;
 		lastMouse = Input.mousePosition;
 	}

@@ -1,13 +1,14 @@
-// Stand-in for the Unity engine's immediate-mode GUI: GUI, GUILayout (a plain one-pass
-// vertical/horizontal layout from the styles' fixed sizes and margins), GUISkin, GUIStyle, Event.
-// Every Repaint records what was drawn (kind, rectangle, style, text); that record is the screen.
+// Stand-in for the Unity engine's immediate-mode GUI: GUI, GUILayout (a plain vertical/horizontal
+// layout from the styles' fixed sizes and margins, sized from the pass before), GUISkin, GUIStyle,
+// Event. Every Repaint records what was drawn (kind, rectangle, style, text), after the texts drawn
+// outside IMGUI (GUIText, TextMesh, UI Text); that record is the screen.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, Repaint = 7, repaint = 7, Layout = 8, Used = 12 }
+    public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, ScrollWheel = 6, Repaint = 7, repaint = 7, Layout = 8, Used = 12 }
     public enum TextAnchor { UpperLeft, MiddleLeft, MiddleCenter, MiddleRight }
 
     public sealed class Event
@@ -17,6 +18,7 @@ namespace UnityEngine
         internal Vector2 screenMouse;
         public char character;
         public KeyCode keyCode;
+        internal Vector2 delta;
         public Vector2 mousePosition => screenMouse - GUI.Offset;
         public void Use() => type = EventType.Used;
     }
@@ -83,6 +85,8 @@ namespace UnityEngine
         static readonly GUISkin defaultSkin = new GUISkin();
         static GUISkin currentSkin;
         static readonly Stack<Vector2> offsets = new Stack<Vector2>();
+        /// <summary>The scroll views' rectangles on the screen: what lies outside is neither drawn nor clicked.</summary>
+        static readonly Stack<Rect> clips = new Stack<Rect>();
         static string nextName, focused, ownerName;
         internal static string Owner => ownerName;
         static int fieldIndex;
@@ -100,6 +104,7 @@ namespace UnityEngine
             var events = new List<Event> { new Event { type = EventType.Layout } };
             if (Input.Down("mouse0")) { downAt = Input.guiMouse; events.Add(new Event { type = EventType.MouseDown }); }
             if (Input.Up("mouse0")) events.Add(new Event { type = EventType.MouseUp });
+            if (Input.Wheel != 0) events.Add(new Event { type = EventType.ScrollWheel, delta = new Vector2(0, Input.Wheel) });
             foreach (char ch in Input.Typed) events.Add(new Event { type = EventType.KeyDown, character = ch, keyCode = ch == '\b' ? KeyCode.Backspace : ch == '\n' ? KeyCode.Return : KeyCode.None });
             events.Add(new Event { type = EventType.Repaint });
             drawing = new List<Drawn>();
@@ -111,23 +116,51 @@ namespace UnityEngine
                 {
                     if (s.destroyed || !s.enabled || !s.gameObject.activeInHierarchy) continue;
                     currentSkin = null; color = Color.white; depth = 0;
-                    offsets.Clear(); GUILayout.Clear();
+                    offsets.Clear(); clips.Clear(); GUILayout.Clear();
                     ownerName = s.GetType().Name; fieldIndex = 0;
                     Engine.Send(s, "OnGUI");
                 }
             }
             Event.current = new Event { type = EventType.Layout };
-            lastFrame = drawing.OrderByDescending(d => d.Depth).ToList();
+            lastFrame = Texts().Concat(drawing.OrderByDescending(d => d.Depth)).ToList();
+        }
+
+        /// <summary>The texts drawn outside IMGUI, beneath it: each enabled GUIText (at its place on the screen), active TextMesh and enabled UI Text.</summary>
+        static IEnumerable<Drawn> Texts()
+        {
+            foreach (var c in Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList())
+            {
+                var at = new Rect();
+                string text;
+                if (c is GUIText t && t.enabled) { text = t.text; at = new Rect(t.transform.position.x * Screen.width, (1 - t.transform.position.y) * Screen.height, 0, 0); }
+                else if (c is TextMesh m && (m.renderer == null || m.renderer.enabled)) text = m.text;
+                else if (c is UI.Text u && u.enabled) text = u.text;
+                else continue;
+                if (!string.IsNullOrEmpty(text)) yield return new Drawn { Kind = c.GetType().Name.ToLowerInvariant(), Rect = at, Style = c.name, Text = text, Owner = c.name, Color = Color.white };
+            }
         }
 
         internal static Rect ToScreen(Rect r) { var o = Offset; return new Rect(r.x + o.x, r.y + o.y, r.width, r.height); }
         internal static void PushOffset(Vector2 v) => offsets.Push(Offset + v);
         internal static void PopOffset() { if (offsets.Count > 0) offsets.Pop(); }
+        /// <summary>The part of a screen rectangle inside the scroll view being drawn.</summary>
+        static Rect Clip(Rect r)
+        {
+            if (clips.Count == 0) return r;
+            var c = clips.Peek();
+            float x = Math.Max(c.x, r.x), y = Math.Max(c.y, r.y);
+            return new Rect(x, y, Math.Max(0, Math.Min(c.xMax, r.xMax) - x), Math.Max(0, Math.Min(c.yMax, r.yMax) - y));
+        }
+        internal static void PushClip(Rect screen) => clips.Push(Clip(screen));
+        internal static void PopClip() { if (clips.Count > 0) clips.Pop(); }
+        static bool Visible(Vector2 p) => clips.Count == 0 || clips.Peek().Contains(p);
 
         internal static void Record(string kind, Rect r, GUIStyle style, string text)
         {
             if (Event.current.type != EventType.Repaint || color.a <= 0) return;
-            drawing.Add(new Drawn { Kind = kind, Rect = ToScreen(r), Style = style?.name ?? "", Text = text ?? "", Owner = ownerName, Depth = depth, Color = color });
+            var screen = Clip(ToScreen(r));
+            if (clips.Count > 0 && (screen.width <= 0 || screen.height <= 0)) return;
+            drawing.Add(new Drawn { Kind = kind, Rect = screen, Style = style?.name ?? "", Text = text ?? "", Owner = ownerName, Depth = depth, Color = color });
         }
 
         /// <summary>True on the mouse's release over the control it was pressed on.</summary>
@@ -136,12 +169,12 @@ namespace UnityEngine
             var e = Event.current;
             if (e.type != EventType.MouseUp) return false;
             var screen = ToScreen(r);
-            if (!screen.Contains(e.screenMouse) || !screen.Contains(downAt)) return false;
+            if (!screen.Contains(e.screenMouse) || !screen.Contains(downAt) || !Visible(e.screenMouse)) return false;
             e.Use();
             return true;
         }
 
-        static string Name(Texture t) => t == null ? "(none)" : "[" + (t.name == "" ? t.GetType().Name : t.name) + "]";
+        internal static string Name(Texture t) => t == null ? "(none)" : "[" + (t.name == "" ? t.GetType().Name : t.name) + "]";
 
         public static void Label(Rect r, string text) => Label(r, text, skin.label);
         public static void Label(Rect r, string text, GUIStyle style) => Record("label", r, style, text);
@@ -161,7 +194,7 @@ namespace UnityEngine
             string id = nextName ?? ownerName + "#" + fieldIndex;
             nextName = null; fieldIndex++;
             var e = Event.current;
-            if (e.type == EventType.MouseDown && ToScreen(r).Contains(e.screenMouse)) focused = id;
+            if (e.type == EventType.MouseDown && ToScreen(r).Contains(e.screenMouse) && Visible(e.screenMouse)) focused = id;
             if (e.type == EventType.KeyDown && focused == id)
             {
                 text = text ?? "";
@@ -186,22 +219,35 @@ namespace UnityEngine
         public static Rect GetLastRect() => GUILayout.lastRect;
     }
 
-    /// <summary>One pass: each group stacks its elements down (vertical) or across (horizontal); FlexibleSpace takes no room.</summary>
+    /// <summary>
+    /// Each group stacks its elements down (vertical) or across (horizontal). As in the engine, what
+    /// stretches takes the room its row leaves: each group's natural size (its elements' own sizes),
+    /// measured in the pass before, shares a row's spare width among the elements that stretch, and
+    /// gives a scroll view with no height the height its neighbours leave to it.
+    /// </summary>
     public static class GUILayout
     {
         sealed class Group
         {
-            public Rect rect; public bool horizontal, area; public float used, thickness; public float? fixedHeight;
+            public Rect rect, view; public bool horizontal, area, sized; public float used, thickness; public float? fixedWidth, fixedHeight;
             public Vector2 scroll; public string key;
+            /// <summary>The elements' own sizes with margins: across, summed; down, the largest (and the reverse for heights).</summary>
+            public float naturalW, naturalH; public int stretchers;
+            /// <summary>What each stretching element of this row adds to its own width.</summary>
+            public float share;
             public float Free => horizontal ? rect.width - used : rect.height - used;
         }
         static readonly Stack<Group> groups = new Stack<Group>();
-        /// <summary>Each scroll view's content size, measured the frame before, by owner and order: positions are kept within it.</summary>
+        /// <summary>Each group's natural size and stretching elements from the pass before, by owner and order.</summary>
+        static readonly Dictionary<string, (float w, float h, int stretchers)> measured = new Dictionary<string, (float, float, int)>();
+        /// <summary>Each scroll view's content size, measured the frame before: positions are kept within it.</summary>
         static readonly Dictionary<string, Vector2> contentSizes = new Dictionary<string, Vector2>();
-        static int scrollIndex;
+        /// <summary>Where the wheel or a drag moved a scroll view; its next Begin returns it.</summary>
+        static readonly Dictionary<string, Vector2> scrollTo = new Dictionary<string, Vector2>();
+        static int groupIndex;
         internal static Rect lastRect;
 
-        internal static void Clear() { groups.Clear(); lastRect = default; scrollIndex = 0; }
+        internal static void Clear() { groups.Clear(); lastRect = default; groupIndex = 0; }
 
         static Group Top
         {
@@ -214,15 +260,24 @@ namespace UnityEngine
 
         static float Opt(GUILayoutOption[] o, string kind) => o?.LastOrDefault(x => x.kind == kind)?.value ?? -1;
 
+        /// <summary>Counts an element's natural size (margins included) in its group.</summary>
+        static void Count(Group g, float w, float h, bool stretch)
+        {
+            if (g.horizontal) { g.naturalW += w; g.naturalH = Math.Max(g.naturalH, h); if (stretch) g.stretchers++; }
+            else { g.naturalW = Math.Max(g.naturalW, w); g.naturalH += h; }
+        }
+
         static Rect Place(float w, float h, RectOffset margin, GUILayoutOption[] o, bool expand)
         {
             var g = Top;
             float width = Opt(o, "w"), height = Opt(o, "h"), maxW = Opt(o, "maxw"), maxH = Opt(o, "maxh");
-            bool grow = Opt(o, "expand") is float ex && ex >= 0 ? ex > 0 : expand && !g.horizontal;
-            if (width < 0) width = grow ? Math.Max(0, (g.horizontal ? g.Free : g.rect.width) - margin.left - margin.right) : w;
+            bool stretch = width < 0 && (Opt(o, "expand") is float ex && ex >= 0 ? ex > 0 : expand);
+            float natural = width >= 0 ? width : w;
+            if (width < 0) width = !stretch ? w : g.horizontal ? w + g.share : Math.Max(0, g.rect.width - margin.left - margin.right);
             if (height < 0) height = h;
-            if (maxW >= 0) width = Math.Min(width, maxW);
+            if (maxW >= 0) { width = Math.Min(width, maxW); natural = Math.Min(natural, maxW); }
             if (maxH >= 0) height = Math.Min(height, maxH);
+            Count(g, natural + margin.left + margin.right, height + margin.top + margin.bottom, stretch);
             Rect r;
             if (g.horizontal)
             {
@@ -249,53 +304,82 @@ namespace UnityEngine
             return Place(w, h, style.margin, o, expand && style.fixedWidth <= 0);
         }
 
+        static Group Open(Rect rect, bool horizontal)
+        {
+            var g = new Group { rect = rect, horizontal = horizontal, key = GUI.Owner + "#" + groupIndex++ };
+            if (horizontal && measured.TryGetValue(g.key, out var m) && m.stretchers > 0) g.share = Math.Max(0, rect.width - m.w) / m.stretchers;
+            groups.Push(g);
+            return g;
+        }
+
         static void Begin(bool horizontal, GUILayoutOption[] o, Vector2? scroll = null)
         {
             var parent = Top;
+            string key = GUI.Owner + "#" + groupIndex;
+            bool known = measured.TryGetValue(key, out var mine);
             float w = Opt(o, "w"), h = Opt(o, "h");
+            float height = h >= 0 ? h : parent.horizontal ? parent.rect.height : parent.Free;
+            // A scroll view with no height is as tall as its content, within what its neighbours leave.
+            if (scroll.HasValue && h < 0 && !parent.horizontal && known && measured.TryGetValue(parent.key ?? "", out var around))
+                height = Math.Max(0, Math.Min(mine.h, parent.rect.height - (around.h - mine.h)));
             var avail = new Rect(parent.horizontal ? parent.rect.x + parent.used : parent.rect.x,
                                  parent.horizontal ? parent.rect.y : parent.rect.y + parent.used,
-                                 w >= 0 ? w : parent.horizontal ? parent.Free : parent.rect.width,
-                                 h >= 0 ? h : parent.horizontal ? parent.rect.height : parent.Free);
+                                 w >= 0 ? w : !parent.horizontal ? parent.rect.width : known ? mine.w + parent.share : parent.Free,
+                                 height);
             if (Opt(o, "maxw") is float mw && mw >= 0) avail.width = Math.Min(avail.width, mw);
-            var g = new Group { rect = avail, horizontal = horizontal, fixedHeight = h >= 0 ? h : (float?)null };
+            var g = Open(avail, horizontal);
+            g.sized = w >= 0 || known;
+            g.fixedWidth = w >= 0 ? w : (float?)null;
+            g.fixedHeight = h >= 0 ? h : (float?)null;
             if (scroll.HasValue)
             {
-                g.key = GUI.Owner + "#" + scrollIndex++;
+                var pos = scrollTo.TryGetValue(g.key, out var moved) && scrollTo.Remove(g.key) ? moved : scroll.Value;
                 if (contentSizes.TryGetValue(g.key, out var content))
-                    scroll = new Vector2(Mathf.Clamp(scroll.Value.x, 0, Math.Max(0, content.x - avail.width)), Mathf.Clamp(scroll.Value.y, 0, Math.Max(0, content.y - avail.height)));
-                g.scroll = scroll.Value;
-                GUI.PushOffset(new Vector2(avail.x - scroll.Value.x, avail.y - scroll.Value.y));
+                    pos = new Vector2(Mathf.Clamp(pos.x, 0, Math.Max(0, content.x - avail.width)), Mathf.Clamp(pos.y, 0, Math.Max(0, content.y - avail.height)));
+                g.scroll = pos;
+                g.view = avail;
+                GUI.PushClip(GUI.ToScreen(avail));
+                GUI.PushOffset(new Vector2(avail.x - pos.x, avail.y - pos.y));
                 g.rect = new Rect(0, 0, avail.width, float.MaxValue / 4);
                 g.area = true;
             }
-            groups.Push(g);
         }
 
         static void End(bool scroll = false)
         {
             if (groups.Count == 0) return;
             var g = groups.Pop();
-            if (scroll) { GUI.PopOffset(); if (Event.current.type == EventType.Repaint) contentSizes[g.key] = new Vector2(g.thickness, g.used); }
+            measured[g.key] = (g.naturalW, g.naturalH, g.stretchers);
+            if (scroll)
+            {
+                GUI.PopOffset(); GUI.PopClip();
+                var e = Event.current;
+                var view = GUI.ToScreen(g.view);
+                if (e.type == EventType.Repaint) contentSizes[g.key] = new Vector2(g.thickness, g.used);
+                // The wheel over the view, or a touch moving in it, moves what it shows.
+                if (e.type == EventType.ScrollWheel && view.Contains(e.screenMouse)) { scrollTo[g.key] = g.scroll + e.delta; e.Use(); }
+                if (e.type == EventType.Layout)
+                    foreach (var t in Input.GuiTouches)
+                        if (t.phase == TouchPhase.Moved && view.Contains(t.position)) scrollTo[g.key] = g.scroll - t.deltaPosition;
+            }
             var parent = Top;
-            // A vertical group beside others takes the width of what it holds.
-            float w = g.horizontal ? g.used : parent.horizontal ? g.thickness : Math.Max(g.thickness, g.rect.width);
-            float h = g.fixedHeight ?? (g.horizontal ? g.thickness : g.used);
-            var r = scroll ? new Rect(g.rect.x, g.rect.y, w, h) : new Rect(g.rect.x, g.rect.y, w, h);
+            float w = scroll ? g.view.width : g.horizontal ? g.used : parent.horizontal ? (g.sized ? g.rect.width : g.thickness) : Math.Max(g.thickness, g.rect.width);
+            float h = scroll ? g.view.height : g.fixedHeight ?? (g.horizontal ? g.thickness : g.used);
+            Count(parent, g.fixedWidth ?? g.naturalW, g.fixedHeight ?? g.naturalH, g.fixedWidth == null);
             if (parent.horizontal) { parent.used += w; parent.thickness = Math.Max(parent.thickness, h); }
             else { parent.used += h; parent.thickness = Math.Max(parent.thickness, w); }
-            lastRect = r;
+            lastRect = new Rect(scroll ? g.view.x : g.rect.x, scroll ? g.view.y : g.rect.y, w, h);
         }
 
         public static void BeginArea(Rect r)
         {
             GUI.PushOffset(new Vector2(r.x, r.y));
-            groups.Push(new Group { rect = new Rect(0, 0, r.width, r.height), area = true });
+            Open(new Rect(0, 0, r.width, r.height), false).area = true;
         }
         public static void EndArea()
         {
             while (groups.Count > 0 && !groups.Peek().area) groups.Pop();
-            if (groups.Count > 0) groups.Pop();
+            if (groups.Count > 0) { var g = groups.Pop(); measured[g.key] = (g.naturalW, g.naturalH, g.stretchers); }
             GUI.PopOffset();
         }
         public static void BeginHorizontal(params GUILayoutOption[] o) => Begin(true, o);
@@ -306,8 +390,9 @@ namespace UnityEngine
         public static Vector2 BeginScrollView(Vector2 pos, bool alwaysH, bool alwaysV, params GUILayoutOption[] o) => BeginScrollView(pos, o);
         public static void EndScrollView() => End(true);
 
-        public static void Space(float px) { var g = Top; g.used += px; }
-        public static void FlexibleSpace() { }
+        public static void Space(float px) { var g = Top; g.used += px; Count(g, g.horizontal ? px : 0, g.horizontal ? 0 : px, false); }
+        /// <summary>Across, a stretching gap of no size of its own; down, nothing.</summary>
+        public static void FlexibleSpace() { var g = Top; if (g.horizontal) { g.used += g.share; g.stretchers++; } }
 
         public static GUILayoutOption Width(float v) => new GUILayoutOption("w", v);
         public static GUILayoutOption Height(float v) => new GUILayoutOption("h", v);
@@ -317,7 +402,8 @@ namespace UnityEngine
 
         public static void Label(string text, params GUILayoutOption[] o) => Label(text, GUI.skin.label, o);
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.Record("label", PlaceContent(text, style, o), style, text);
-        public static void Label(GUIContent c, GUIStyle style, params GUILayoutOption[] o) => Label(c.text, style, o);
+        public static void Label(GUIContent c, GUIStyle style, params GUILayoutOption[] o) =>
+            GUI.Record("label", PlaceContent(c.text, style, o), style, c.image == null ? c.text : GUI.Name(c.image) + " " + c.text);
         public static void Label(Texture image, GUIStyle style, params GUILayoutOption[] o) => GUI.Label(PlaceContent("", style, o, false), image, style);
         public static void Box(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.Record("box", PlaceContent(text, style, o), style, text);
         public static bool Button(string text, params GUILayoutOption[] o) => Button(text, GUI.skin.button, o);

@@ -153,20 +153,26 @@ namespace UnityEngine
         static readonly HashSet<string> held = new HashSet<string>();
         static HashSet<string> now = new HashSet<string>(), before = new HashSet<string>();
         static string typed = "", typedNow = "";
+        static float wheel, wheelNow;
         static readonly List<Touch> touchList = new List<Touch>();
         internal static Vector2 guiMouse;
         internal static string Typed => typedNow;
+        /// <summary>This frame's turn of the mouse wheel, in pixels (down is positive).</summary>
+        internal static float Wheel => wheelNow;
+        internal static IEnumerable<Touch> GuiTouches => touchList;
 
-        internal static void Reset() { held.Clear(); now.Clear(); before.Clear(); typed = typedNow = ""; touchList.Clear(); guiMouse = Vector2.zero; }
+        internal static void Reset() { held.Clear(); now.Clear(); before.Clear(); typed = typedNow = ""; wheel = wheelNow = 0; touchList.Clear(); guiMouse = Vector2.zero; }
         internal static void BeginFrame()
         {
             before = now; now = new HashSet<string>(held);
             typedNow = typed; typed = "";
+            wheelNow = wheel; wheel = 0;
         }
 
         public static void Press(string name) => held.Add(name);
         public static void Release(string name) => held.Remove(name);
         public static void Type(string text) => typed += text;
+        public static void Scroll(float dy) => wheel += dy;
         public static void MoveMouse(float x, float y) => guiMouse = new Vector2(x, y);
         /// <summary>The host's touches for the next frame (position in GUI coordinates, as on the screen record).</summary>
         public static void SetTouches(IEnumerable<Touch> touches) { touchList.Clear(); touchList.AddRange(touches); }

@@ -88,14 +88,20 @@ namespace Game.Tests
             string file;
             using (var play = Play.MainMenu())
             {
-                play.Do("click Options", "wait 2", "click 50", "frames 1", "click Pure", "frames 1", "tap Escape", "wait 1");
+                play.Do("click Options", "wait 2", "click 50", "frames 1");
+                Assert.False(play.Shows("Pure"));
+                play.Do("scroll 500 400 300", "click Pure", "frames 1", "scroll 500 400 200");
+                var sound = Engine.Drawn.Find(d => d.Text == "Sound").Rect;
+                var toggle = Engine.Drawn.Find(d => d.Kind == "button" && d.Rect.y > sound.y).Rect;
+                play.Do($"click {toggle.x + 5} {toggle.y + 5}", "wait 1", "tap Escape", "wait 1");
                 Assert.True(play.Open("MAIN"));
                 Assert.Equal(0.5f, PlayerPrefs.GetFloat("SfxVolume"));
                 Assert.Equal(1, PlayerPrefs.GetInt("Skin"));
+                Assert.Equal(0, PlayerPrefs.GetInt("sound", 1));
                 file = System.IO.File.ReadAllText(PlayerPrefs.Path);
             }
             using var again = new Play("MENU_MOBILE", before: p => System.IO.File.WriteAllText(PlayerPrefs.Path, file));
-            again.Do("frames 30", "tap Action", "wait 2", "click Options", "wait 2");
+            again.Do("frames 30", "tap Action", "wait 2", "click Options", "wait 2", "scroll 500 400 300");
             Assert.Contains(Engine.Drawn, d => d.Kind == "button*" && d.Text == "Pure");
             Assert.Equal(0.5f, PlayerPrefs.GetFloat("SfxVolume"));
         }
@@ -118,7 +124,8 @@ namespace Game.Tests
             Assert.Contains(Engine.Drawn, d => d.Text.Contains("Total distance 0001234"));
             play.Do("click Achievements", "wait 1");
             Assert.True(play.Open("ACHIEVEMENTS"));
-            Assert.Contains(Engine.Drawn, d => d.Text == "Killer run");
+            Assert.True(play.Shows("[achTextures3] Killer run"));
+            Assert.True(play.Shows("[achievEmpty] Golden gun"));
             play.Do("click >", "wait 1");
             var ach = (GUI_Achievements)play.Find("ACHIEVEMENTS").GetComponent(typeof(GUI_Achievements));
             Assert.Same(ach.achTextures[9], ach.currAchTextures[9]);

@@ -75,7 +75,9 @@ namespace Game.Tests
             play.Until(() => play.Scene == "ENDLESS1", 600);
             var hud = (ShowEndGameHUD)UnityEngine.Object.FindObjectOfType(typeof(ShowEndGameHUD));
             play.Until(() => hud.enabled);
-            play.Do("release Player1", "wait 1", "tap Player1", "tap Player1", "tap Player2");
+            play.Do("release Player1", "wait 1");
+            Assert.Contains(Engine.Drawn, d => d.Kind == "text" && d.Text.StartsWith("ENTER YOUR INITIALS\nAAA"));
+            play.Do("tap Player1", "tap Player1", "tap Player2");
             play.Until(() => play.Scene == "FANTASTIC_ATTRACT", 60 * 20);
             Assert.Equal(new[] { "C B A", "X X X", "Y Y Y" }, PlayerPrefsX.GetStringArray("FANames"));
             Assert.Equal(LoadAndScore_mysql.punteggio, PlayerPrefsX.GetIntArray("FAScores")[0]);

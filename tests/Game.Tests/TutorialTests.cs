@@ -38,6 +38,7 @@ namespace Game.Tests
             using var play = new Play("MENU_MOBILE", before: p => PlayerPrefs.SetInt("Tutorial", 0));
             play.Do("frames 30", "tap Action", "wait 2", "click Play", "wait 1");
             Assert.Equal("TUTORIAL", play.Scene);
+            Assert.True(play.Shows("Hold any button to run"));
             bool holding = false;
             var stages = new System.Collections.Generic.List<int>();
             for (int i = 0; i < 60 * 240 && play.Scene == "TUTORIAL"; i++)
