@@ -78,8 +78,10 @@ namespace Host
             Add<Animation>(capriola);
             Fill(Add<SpeedCameraFOV>(camera)); Add<Skin>(camera); Add<FlipCamera>(camera);
             Add<Animation>(player);
-            Fill(Add<RunningAnimation>(player)); Fill(Add<AnimazioneSalto>(player)); Fill(Add<handsAnimation>(player));
+            Fill(Add<RunningAnimation>(player)); Fill(Add<AnimazioneSalto>(player));
             var hands = Make("hands", camera.transform);
+            Add<Animation>(hands);
+            Fill(Add<handsAnimation>(hands));
             Fill(Add<FPSInputControllerOneButton>(player));
             Fill(Add<GravityJump>(player, g => g.effect = Add<ParticleEmitter>(player)));
             Fill(Add<Boost>(player, b => { b.lento = 150; b.boost = 100; b.normalAcceleration = 10; }));
@@ -96,6 +98,7 @@ namespace Host
                 s.hole_chance = Curve(0, 0.4f, 1000, 0.4f);
                 s.hole_size = Curve(0, 2, 1000, 2);
                 s.height_trend = Curve(Enumerable.Range(0, 200).SelectMany(i => new float[] { i, i % 2 == 0 ? 1 : -1 }).ToArray());
+                s.height_trend.postWrapMode = WrapMode.Loop;
                 s.hole_max = Curve(0, 3, 1000, 3);
                 s.hole_min = Curve(0, 1, 1000, 1);
                 s.platform_min = Curve(0, 2, 1000, 2);
@@ -144,6 +147,24 @@ namespace Host
             Fill(Add<SCIECHIMICHE>(Make("SCIECHIMICHE"), t => { t.trail = Engine.Prefab(trail); t.maxTrails = 4; }));
             Add<makeblind>(Make("makeblind"), m => m.Player1 = player.transform);
 
+            GameObject Prop(string name, float z)
+            {
+                var g = Make(name);
+                g.transform.position = new Vector3(10, 0, z);
+                Add<MeshRenderer>(g); Add<Animation>(g);
+                return g;
+            }
+            var post = Prop("PaloDistanza", 500);
+            Add<PaloDistanza>(post, p => { p.giocatore = player.transform; p.testo = Add<TextMesh>(post); });
+            Add<Porta>(Prop("Porta", 600), p => { Sound(p.gameObject, "door"); p.player1 = player.transform; });
+            Fill(Add<GoldClip>(GameObject.Find("MusicBase")));
+            Add<RaycastCheck>(Prop("RaycastCheck", 300), r => r.layersToCheck = 1);
+            var trigger = Prop("TriggerAnimation", 250);
+            Box(trigger, Vector3.zero, new Vector3(40, 40, 4), true);
+            Fill(Add<TriggerAnimation>(trigger));
+            Fill(Add<randomFrameAnimation>(Prop("randomFrameAnimation", 350)));
+            Fill(Add<visibilityAnimationTrigger>(Prop("visibilityAnimationTrigger", 400), v => { v.player = player.transform; v.triggerDistance = 200; }));
+            Add<wallanimated_random>(Prop("wallanimated_random", 450));
             var decor = Make("Decor");
             Add<Rotate>(decor); Add<MeshRenderer>(decor); Add<RenderEnable>(decor); Add<RenderOn>(decor); Add<ANImText>(decor); Add<gizmo>(decor);
             Add<Rigidbody>(decor); Add<ForceUp>(decor);

@@ -30,9 +30,12 @@ namespace Host
 
         static void OneButtonMenu()
         {
+            // Credits reads the release that opens it only from the next frame, so it updates before PlayMenu.
+            Add<Credits>(Make("Credits"));
             var menu = Make("CurrentMenu");
             Add<CurrentMenu>(menu, c => c.SelectCurrent = 1);
-            Add<AVOIDQUIT>(menu);
+            // AVOIDQUIT keeps its own object across loads: one, made on the first load.
+            if (UnityEngine.Object.FindObjectOfType(typeof(AVOIDQUIT)) == null) Add<AVOIDQUIT>(Make("AVOIDQUIT"));
             Add<ResetTime>(menu);
             Add<YesCursor>(menu, y => y.cursorImage = Tex("cursor"));
             Add<Quit>(menu);
@@ -47,7 +50,6 @@ namespace Host
             var difficulty = Make("DifficultyMenu");
             nero = Options<SelectColorDifficulty>(difficulty, 4);
             Add<DifficultyMenu>(difficulty, d => { d.nero = nero; d.position1 = -10; d.position2 = -20; d.position3 = -30; d.position4 = -40; });
-            Add<Credits>(Make("Credits"));
             var camera = Make("Main Camera");
             Add<Camera>(camera);
             Add<CameraMenu>(camera);

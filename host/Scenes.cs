@@ -116,18 +116,29 @@ namespace Host
             Add<SplashLoad>(cam, s => { s.music = music.transform; s.fade = UnityEngine.Object.FindObjectOfType(typeof(FadeIn)) as FadeIn; });
         }
 
-        static void Service()
+        static void Service(GameObject g = null)
         {
             if (translations == null)
                 translations = new TextAsset { name = "translations", text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "translations.tsv")) };
-            Add<GUI_Service>(Make("GUI_Service"), s => { s.guiSkin = skin; s.translations = translations; });
+            Add<GUI_Service>(g ?? Make("GUI_Service"), s => { s.guiSkin = skin ?? (skin = new GUISkin { name = "skin" }); s.translations = translations; });
+        }
+
+        /// <summary>A scene started directly finds the translations table read, as the menu scene leaves it before any level: a GUI_Service reads it first, over the frames it takes.</summary>
+        public static void ReadTranslations()
+        {
+            var reader = Make("GUI_Service");
+            reader.SetActive(false);
+            Service(reader);
+            reader.SetActive(true);
+            var last = (GUI_Service.StringEnum)Enum.Parse(typeof(GUI_Service.StringEnum), translations.text.TrimEnd().Split('\n').Last().Split('\t')[2]);
+            for (int i = 0; i < 600 && GUI_Service.getString(last) == last.ToString(); i++) Engine.Frame();
         }
 
         /// <summary>MENU_MOBILE: the title screen and the menus at their MenuManager.Menu indexes.</summary>
         static void Menus()
         {
             Music(true);
-            Add<DontDestroy>(Make("DontDestroy"));
+            if (UnityEngine.Object.FindObjectOfType(typeof(DontDestroy)) == null) Add<DontDestroy>(Make("DontDestroy"));
             Add<FadeIn>(Make("Fade"), f => { f.fadeTexture = Tex("black"); f.fadeIn = true; f.fadeSpeed = 2f; });
             Service();
             Add<LoginManager>(Make("LoginManager"));

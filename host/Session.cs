@@ -23,6 +23,7 @@ namespace Host
             Engine.Platform = mobile ? RuntimePlatform.Android : RuntimePlatform.WindowsPlayer;
             Scenes.Mobile = mobile;
             PlayerPrefs.Path = prefsFile;
+            if (scene != "SPLASH" && scene != "MENU_MOBILE") Scenes.ReadTranslations();
             Engine.LoadScene(scene);
         }
 

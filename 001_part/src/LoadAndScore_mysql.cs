@@ -23,6 +23,8 @@ public class LoadAndScore_mysql : MonoBehaviour
 	public FadeAndLoad finish;
 	/// <summary>How far below the lowest platform ahead the player counts as fallen.</summary>
 	public float fallDepth = 100f;
+	/// <summary>f.cs restarts the level below y -600; a fall ends the run (end screen, scores) 20 above that.</summary>
+	const float RESTART_HEIGHT = -600f;
 
 	/// <summary>False when the scene ends the level itself (the tutorial): endLevel then does nothing.</summary>
 	public bool endLevelManaged = true;
@@ -71,7 +73,7 @@ public class LoadAndScore_mysql : MonoBehaviour
 		punteggio = Valori.distanza + (int)(10 * bonus * bonus) + SonicBoom.gold;
 		if (finish && finish.impatto == 1) isLevelComplete = 1;
 		if (level.Contains("ENDLESS") && punteggio >= ENDLESS_TARGET) isLevelComplete = 1;
-		if (track && track.DistanceToLowestPlatform(player.transform.position) < -fallDepth)
+		if (track && (track.DistanceToLowestPlatform(player.transform.position) < -fallDepth || player.transform.position.y < RESTART_HEIGHT + 20))
 			endLevel();
 	}
 

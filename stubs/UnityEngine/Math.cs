@@ -187,17 +187,24 @@ namespace UnityEngine
         public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
-    /// <summary>A curve of keys, evaluated linearly between them (the host gives plain values).</summary>
+    /// <summary>A curve of keys, evaluated linearly between them (the host gives plain values); past its last key it holds, loops or ping-pongs as its wrap mode says.</summary>
     [Serializable]
     public class AnimationCurve : ICloneable
     {
         public Keyframe[] keys;
+        public WrapMode postWrapMode;
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
         public int length => keys.Length;
-        public object Clone() => new AnimationCurve((Keyframe[])keys.Clone());
+        public object Clone() => new AnimationCurve((Keyframe[])keys.Clone()) { postWrapMode = postWrapMode };
         public float Evaluate(float t)
         {
             if (keys.Length == 0) return 0;
+            float first = keys[0].time, span = keys[keys.Length - 1].time - first;
+            if (t > first + span && span > 0 && (postWrapMode == WrapMode.Loop || postWrapMode == WrapMode.PingPong))
+            {
+                float cycles = (t - first) / span, into = cycles - (float)Math.Floor(cycles);
+                t = first + span * (postWrapMode == WrapMode.PingPong && (int)Math.Floor(cycles) % 2 == 1 ? 1 - into : into);
+            }
             if (t <= keys[0].time) return keys[0].value;
             for (int i = 1; i < keys.Length; i++)
                 if (t <= keys[i].time)

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's physics, plainly: box colliders as axis-aligned boxes,
-// CharacterController.Move stopping on them, trigger entry sent as OnTriggerEnter, rays against boxes.
+// CharacterController.Move stopping on them (characters pass through each other and their boxes),
+// trigger entry sent as OnTriggerEnter, rays against boxes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -53,7 +54,7 @@ namespace UnityEngine
         {
             var start = transform.position;
             var flags = CollisionFlags.None;
-            var solids = Physics.Colliders().Where(c => c != this && !c.isTrigger && !(c is CharacterController) && c.gameObject != gameObject).ToList();
+            var solids = Physics.Colliders().Where(c => !c.isTrigger && c.gameObject.GetComponent<CharacterController>() == null).ToList();
             for (int axis = 0; axis < 3; axis++)
             {
                 float d = Get(motion, axis);

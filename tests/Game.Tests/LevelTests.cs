@@ -6,12 +6,13 @@ namespace Game.Tests
 {
     public class LevelTests
     {
-        static Play Level(string level = "CAVOUR", int difficulty = 1, int controls = 0) =>
+        static Play Level(string level = "CAVOUR", int difficulty = 1, int controls = 0, int hands = 0) =>
             new Play(level, before: p =>
             {
                 PlayerPrefs.SetString("CurrentLevel", level);
                 PlayerPrefs.SetInt("Difficulty", difficulty);
                 PlayerPrefs.SetInt("Controls", controls);
+                PlayerPrefs.SetInt("Hands", hands);
             }).Do("frames 2");
 
         static Transform Player => GameObject.Find("Player").transform;
@@ -36,6 +37,41 @@ namespace Game.Tests
             Assert.True(Player.position.z > 20);
             Assert.True(Controller.isGrounded);
             Assert.Equal(1f, Player.position.y, 1);
+            Assert.True(play.Shows("500"));
+        }
+
+        [Fact]
+        public void WithHandsOffALevelIsPlayedToTheEnd()
+        {
+            using var play = Level(hands: 1);
+            Assert.False(GameObject.Find("hands") != null);
+            RunUntilTheEnd(play);
+            Assert.True(play.Shows("Press R to retry"));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void ADeepEndlessFallEndsTheRunWithItsScore()
+        {
+            using var play = Level("ENDLESS1");
+            var track = (slug)Object.FindObjectOfType(typeof(slug));
+            var segments = Engine.Roots.Where(g => g.name == "Segment(Clone)").Select(g => g.transform).ToList();
+            var rises = new System.Collections.Generic.List<float>();
+            for (int i = 0; i < 260; i++)
+            {
+                var last = segments.OrderBy(s => s.position.z).Last().position.y;
+                Player.position = new Vector3(0, 5000, i * 40);
+                play.Do("frames 1");
+                if (track.timeStep > 210) rises.Add(segments.OrderBy(s => s.position.z).Last().position.y - last);
+            }
+            Assert.Contains(rises, r => r > 0);
+            foreach (var s in segments) s.position = new Vector3(0, -560, s.position.z);
+            Player.position = new Vector3(100, -575, Player.position.z);
+            play.Do("press Action", "wait 1");
+            Assert.Equal("ENDLESS1", play.Scene);
+            Assert.True(play.Shows("Press R to retry"));
+            Assert.Equal(LoadAndScore_mysql.punteggio, PlayerPrefs.GetInt("scoreEndless1-2"));
+            Assert.True(LoadAndScore_mysql.punteggio > 10000);
         }
 
         [Fact]
@@ -115,10 +151,9 @@ namespace Game.Tests
             Assert.Equal(1, PlayerPrefs.GetInt("completeCavour-2"));
             RunUntilTheEnd(play);
             play.Do("wait 3");
-            // Started straight in the level, the texts read before the table is parsed show their names.
-            Assert.True(play.Shows("BACK_TO_MENU"));
-            Assert.True(play.Shows("NEXT_LEVEL"));
-            play.Do("click NEXT_LEVEL", "wait 1");
+            Assert.True(play.Shows("Back to menu"));
+            Assert.True(play.Shows("Next level"));
+            play.Do("click Next level", "wait 1");
             Assert.Equal("CAIROLI", play.Scene);
         }
 
@@ -131,7 +166,7 @@ namespace Game.Tests
             play.Do("wait 1");
             Assert.Equal(z, Player.position.z);
             Assert.True(play.Shows("Paused"));
-            play.Do("release Action", "click RETURN_TO_GAME", "wait 1");
+            play.Do("release Action", "click Resume", "wait 1");
             Assert.False(PauseTime.paused);
             Assert.True(Time.timeScale > 0);
         }

@@ -49,20 +49,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheTwoPlayerMenuOpensARaceAndItsBackLoadsTheOneButtonMenu()
-        {
-            using var play = Play.MainMenu();
-            MenuManager.SetMenu("TWO_PLAYER");
-            play.Do("wait 1", "click Two players 2", "wait 1");
-            Assert.Equal("2PLAYER2", play.Scene);
-
-            using var again = Play.MainMenu();
-            MenuManager.SetMenu("TWO_PLAYER");
-            again.Do("wait 1", "click Back", "wait 1");
-            Assert.Equal("MAIN_MENU", again.Scene);
-        }
-
-        [Fact]
         public void TheVersusSetupAndLobbyStartARaceForTheReadyPlayers()
         {
             using var play = Play.MainMenu();

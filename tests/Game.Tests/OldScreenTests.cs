@@ -23,6 +23,8 @@ namespace Game.Tests
             play.Do("tap Action");
             Assert.Equal("CAVOUR", play.Scene);
             Assert.Equal(1, PlayerPrefs.GetInt("Difficulty"));
+            Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(AVOIDQUIT)));
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(YesCursor)));
         }
 
         [Fact]

@@ -39,6 +39,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APlayerRunsThroughAnotherAndTheOneAheadWins()
+        {
+            using var play = Race(1);
+            Player(1).position = new Vector3(0, 1, 100);
+            play.Do("press Player2");
+            play.Until(() => PlayerPrefsX.GetIntArray("PlayersVictories").Sum() == 1);
+            Assert.Equal(new[] { 0, 1, 0, 0 }, PlayerPrefsX.GetIntArray("PlayersVictories"));
+        }
+
+        [Fact]
         public void BelowTheTargetTheNextCourseFollows()
         {
             using var play = Race(2);
