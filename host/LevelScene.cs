@@ -172,6 +172,7 @@ namespace Host
             Add<SceneViewCameraFollower>(tools); Add<RePrefabbatorAssets>(tools); Add<NormalsImportValues>(tools);
             if (Mobile) { Add<UpdateGeoForMobile>(tools); Fill(Add<MobileWireframe>(tools)); }
             Add<f>(Make("Restart"), r => r.player1 = player.transform);
+            Add<push_session>(Make("push_session"));
             Add<NoCursor>(Make("NoCursor"));
             var fps = Make("FPS");
             Add<GUIText>(fps);

@@ -22,7 +22,7 @@ public class HSController : MonoBehaviour
 	IEnumerator postScore(int user_id, int score, int difficulty_id) { 
 		
 		// Encrypt with MD5. This is used to validate the high score.
-		string hash = Md5.Md5Sum(user_id + score + difficulty_id + secretKey);
+		string hash = Md5.Md5Sum(user_id + "" + score + difficulty_id + secretKey);
 		
 		// This is where we create the information to send to the server. Namely the name username and score.
 		// score is converted to a string with the ToString() function. hash is the md5 string * note, most list create WWW form objects but the 

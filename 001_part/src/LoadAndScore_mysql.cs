@@ -45,6 +45,7 @@ public class LoadAndScore_mysql : MonoBehaviour
 	private string level;
 	private int difficulty;
 	private float startZ;
+	private System.DateTime runStart;
 	private bool ended;
 	private List<string> unlockedBefore;
 
@@ -63,6 +64,7 @@ public class LoadAndScore_mysql : MonoBehaviour
 	void Start()
 	{
 		startZ = player.transform.position.z;
+		runStart = System.DateTime.Now;
 	}
 
 	void Update()
@@ -112,7 +114,15 @@ public class LoadAndScore_mysql : MonoBehaviour
 		PlayerPrefs.SetInt("stat_totalGold", PlayerPrefs.GetInt("stat_totalGold") + SonicBoom.gold);
 		PlayerPrefs.Save();
 		if (login_script.user_id_volatile > 0)
+		{
+			push_session pusher = (push_session)FindObjectOfType(typeof(push_session));
 			StartCoroutine(postScore(login_script.user_id_volatile, punteggio, difficulty, level));
+			// The run as a play session: quality 2 is the high one, skin 1 the pure one, hands 0 shown.
+			if (pusher) StartCoroutine(pusher.PushSession(runStart, SystemInfo.graphicsDeviceName, SystemInfo.graphicsShaderLevel,
+				PlayerPrefs.GetInt("Quality") == 2 ? 1 : 0, PlayerPrefs.GetInt("Skin") == 1 ? 1 : 0, login_script.user_id_volatile,
+				PlayerPrefs.GetInt("Controls"), level, difficulty, PlayerPrefs.GetInt("Hands") == 0 ? 1 : 0, isLevelComplete,
+				punteggio, Valori.maxSpeed, Valori.distanza, SonicBoom.gold, bonus, System.DateTime.Now));
+		}
 		if (!endGameHUD) return;
 		endGameHUD.endLevel = isLevelComplete == 1;
 		endGameHUD.enabled = true;

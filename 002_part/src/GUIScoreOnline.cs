@@ -7,10 +7,10 @@ using System.Collections;
 /// </summary>
 public class GUIScoreOnline : MonoBehaviour
 {
-	/// <summary>The rankings menu's levels, in its order.</summary>
-	public static readonly string[] LEVELS = { "COSENZ", "CAVOUR", "CAIROLI", "CADORNA", "ENDLESS1", "ENDLESS2", "ENDLESS3", "BONUS" };
-	/// <summary>The rankings menu's time frames, in its order.</summary>
-	public static readonly string[] RANK_TYPES = { "all", "month", "week", "today" };
+	/// <summary>The rankings menu's levels, in its order, then the other levels the mobile rankings list.</summary>
+	public static readonly string[] LEVELS = { "COSENZ", "CAVOUR", "CAIROLI", "CADORNA", "ENDLESS1", "ENDLESS2", "ENDLESS3", "BONUS", "CARDUCCI", "BANDENERE", "MOSCOVA" };
+	/// <summary>The rankings menu's time frames, in its order, then the mobile rankings' other types.</summary>
+	public static readonly string[] RANK_TYPES = { "all", "month", "week", "today", "overall", "friends" };
 	public const int PAGE_SIZE = 10;
 
 	private static GUIScoreOnline instance;

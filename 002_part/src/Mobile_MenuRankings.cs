@@ -29,6 +29,11 @@ public class Mobile_MenuRankings : GUI_MenuBase
 	static string[] difficultyNames;
 	
 	static string username;
+	/// <summary>Each label's level and rank type as GUIScoreOnline names them, in this menu's order.</summary>
+	static readonly string[] LEVEL_IDS = { "ENDLESS1", "ENDLESS2", "ENDLESS3", "COSENZ", "CAVOUR", "CADORNA", "CAIROLI", "CARDUCCI", "BANDENERE", "MOSCOVA", "BONUS" };
+	static readonly string[] RANK_TYPE_IDS = { "overall", "friends", "all" };
+	static int Level { get { return Array.IndexOf(GUIScoreOnline.LEVELS, LEVEL_IDS[currLevel]); } }
+	static int RankType { get { return Array.IndexOf(GUIScoreOnline.RANK_TYPES, RANK_TYPE_IDS[currRankType]); } }
 	
 	
 	// Use this for initialization
@@ -52,7 +57,7 @@ public class Mobile_MenuRankings : GUI_MenuBase
 			currRankType++;
 			if(currRankType == rankTypeNames.Length)
 				currRankType = 0;
-			GUIScoreOnline.Instance.SetRankType(currRankType);
+			GUIScoreOnline.Instance.SetRankType(RankType);
 			GUIScoreOnline.Instance.GetLeaderboard();
 		});
 		
@@ -61,7 +66,7 @@ public class Mobile_MenuRankings : GUI_MenuBase
 			currLevel++;
 			if(currLevel == levelNames.Length)
 				currLevel = 0;
-			GUIScoreOnline.Instance.SetLevel(currLevel);
+			GUIScoreOnline.Instance.SetLevel(Level);
 			GUIScoreOnline.Instance.GetLeaderboard();
 		});
 		
@@ -115,9 +120,9 @@ public class Mobile_MenuRankings : GUI_MenuBase
 		// PlayerPrefs.GetInt returns 0 when "Difficulty" was never saved, so the screen falls back
 		// to the first difficulty (index 0) rather than the field's default of 1.
 		currDifficulty=PlayerPrefs.GetInt("Difficulty");
-		GUIScoreOnline.Instance.SetRankType(currRankType);
+		GUIScoreOnline.Instance.SetRankType(RankType);
 		GUIScoreOnline.Instance.SetDifficulty(currDifficulty);
-		GUIScoreOnline.Instance.SetLevel(currLevel);
+		GUIScoreOnline.Instance.SetLevel(Level);
 		GUIScoreOnline.Instance.GetLeaderboard();
 	}
 	

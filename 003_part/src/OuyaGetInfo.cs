@@ -23,6 +23,11 @@ public class OuyaGetInfo : MonoBehaviour, OuyaSDK.IJoystickCalibrationListener, 
 		gameUnlocked = true;
 	}
 
+	public void Start() {
+		StartCoroutine(GetReceiptList());
+		StartCoroutine(GetUsername());
+	}
+
 	public static IEnumerator GetReceiptList(){
 		while(!OuyaSDK.isIAPInitComplete()){
 			yield return true;

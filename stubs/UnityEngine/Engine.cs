@@ -167,7 +167,7 @@ namespace UnityEngine
             if (messages.TryGetValue((t, name), out var m)) return m;
             for (var k = t; k != null && k != typeof(MonoBehaviour) && m == null; k = k.BaseType)
                 m = k.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                     .FirstOrDefault(x => x.Name == name && (name == "OnRenderImage" || name == "OnTriggerEnter" || x.GetParameters().Length == 0));
+                     .Where(x => x.Name == name).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
             return messages[(t, name)] = m;
         }
 
@@ -195,7 +195,7 @@ namespace UnityEngine
             Output("[error] " + b.GetType().Name + "." + where + ": " + e.GetType().Name + ": " + e.Message);
         }
 
-        /// <summary>Sends a message with arguments to every script on the object (OnTriggerEnter, SendMessage).</summary>
+        /// <summary>Sends a message with arguments to every script on the object (OnTriggerEnter, the page's SendMessage).</summary>
         public static void SendToObject(GameObject g, string name, params object[] args)
         {
             foreach (var b in g.components.OfType<MonoBehaviour>().Where(Alive).ToList()) Send(b, name, args);

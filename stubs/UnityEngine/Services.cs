@@ -103,7 +103,19 @@ namespace UnityEngine
         }
         public static void CancelQuit() => Engine.QuitRequested = false;
         public static void OpenURL(string url) => Engine.Output("[open-url] " + url);
-        public static void ExternalEval(string script) => Engine.Output("[external-eval] " + script);
+        /// <summary>
+        /// The page the player runs in prints what it is asked to run. The portal's page, when a setting
+        /// names its user (KONGREGATE_USER="id|name|token"), answers initAPI('Object', 'Method') by
+        /// sending that text to the object's method; any other page has no such API.
+        /// </summary>
+        public static void ExternalEval(string script)
+        {
+            Engine.Output("[external-eval] " + script);
+            string user = Environment.GetEnvironmentVariable("KONGREGATE_USER");
+            var call = System.Text.RegularExpressions.Regex.Match(script, @"kongregateUnitySupport\.initAPI\('([^']*)',\s*'([^']*)'\)");
+            if (!string.IsNullOrEmpty(user) && call.Success && GameObject.Find(call.Groups[1].Value) is GameObject target)
+                Engine.SendToObject(target, call.Groups[2].Value, user);
+        }
         public static void CaptureScreenshot(string file) => Engine.Output("[screenshot] " + file);
     }
 

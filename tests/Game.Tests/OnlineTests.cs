@@ -75,19 +75,26 @@ namespace Game.Tests
             Assert.Equal("http://scores.example/scoreshumble/", PlayerPrefs.GetString("GlobalUrl"));
         }
 
-        [Fact]
-        public void APostedScoreAppearsInTheRankings()
+        /// <summary>A run of the level to its end by cleo, logged in; what the game printed.</summary>
+        static string LoggedInRun(string level)
         {
-            using (var run = new Play("CAVOUR", before: p => { Online(); PlayerPrefs.SetString("CurrentLevel", "CAVOUR"); PlayerPrefs.SetInt("Difficulty", 1); }))
-            {
-                var login = (LoginManager)new GameObject("login").AddComponent(typeof(LoginManager));
-                login.Login("cleo", "pw", "");
-                run.Do("frames 2", "press Action");
-                var hud = (ShowEndGameHUD)UnityEngine.Object.FindObjectOfType(typeof(ShowEndGameHUD));
-                for (int i = 0; i < 300 && !hud.enabled; i++) run.Do("frames 6");
-                run.Do("frames 3");
-            }
+            using var run = new Play(level, before: p => { Online(); PlayerPrefs.SetString("CurrentLevel", level); PlayerPrefs.SetInt("Difficulty", 1); });
+            var login = (LoginManager)new GameObject("login").AddComponent(typeof(LoginManager));
+            login.Login("cleo", "pw", "");
+            run.Do("frames 2", "press Action");
+            var hud = (ShowEndGameHUD)UnityEngine.Object.FindObjectOfType(typeof(ShowEndGameHUD));
+            for (int i = 0; i < 300 && !hud.enabled; i++) run.Do("frames 6");
+            run.Do("frames 3");
+            return run.Output.ToString();
+        }
+
+        [Fact]
+        public void ALoggedInRunPushesItsSessionAndItsScoreAppearsInTheRankings()
+        {
+            string printed = LoggedInRun("CAVOUR");
             int score = LoadAndScore_mysql.punteggio;
+            Assert.Contains("&level_id=CAVOUR&difficulty_id=1&isHandsOn=1&isLevelComplete=0&score=" + score + "&", printed);
+            Assert.Contains("Push ok", printed);
             using var play = Play.MainMenu(p => Online());
             play.Do("click Records", "wait 2", "click Rankings", "wait 1", "click Cosenz", "wait 1");
             Assert.True(play.Open("RANKINGS"));
@@ -96,6 +103,37 @@ namespace Game.Tests
             Assert.Equal(1, ranking.leaderboardEntryCount);
             Assert.Contains(Engine.Drawn, d => d.Text == "cleo\n");
             Assert.Contains(Engine.Drawn, d => d.Text == score + "\n");
+        }
+
+        [Fact]
+        public void AMobileRankingsLabelListsTheScoresOfItsOwnLevel()
+        {
+            LoggedInRun("ENDLESS1");
+            using var play = new Play("MENU_MOBILE", mobile: true, before: p => { Online(); PlayerPrefs.SetInt("Tutorial", 1); PlayerPrefs.SetInt("Difficulty", 1); });
+            play.Do("frames 30", "touch 600 400", "wait 2", "click Records", "wait 2", "click Rankings", "wait 2");
+            Assert.True(play.Shows("Endless 1"));
+            Assert.Contains(Engine.Drawn, d => d.Text == "cleo\n");
+        }
+
+        [Fact]
+        public void TheHighScorePanelSendsAScoreAndLoadsTheList()
+        {
+            using var play = new Play("SCORES");
+            play.Do("frames 2", "click SEND SCORE", "wait 0.5", "click LOAD SCORE", "wait 0.5");
+            Assert.Contains(Engine.Drawn, d => d.Kind == "guitext" && d.Text == "player1 1000");
+        }
+
+        [Fact]
+        public void ThePortalPageGivesTheGameItsUser()
+        {
+            Environment.SetEnvironmentVariable("KONGREGATE_USER", "42|kim|token");
+            try
+            {
+                using var play = new Play("LOGIN");
+                Assert.Equal("kim", KongregateAPI.username);
+                Assert.Equal(42, ((KongregateAPI)UnityEngine.Object.FindObjectOfType(typeof(KongregateAPI))).userId);
+            }
+            finally { Environment.SetEnvironmentVariable("KONGREGATE_USER", null); }
         }
 
         [Fact]

@@ -9,8 +9,6 @@ namespace Game.Tests
         public void WithTheUnpaidStoreTheReceiptCheckResetsTheSavedUnlock()
         {
             using var play = new Play("OUYA", before: p => PlayerPrefs.SetInt("GameUnlocked", 7));
-            var info = (OuyaGetInfo)Object.FindObjectOfType(typeof(OuyaGetInfo));
-            info.StartCoroutine(OuyaGetInfo.GetReceiptList());
             play.Do("wait 3.5");
             Assert.Equal(0, PlayerPrefs.GetInt("GameUnlocked"));
             Assert.True(OuyaGetInfo.GameUnlocked());
@@ -23,8 +21,6 @@ namespace Game.Tests
             try
             {
                 using var play = new Play("OUYA");
-                var info = (OuyaGetInfo)Object.FindObjectOfType(typeof(OuyaGetInfo));
-                info.StartCoroutine(OuyaGetInfo.GetReceiptList());
                 play.Do("frames 2");
                 Assert.Equal(7, PlayerPrefs.GetInt("GameUnlocked"));
             }
