@@ -101,6 +101,7 @@ namespace Host
         static void Scores()
         {
             var panel = Make("HSController");
+            panel.transform.position = new Vector3(0.5f, 0.5f, 0);
             Add<GUIText>(panel);
             Add<HSController>(panel);
             Add<Twitter>(Make("Twitter"));
