@@ -91,7 +91,7 @@ namespace Host
         {
             var boot = Make("Begin");
             Add<Begin>(boot, b => { b.intro = Tex("intro"); b.mySkin = skin; });
-            Add<login_script>(boot);
+            Add<login_script>(Make("login_script"));
             Add<Startsession>(Make("Startsession"));
             Add<push_session>(Make("push_session"));
             Add<KongregateAPI>(Make("KongregateAPI"), k => k.mySkin = skin);

@@ -54,6 +54,10 @@ namespace Game.Tests
             Assert.True(login_script.user_id_volatile > 0);
             play.Do("wait 1");
             Assert.Equal("MAIN_MENU", play.Scene);
+            var menu = play.Find("CurrentMenu");
+            play.Do("wait 10");
+            Assert.DoesNotContain(Engine.Drawn, d => d.Style == "faccia");
+            Assert.Same(menu, play.Find("CurrentMenu"));
         }
 
         [Fact]
