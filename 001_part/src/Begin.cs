@@ -48,12 +48,14 @@ public class Begin : MonoBehaviour
     	// Encrypt with MD5. This is used to validate that the login is legitimate
     	string hash = Md5.Md5Sum(PlayerPrefs.GetString("name")+PlayerPrefs.GetString("password")+secretKey);
 
-    	// Build the URL used to retrieve the user_id from the account
+    	// Build the URL used to retrieve the user_id from the account; the password goes in the posted form, not the URL
     	string my_url = PlayerPrefs.GetString("GlobalUrl") + loginIdUrl + "name=" + WWW.EscapeURL(PlayerPrefs.GetString("name")) + 
-		"&password=" + WWW.EscapeURL(PlayerPrefs.GetString("password")) + "&email=" + WWW.EscapeURL(PlayerPrefs.GetString("email")) + "&hash=" + hash;
+		"&email=" + WWW.EscapeURL(PlayerPrefs.GetString("email")) + "&hash=" + hash;
+		WWWForm form = new WWWForm();
+		form.AddField("password", PlayerPrefs.GetString("password"));
 		
     	// Post the URL to the site and create a download object to get the result
-    	WWW hs_get = new WWW(my_url);
+    	WWW hs_get = new WWW(my_url, form);
     	yield return hs_get;
     	
     	if (!string.IsNullOrEmpty(hs_get.error) ) {

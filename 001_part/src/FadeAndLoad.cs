@@ -20,6 +20,14 @@ public class FadeAndLoad : MonoBehaviour
 	private Color tempColor2;
 	private Color tempColor3;
 
+	/// <summary>The working colours start from the inspector colours, so the first fade blends colore2 toward colore.</summary>
+	public virtual void Start()
+	{
+		tempColor1 = colore;
+		tempColor2 = colore2;
+		tempColor3 = colore3;
+	}
+
 	/// <summary>
 	/// In single player, sets impatto to 1 so Update runs the completion fade, and stores a
 	/// completion flag for the current level and difficulty. Multiplayer only hands the player to

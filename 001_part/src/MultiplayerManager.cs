@@ -647,14 +647,14 @@ public class MultiplayerManager : BaseMenu {
 				Color originalTextColor = gs.normal.textColor;
 				gs.normal.textColor = Color.black;
 
-				// playerOrder holds player slots, so the colour texture and the name both come
-				// from the slot index.
-				gs.normal.background = colorsTexture[ playerOrder[0]];
+				// playerOrder holds player slots: the name comes from the slot, the colour texture
+				// from the colour that slot's player chose.
+				gs.normal.background = colorsTexture[playerColors[playerOrder[0]]];
 				GUI.Button(new Rect(lefter,menuTop,buttonWidth, buttonHeight), pnString[playerOrder[0] ] + " " + GUI_Service.getString(GUI_Service.StringEnum.WINNER), "newscore" );
 			
 				currentLine=2;
 
-				gs.normal.background = colorsTexture[playerOrder[1]];
+				gs.normal.background = colorsTexture[playerColors[playerOrder[1]]];
 				GUI.Button(new Rect(lefter,menuTop + currentLine*buttonHeight + currentLine*topMargin,buttonWidth, buttonHeight), pnString[playerOrder[1] ] + " " 
 				           + GUI_Service.getString(GUI_Service.StringEnum._2ND) + " " + GUI_Service.getString(GUI_Service.StringEnum.PLACE), "newscore" );
 			
@@ -663,7 +663,7 @@ public class MultiplayerManager : BaseMenu {
 				// The third and fourth places are drawn only when that many players are in the
 				// game. This matches how many entries UpdateRank filled.
 				if(playerNum >2) {
-					gs.normal.background = colorsTexture[playerOrder[2]];
+					gs.normal.background = colorsTexture[playerColors[playerOrder[2]]];
 					GUI.Button(new Rect(lefter,menuTop + currentLine*buttonHeight + currentLine*topMargin,buttonWidth, buttonHeight), pnString[playerOrder[2] ] + " " 
 					           + GUI_Service.getString(GUI_Service.StringEnum._3RD ) + " " + GUI_Service.getString(GUI_Service.StringEnum.PLACE), "newscore" );
 				
@@ -671,7 +671,7 @@ public class MultiplayerManager : BaseMenu {
 				}
 				
 				if(playerNum >3) {
-					gs.normal.background = colorsTexture[playerOrder[3]];
+					gs.normal.background = colorsTexture[playerColors[playerOrder[3]]];
 					GUI.Button(new Rect(lefter,menuTop + currentLine*buttonHeight + currentLine*topMargin,buttonWidth, buttonHeight), pnString[playerOrder[3] ] + " " 
 					           + GUI_Service.getString(GUI_Service.StringEnum._4TH) + " " + GUI_Service.getString(GUI_Service.StringEnum.PLACE), "newscore" );
 					

@@ -83,12 +83,14 @@ public class RandomSound : MonoBehaviour
 		{
 			inGoldSounds=true;
 			
+			// Match time thing: the normal track playing now stops and gives its time
+			currentTime = soundObjects[randomPick].time;
+			soundObjects[randomPick].Stop();
+			
 			//random pick if wanted
 			if (pickNewRandomWhenGold) randomPick = Random.Range(0, goldSounds.Length);
 			else if (randomPick > goldSounds.Length-1) randomPick = Random.Range(0, goldSounds.Length);
 			
-			// Match time thing
-			currentTime = soundObjects[randomPick].time;
 			soundObjectsGold[randomPick].Play();
 			if (matchTime) soundObjectsGold[randomPick].time = currentTime;
 		}
@@ -97,8 +99,9 @@ public class RandomSound : MonoBehaviour
 		{
 			inGoldSounds=false;
 			
-			// Match time thing
+			// Match time thing: the gold track playing now stops and gives its time
 			currentTime = soundObjectsGold[randomPick].time;
+			soundObjectsGold[randomPick].Stop();
 			
 			// Pick new random thing if wanted
 			if (pickNewRandomWhenGold) randomPick = Random.Range(0, sounds.Length);

@@ -13,6 +13,7 @@ public class SetControls : MonoBehaviour
 		while(!Input.anyKey)
 			yield return null;
 			
+		if (buttonNames == null || i >= buttonNames.Length) System.Array.Resize(ref buttonNames, i + 1);
 		buttonNames[i] = Input.inputString;
 				
 	}

@@ -84,7 +84,7 @@ public class ShowPauseMenu : BaseMenu {
 			};
 			
 			pauseGuiTexture.enabled = false;
-			versusPauseGuiTexture.enabled = false;
+			if (versusPauseGuiTexture) versusPauseGuiTexture.enabled = false;
 		}
 
 		public override void OnEnable () {

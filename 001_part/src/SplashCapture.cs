@@ -76,6 +76,10 @@ public class SplashCapture : MonoBehaviour {
 			byte[] bytes = tex.EncodeToPNG();
 			string fullpath = string.Format("{0}/" + names[i] + ".png", path);
 			File.WriteAllBytes(fullpath, bytes);
+			RenderTexture.active = null;
+			mainCamera.targetTexture = null;
+			Destroy(rTexture);
+			Destroy(tex);
 			
 			yield return null;
 			

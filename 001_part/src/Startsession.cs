@@ -19,6 +19,7 @@ public class Startsession : MonoBehaviour
 	
 	public static int current_sessionid;
 	public static int current_userid = 1;
+	private int sessiontrials = 0;
 	
 	void  Start (){
 		DateTime session_start_local = DateTime.Now;
@@ -41,11 +42,14 @@ public class Startsession : MonoBehaviour
         else {
             string queryResult = hs_get.text;
             if(!string.IsNullOrEmpty(queryResult)) {
-                current_sessionid = System.Int32.Parse(queryResult);
+                // A reply that is not a number gives no session id.
+                System.Int32.TryParse(queryResult, out current_sessionid);
             }
             else{
             	current_sessionid = 0;
-            	getSessionID_Retry(user_id, session_start_local);	
+            	// The session may not be stored yet: ask again a second later, a few times at most.
+            	yield return new WaitForSeconds(1);
+            	if (sessiontrials++ < 4) getSessionID_Retry(user_id, session_start_local);	
             }
         }
     }
@@ -112,7 +116,7 @@ public class Startsession : MonoBehaviour
     	
     	if (GUI.Button(new Rect(10,70,50,30), "Click"))
         if(current_sessionid != 0)
-    	StartCoroutine(closeSession(current_sessionid,1,98,34,54,10,20,DateTime.Now.ToString("yyyy/MM/dd hh:mm:ss")));	
+    	StartCoroutine(closeSession(current_sessionid,1,98,34,54,10,20,DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")));	
     
     }
     

@@ -48,7 +48,7 @@ public class at : MonoBehaviour {
 		if (cannon == true) {
 			player1.Move(new Vector3(0,potenza*Mathf.Sin(Mathf.PI*angle/180), potenza*Mathf.Cos(Mathf.PI*angle/180)));						
 			effect = Mathf.Lerp (effect, blur, timeEffect);
-		}else
+		}else if (!inacannon)
 			effect = Mathf.Lerp (effect, 0, timeEffect);
 		
 	}

@@ -46,7 +46,7 @@ public class push_session : MonoBehaviour {
 		// score is converted to a string with the ToString() function. hash is the md5 string * note, most list create WWW form objects but the 
 		// result is the same as your simply creating a string that begins with a ? and uses & to append new variables. 
 		string my_url = PlayerPrefs.GetString("GlobalUrl") + pushSessionUrl + 
-		"session_start_local=" + WWW.EscapeURL ( session_start_local.ToString("yyyy/MM/dd hh:mm:ss") ) + 
+		"session_start_local=" + WWW.EscapeURL ( session_start_local.ToString("yyyy/MM/dd HH:mm:ss") ) + 
 		"&GraphicDeviceName=" + WWW.EscapeURL ( (string) GraphicDeviceName ) +  
 		"&GraphicShadersLevel=" + GraphicShadersLevel + 
 		"&isHighQuality=" + isHighQuality + 
@@ -62,7 +62,7 @@ public class push_session : MonoBehaviour {
 		"&run_distance="+run_distance+
 		"&gold="+gold + 
 		"&dots="+dots + 
-        "&session_end_local=" + WWW.EscapeURL ( session_end_local.ToString("yyyy/MM/dd hh:mm:ss") );
+        "&session_end_local=" + WWW.EscapeURL ( session_end_local.ToString("yyyy/MM/dd HH:mm:ss") );
         
         Debug.Log ("Push to "+my_url);
 		my_url = my_url + "&hash=" + hash;

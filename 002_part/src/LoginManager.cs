@@ -43,8 +43,10 @@ public class LoginManager : MonoBehaviour
 	{
 		string hash = Md5.Md5Sum(user + pass + secretKey);
 		string my_url = PlayerPrefs.GetString("GlobalUrl") + loginIdUrl + "name=" + WWW.EscapeURL(user) +
-			"&password=" + WWW.EscapeURL(pass) + "&email=" + WWW.EscapeURL(email) + "&hash=" + hash;
-		WWW hs_get = new WWW(my_url);
+			"&email=" + WWW.EscapeURL(email) + "&hash=" + hash;
+		WWWForm form = new WWWForm();
+		form.AddField("password", pass);
+		WWW hs_get = new WWW(my_url, form);
 		yield return hs_get;
 		int id;
 		if (hs_get.error != null && hs_get.text != string.Empty)

@@ -34,6 +34,8 @@ namespace ScoreServer
         readonly List<Score> scores = new List<Score>();
         readonly List<Session> sessions = new List<Session>();
         public readonly List<string> Statuses = new List<string>();
+        /// <summary>Each request's target (path and query), as a web server's access log keeps it.</summary>
+        public readonly List<string> Requests = new List<string>();
         public int Port { get; }
 
         public Server(int port = 0)
@@ -80,6 +82,7 @@ namespace ScoreServer
                 for (int read = 0; read < length;) read += reader.Read(body, read, length - read);
                 var parts = requestLine.Split(' ');
                 var target = parts[1];
+                lock (gate) Requests.Add(target);
                 var uri = new Uri(target.StartsWith("http") ? target : "http://localhost" + target);
                 var query = Parse(uri.Query.TrimStart('?'));
                 foreach (var kv in Parse(new string(body))) query[kv.Key] = kv.Value;

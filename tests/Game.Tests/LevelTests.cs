@@ -31,6 +31,7 @@ namespace Game.Tests
         public void HoldingActionRunsForwardOnTheTrack()
         {
             using var play = Level();
+            Assert.Equal(40, GameObject.Find("perno").transform.localPosition.z);
             play.Do("wait 1");
             Assert.Equal(0, Player.position.z, 1);
             play.Do("press Action", "wait 1");
@@ -91,6 +92,25 @@ namespace Game.Tests
             Assert.True(high > 10);
             play.Do("press Action", "frames 6");
             Assert.True(Player.position.y < high - 5);
+        }
+
+        [Fact]
+        public void GoldSpeedSwitchesTheRandomTrackToAGoldOneAndBack()
+        {
+            using var play = Level();
+            var motor = (CharacterMotor)GameObject.Find("Player").GetComponent(typeof(CharacterMotor));
+            ((RandomSound)Object.FindObjectOfType(typeof(RandomSound))).audio.Play();
+            string Playing() => string.Join(",", Engine.Roots.Where(g => g.name.StartsWith("RandomSound_sound") && g.audio.isPlaying).Select(g => g.name));
+            play.Do("frames 1");
+            Assert.Matches("^RandomSound_sound_\\d$", Playing());
+            motor.SetVelocity(new Vector3(0, 0, 700));
+            play.Do("frames 2");
+            Assert.True(SonicBoom.isSomeoneGold);
+            Assert.Matches("^RandomSound_soundGold_\\d$", Playing());
+            motor.SetVelocity(new Vector3(0, 0, 100));
+            play.Do("frames 2");
+            Assert.False(SonicBoom.isSomeoneGold);
+            Assert.Matches("^RandomSound_sound_\\d$", Playing());
         }
 
         [Fact]

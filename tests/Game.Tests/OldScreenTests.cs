@@ -58,6 +58,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheLogoCameraGoesAfterEightSeconds()
+        {
+            using var play = new Play("LOGO");
+            play.Do("frames 1");
+            GameObject.Find("Logo").SetActive(false);
+            play.Do("wait 7.9");
+            Assert.NotNull(GameObject.Find("Camera"));
+            play.Do("wait 0.2");
+            Assert.Equal("LOGO", play.Scene);
+            Assert.Null(GameObject.Find("Camera"));
+        }
+
+        [Fact]
+        public void AKeyPressedIsTakenForAControl()
+        {
+            using var play = new Play("MAIN_MENU");
+            var controls = (SetControls)UnityEngine.Object.FindObjectOfType(typeof(SetControls));
+            controls.StartCoroutine(controls.SetButtonByInput(2));
+            play.Do("frames 2", "tap Return", "frames 2");
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
         public void FallingBelowTheFloorRestartsTheLevelThroughLoading()
         {
             using var play = new Play("CAIROLI");

@@ -34,6 +34,7 @@ namespace Game.Tests
                 Assert.True(play.Shows("ada Online"));
                 Assert.Equal("ada", PlayerPrefs.GetString("name"));
                 Assert.True(login_script.user_id_volatile > 0);
+                Assert.DoesNotContain(server.Requests, r => r.Contains("secret"));
                 play.Do("click Log off", "wait 1");
                 Assert.False(LoginManager.IsLoggedIn());
             }
@@ -52,6 +53,7 @@ namespace Game.Tests
             using var play = new Play("LOGIN", before: p => { Online(); PlayerPrefs.SetString("name", "bob"); PlayerPrefs.SetString("password", "pw"); });
             play.Do("wait 0.5");
             Assert.True(login_script.user_id_volatile > 0);
+            Assert.DoesNotContain(server.Requests, r => r.Contains("pw"));
             play.Do("wait 1");
             Assert.Equal("MAIN_MENU", play.Scene);
             var menu = play.Find("CurrentMenu");
@@ -99,6 +101,7 @@ namespace Game.Tests
             int score = LoadAndScore_mysql.punteggio;
             Assert.Contains("&level_id=CAVOUR&difficulty_id=1&isHandsOn=1&isLevelComplete=0&score=" + score + "&", printed);
             Assert.Contains("Push ok", printed);
+            Assert.Contains("&session_end_local=" + WWW.EscapeURL(DateTime.Now.ToString("yyyy/MM/dd HH")), printed);
             using var play = Play.MainMenu(p => Online());
             play.Do("click Records", "wait 2", "click Rankings", "wait 1", "click Cosenz", "wait 1");
             Assert.True(play.Open("RANKINGS"));
@@ -146,6 +149,12 @@ namespace Game.Tests
             using var play = new Play("LOGIN", before: p => Online());
             play.Do("frames 3");
             Assert.True(Startsession.current_sessionid > 0);
+            play.Do("click Click", "frames 2");
+            Assert.Contains("&session_end_local=" + WWW.EscapeURL(DateTime.Now.ToString("yyyy/MM/dd HH")), play.Output.ToString());
+            var session = (Startsession)UnityEngine.Object.FindObjectOfType(typeof(Startsession));
+            session.StartCoroutine(session.getSessionID(99, DateTime.Now));
+            play.Do("wait 0.9");
+            Assert.Single(server.Requests, r => r.Contains("user_id=99"));
         }
     }
 }
