@@ -158,6 +158,7 @@ public class GUI_MenuBase : MonoBehaviour
                 if (Input.GetTouch(0).phase == TouchPhase.Began)
                 {
                     firstTouch = Input.GetTouch(0).position;
+                    canMove = false;
                 }
                 else if (Input.GetTouch(0).phase == TouchPhase.Moved)
                 {
@@ -270,7 +271,7 @@ public class GUI_MenuBase : MonoBehaviour
     {
         // Clicks are dropped while the scroll moved 1 px or more this frame, and while another
         // click animation is running.
-        if (scrollPositionDelta < 1f && !buttonClick)
+        if (Mathf.Abs(scrollPositionDelta) < 1f && !buttonClick)
         {
             buttonClick = true;
             selectedButtonInt = btn;

@@ -468,7 +468,12 @@ public class GUI_MenuPlay : GUI_MenuBase {
         addLevel(BTN_CARDUCCI,!unlocked);
 		addLevel(BTN_BANDENERE,!unlocked);
 		addLevel(BTN_CADORNA,!unlocked);
-		addLevel(BTN_BONUS,!unlocked);	
+		if (!bonusLevelUnlocked)
+		{
+		    buttonStyle.normal.background = lockedBackground;
+		    buttonStyle.normal.textColor=lockedText;
+		}
+		addLevel(BTN_BONUS,!unlocked || !bonusLevelUnlocked);	
 		
 		if (!unlocked || !bonusLevelUnlocked)
 		{

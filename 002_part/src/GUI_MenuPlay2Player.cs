@@ -191,6 +191,7 @@ public class GUI_MenuPlay2Player : GUI_MenuBase {
 		{
 			onClick(BTN_DIFFICULTY,false);
 		}
+		getButtonPos(BTN_DIFFICULTY);
         
         GUI_Service.debugText=""+currentDifficulty;
         GUILayoutOption buttonWidth=GUILayout.ExpandWidth(true);

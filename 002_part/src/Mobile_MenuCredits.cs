@@ -116,7 +116,7 @@ public class Mobile_MenuCredits : GUI_MenuBase {
 						velocity += acceleration;
 					}
 				}else if(position > scrollbelow){
-					if(velocity >= 0){
+					if(velocity < 0){
 						velocity = -1.5f * Math.Abs(position - scrollbelow);
 					}else{
 						float acceleration = 1500f * Time.deltaTime;
