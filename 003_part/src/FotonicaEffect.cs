@@ -97,8 +97,17 @@ public class FotonicaEffect : ImageEffectBase
 		}
 	}
 
-	protected void OnDisable()
+	protected override void OnDisable()
 	{
+		base.OnDisable();
+	}
+
+	/// <summary>The materials made in Start are kept while disabled, for the next enable, and released here.</summary>
+	protected void OnDestroy()
+	{
+		Destroy(this.fotonicaWithFishEyeMaterial);
+		Destroy(this.fotonicaGoldMaterial);
+		Destroy(this.flatMaterial);
 	}
 
 	private void OnRenderImage(RenderTexture source, RenderTexture destination)

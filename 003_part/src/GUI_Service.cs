@@ -38,7 +38,7 @@ public class GUI_Service : MonoBehaviour
 	public static int marginLarge;
 	public static bool halfTexture;
 
-	private Color pink = new Color(255, 51, 153, 255);
+	private Color pink = new Color(1f, 0.2f, 0.6f, 1f);
 	
 	/// <summary>
 	/// Static sizes keep their starting values (button 17, margins 0) until updateGUIStyle first
@@ -492,7 +492,8 @@ public class GUI_Service : MonoBehaviour
 				try
 				{
 					// Enum.Parse throws ArgumentException for a name not in StringEnum, and Add
-					// throws it for a repeated key. Either way the row is skipped, so the first
+					// throws it for a repeated key; a row with too few columns throws
+					// IndexOutOfRangeException. Each way the row is skipped, so the first
 					// row for a key wins.
 					StringEnum key=(StringEnum)Enum.Parse( typeof( StringEnum ), values[2] );
 					
@@ -510,6 +511,8 @@ public class GUI_Service : MonoBehaviour
 					dictionary.Add(key, value);
 				}
 				catch(System.ArgumentException){
+				} 
+				catch(System.IndexOutOfRangeException){
 				} 
 
 				if(i % 30 == 0)	yield return null;

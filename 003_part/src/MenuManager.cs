@@ -180,10 +180,11 @@ public class MenuManager : MonoBehaviour {
 		originalTitle = GUI_Service.getString(GUI_Service.StringEnum.MAIN_MENU);
 		while(animTime<0.2f)  {
 			int newLenght = Mathf.Clamp((int)((float)originalTitle.Length*(animTime/0.2f)),1,originalTitle.Length);
-			title = originalTitle.Substring(0,newLenght-1);
+			title = originalTitle.Substring(0,newLenght);
 			animTime+=Time.deltaTime;
 			yield return null;
 		}
+		title = originalTitle;
 
 		showTitle = false;
 

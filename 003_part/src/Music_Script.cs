@@ -64,23 +64,28 @@ public class Music_Script : MonoBehaviour
 		if(Instance) Instance.audio.volume=musicOriginalVolume*musicVolume;
 	}
 	
+	// Each effect's own volume, taken the first time it plays: the sound keeps playing at it times
+	// the effects volume.
+	static System.Collections.Generic.Dictionary<AudioSource, float> originalVolumes = new System.Collections.Generic.Dictionary<AudioSource, float>();
+	
+	static float OriginalVolume(AudioSource sfx) {
+		if (!originalVolumes.ContainsKey(sfx)) originalVolumes[sfx] = sfx.volume;
+		return originalVolumes[sfx];
+	}
+	
 	public static void PlayOneShot(AudioSource sfx) {
-		float ori_vol = sfx.volume;
-		sfx.volume *= sfxVolume;
+		float ori_vol = OriginalVolume(sfx);
+		sfx.volume = ori_vol * sfxVolume;
 		if(sfx.volume>0)
 			sfx.PlayOneShot(sfx.clip);
-		
-		sfx.volume = ori_vol;
 		
 	}
 	
 	public static void Play(AudioSource sfx) {
-		float ori_vol = sfx.volume;
-		sfx.volume *= sfxVolume;
+		float ori_vol = OriginalVolume(sfx);
+		sfx.volume = ori_vol * sfxVolume;
 		if(sfx.volume>0)
 			sfx.Play();
-		
-		sfx.volume = ori_vol;
 		
 	}
 	

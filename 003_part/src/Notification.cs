@@ -44,10 +44,13 @@ public class Notification : MonoBehaviour {
 			
 			notification=values[0];
 			Debug.Log("notification: "+values[0]);
-			notificationLink = values[1];
-			Debug.Log("GlobalUrl: "+values[2]);
-			PlayerPrefs.SetString("GlobalUrl",values[2]);
-			price = values[3];
+			// A shorter reply leaves the values it lacks as they were.
+			if (values.Length > 1) notificationLink = values[1];
+			if (values.Length > 2) {
+				Debug.Log("GlobalUrl: "+values[2]);
+				PlayerPrefs.SetString("GlobalUrl",values[2]);
+			}
+			if (values.Length > 3) price = values[3];
 		}
 		
 	}

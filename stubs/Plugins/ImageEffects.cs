@@ -8,6 +8,8 @@ public class ImageEffectBase : MonoBehaviour
     public Shader shader;
     Material effectMaterial;
     protected Material material => effectMaterial ?? (effectMaterial = new Material(shader));
+    /// <summary>Releases the effect's material; the next use makes it again.</summary>
+    protected virtual void OnDisable() { Destroy(effectMaterial); effectMaterial = null; }
 }
 
 public class Vignetting : MonoBehaviour

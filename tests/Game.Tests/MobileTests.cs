@@ -60,6 +60,7 @@ namespace Game.Tests
                 Tap(play, "Back");
                 Assert.True(play.Open("MAIN"));
                 Assert.Equal(0.5f, PlayerPrefs.GetFloat("SfxVolume"));
+                Assert.Equal(0.5f, ((MenuManager)Object.FindObjectOfType(typeof(MenuManager))).buttonDown.volume);
                 saved = System.IO.File.ReadAllText(PlayerPrefs.Path);
             }
             using var again = Phone(saved);
