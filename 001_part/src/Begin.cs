@@ -63,8 +63,8 @@ public class Begin : MonoBehaviour
     		Debug.Log("There was an error getting the user ID: " + hs_get.error);
     		StartCoroutine(goToMenu());
     	} else if (!string.IsNullOrEmpty(hs_get.text)) {
-    		//save the Id
-    		login_script.user_id_volatile = int.Parse(hs_get.text);
+    		//save the Id; a reply that is not a number gives none
+    		int.TryParse(hs_get.text, out login_script.user_id_volatile);
     		StartCoroutine(goToMenu());
     	}
     	else if (logintrials<4) getUser_id_Retry();
