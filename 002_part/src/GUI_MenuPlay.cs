@@ -438,12 +438,6 @@ public class GUI_MenuPlay : GUI_MenuBase {
         addLevel(BTN_MOSCOVA,!unlocked);
 		addLevel(BTN_CAIROLI,!unlocked);	
 		
-		if (!bonusLevelUnlocked)
-		{
-		    buttonStyle.normal.background = lockedBackground;
-		    buttonStyle.normal.textColor=lockedText;
-		}
-
 		if (!unlocked || !bonusLevelUnlocked)
 		{
 		    buttonStyle.normal.background = bgBackup;
