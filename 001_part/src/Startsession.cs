@@ -47,8 +47,8 @@ public class Startsession : MonoBehaviour
             }
             else{
             	current_sessionid = 0;
-            	// The session may not be stored yet: ask again a second later, a few times at most.
-            	yield return new WaitForSeconds(1);
+            	// The session may not be stored yet: ask again half a second later, a few times at most.
+            	yield return new WaitForSeconds(0.5f);
             	if (sessiontrials++ < 4) getSessionID_Retry(user_id, session_start_local);	
             }
         }

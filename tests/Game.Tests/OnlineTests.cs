@@ -147,13 +147,13 @@ namespace Game.Tests
         public void ASessionIsOpenedAndGetsItsId()
         {
             using var play = new Play("LOGIN", before: p => Online());
-            play.Do("frames 3");
+            play.Do("wait 0.6"); // the lookup may beat the session it looks for; it asks again half a second later
             Assert.True(Startsession.current_sessionid > 0);
             play.Do("click Click", "frames 2");
             Assert.Contains("&session_end_local=" + WWW.EscapeURL(DateTime.Now.ToString("yyyy/MM/dd HH")), play.Output.ToString());
             var session = (Startsession)UnityEngine.Object.FindObjectOfType(typeof(Startsession));
             session.StartCoroutine(session.getSessionID(99, DateTime.Now));
-            play.Do("wait 0.9");
+            play.Do("wait 0.4");
             Assert.Single(server.Requests, r => r.Contains("user_id=99"));
         }
     }
