@@ -45,7 +45,7 @@ namespace Game.Tests
         public void WithHandsOffALevelIsPlayedToTheEnd()
         {
             using var play = Level(hands: 1);
-            Assert.False(GameObject.Find("hands") != null);
+            Assert.Null(GameObject.Find("hands"));
             RunUntilTheEnd(play);
             Assert.True(play.Shows("Press R to retry"));
             Assert.Empty(Engine.Errors);
