@@ -98,15 +98,10 @@ public class Boost : MonoBehaviour {
 		}
 	}
 	public void Update(){
-		// action ends up true exactly when the boost input for this control scheme is active,
+		// action is true exactly when the boost input for this control scheme is active,
 		// matching the test in FixedUpdate.
-		bool action = true;
-
 		//verifica controlli boost
-		if (controlType == 0 && this.NewCon.action == action || controlType == 1 && !this.NewCon.action)
-			action = true;
-		else
-			action = false;
+		bool action = controlType == 0 && this.NewCon.action || controlType == 1 && !this.NewCon.action;
 
 		
 
@@ -125,7 +120,7 @@ public class Boost : MonoBehaviour {
 						vignetting.blurVignette = 0;
 						vignetting.vignetteIntensity = 0.375f;
 		} else if (!flatMode) {
-			if (player1.velocity.z < lento && player1.isGrounded && action != false) {
+			if (player1.velocity.z < lento && player1.isGrounded && action) {
 					effect.mode = FotonicaEffect.enMode.AberrationMode;
 					// Each frame closes timeEffect of the remaining gap, so at 0.01 about 37% of
 					// the gap is left after 100 frames; the rate depends on frame rate.
@@ -164,7 +159,7 @@ public class Boost : MonoBehaviour {
 				vignetting.blurVignette = Mathf.Lerp (vignetting.blurVignette, 0, normalize);
 				vignetting.vignetteIntensity = Mathf.Lerp (vignetting.vignetteIntensity, 0, normalize);
 			}
-		} else if (player1.velocity.z < lento && player1.isGrounded && action != false) {
+		} else if (player1.velocity.z < lento && player1.isGrounded && action) {
 			effect.mode = FotonicaEffect.enMode.FlatMode;
 			effect.flatModeSceneColor = Color.white;
 		}else if (flatMode) {

@@ -24,19 +24,17 @@ public class FPSInputControllerOneButton : MonoBehaviour {
 	}
 
 	public virtual void Update () {
-		bool action = true;
-
 		// This uses brake from the previous frame, so the value set below moves the player one
 		// frame later.
 		Vector3 directionVector = new Vector3(0, 0,brake);
 
 		if (controlType == 0) {
-			if (NewCon.action == action)
+			if (NewCon.action)
 				brake = 1;
 			else
 				brake = 0;
 		} else {
-			if (NewCon.action == action)
+			if (NewCon.action)
 				brake = 0;
 			else
 				brake = 1;
@@ -54,12 +52,12 @@ public class FPSInputControllerOneButton : MonoBehaviour {
 		// Scheme 0 latches jump on actionup and clears it on actiondown, with down winning if both
 		// fire. Other schemes jump while action is held.
 		if (controlType == 0) {
-			if (NewCon.actionup == action)
+			if (NewCon.actionup)
 				jump = true;
-			if (NewCon.actiondown == action)
+			if (NewCon.actiondown)
 				jump = false;
 		} else {
-			if (NewCon.action == action)
+			if (NewCon.action)
 				jump = true;
 			if (NewCon.action == false)
 				jump = false;

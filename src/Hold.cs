@@ -17,8 +17,6 @@ public class Hold : MonoBehaviour {
 	public Hold (){}
 	
 	public virtual void  FixedUpdate (){
-		// ho is simply true; held == ho reads as held == true.
-		bool ho = true;
 		if (CurrentMenu.fh==1){
 		if(Input.GetButton("Action")){
 			float nuova=Mathf.Lerp(transform.position.y, position2, velocita);
@@ -37,7 +35,7 @@ public class Hold : MonoBehaviour {
 				Vector3 temp2 = transform.position;
 				temp2.y = nuova;
 				transform.position= temp2;  }
-			if(held == ho){
+			if(held){
 				float nuova=Mathf.Lerp(transform.position.y, position1, velocita);
 				Vector3 temp2 = transform.position;
 				temp2.y = nuova;

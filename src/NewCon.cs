@@ -35,7 +35,6 @@ public class NewCon : MonoBehaviour
 
 	public virtual void  Update ()
 	{
-		bool alwaysActive = true;
 		// While any of these buttons is held, the action flags keep their values from the last
 		// frame.
 		if (!Input.GetButton("Restart") && !Input.GetButton("Pause") && !Input.GetButton("Mute") && !Input.GetButton("Quit")) {
@@ -152,7 +151,7 @@ public class NewCon : MonoBehaviour
 				action=false; 
 				// actionup is true for just one frame after action ends, because checkdown is
 				// cleared here.
-				if (checkdown==alwaysActive) 
+				if (checkdown) 
 				{
 					actionup=true; 
 					checkdown=false;

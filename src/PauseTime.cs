@@ -46,7 +46,6 @@ public class PauseTime : MonoBehaviour
 	
 	public virtual void  UpdatePause ()
 	{
-		bool alwaysActive = true;
 		if (canPause)
 		{
 			if (InputManager.IsPauseDown())
@@ -68,7 +67,7 @@ public class PauseTime : MonoBehaviour
 			Everyplay.PauseRecording();
 		}
 		
-		if (pausePressed && paused == alwaysActive)
+		if (pausePressed && paused)
 			Unpause();
 		// While running, the difficulty speed is reapplied every frame, undoing any outside change
 		// to timeScale.

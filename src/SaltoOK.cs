@@ -46,14 +46,12 @@ public class SaltoOK : MonoBehaviour {
 
 	void LateUpdate (){
 
-		bool onclick = true;
-
 		if (control == 0) {
-			if (NewCon.actionup == onclick && player.isGrounded) {
+			if (NewCon.actionup && player.isGrounded) {
 				PlayAudio();
 			}
 		}
-		else if (NewCon.actiondown == onclick && player.isGrounded) {
+		else if (NewCon.actiondown && player.isGrounded) {
 			PlayAudio();
 		}
 		

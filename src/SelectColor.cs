@@ -13,7 +13,6 @@ public class SelectColor : MonoBehaviour {
 	public SelectColor (){}
 	
 	public virtual void  Update (){
-		bool ho = true;
 		if(Input.GetButton ("Action")){
 			
 		// select is true exactly when this option equals the highlighted PlayMenu option.
@@ -23,7 +22,7 @@ public class SelectColor : MonoBehaviour {
 		if(select == false){
 			renderer.material.color= unselected;
 		}
-		if(select == ho){
+		if(select){
 			renderer.material.color= selected;
 		} 
 		}

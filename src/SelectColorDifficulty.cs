@@ -13,7 +13,6 @@ public class SelectColorDifficulty : MonoBehaviour {
 	public SelectColorDifficulty (){}
 	
 	public virtual void  Update (){
-		bool ho = true;
 		if(Input.GetButton ("Action")){
 			
 		// Colors are set only while Action is held; once released, the last color remains.
@@ -23,7 +22,7 @@ public class SelectColorDifficulty : MonoBehaviour {
 		if(select == false){
 			renderer.material.color= unselected;
 		}
-		if(select == ho){
+		if(select){
 			renderer.material.color= selected;
 		} 
 		}

@@ -13,7 +13,6 @@ public class SelectColorLevel : MonoBehaviour {
 	public SelectColorLevel (){}
 	
 	public virtual void  Update (){
-		bool ho = true;
 		if(Input.GetButton ("Action")){
 			
 		if(thisSelection == LevelMenu.CurrentSelection){select = true;}
@@ -22,7 +21,7 @@ public class SelectColorLevel : MonoBehaviour {
 		if(select == false){
 			renderer.material.color= unselected;
 		}
-		if(select == ho){
+		if(select){
 			renderer.material.color= selected;
 		} 
 		}

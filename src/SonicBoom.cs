@@ -152,8 +152,6 @@ public void Start () {
 public void FixedUpdate ()
 {
 
-	bool b = true;
-
 	for (int i = 0; i < playerNum; i++)
 	if (activePlayers[i]){
 		
@@ -211,7 +209,7 @@ public void FixedUpdate ()
 					fisheye[i].intensity = 0;
 				}
 
-			if (boomPlayed[i]== b){
+			if (boomPlayed[i]){
 					Music_Script.Stop(boomSound);
 					boomPlayed[i] = false;
 				}
@@ -294,13 +292,12 @@ public IEnumerator GoGoldMobile(int i){
 
 public IEnumerator GoGoldStandalone(int i){
 
-bool b = true;
 StartCoroutine(StartFisheyeWarp(i,  warpAnimation));
 
 
 yield return new WaitForSeconds(waitForGoldTime);
 
-if (noGlow[i]==b){
+if (noGlow[i]){
 	glow[i].glowTint.r = 1;
 	glow[i].glowTint.g = 0.7f;
 	glow[i].glowTint.b = 0;

@@ -41,18 +41,16 @@ public class SpeedCameraFOV : MonoBehaviour {
 	/// </summary>
 	public void LateUpdate(){
 	
-	bool b = true;
-		
 		if (giocatore.isGrounded){
 			if (controlPref == 0){
 
-				if (newCon.action==b){	
+				if (newCon.action){	
 						// newFOV stops a second coroutine while one is running.
 						if (!newFOV)
 							StartCoroutine(FOVset());
 
 				}else {
-					if (newFOV==b)
+					if (newFOV)
 							StartCoroutine(FOVReset());
 				
 				}
@@ -64,7 +62,7 @@ public class SpeedCameraFOV : MonoBehaviour {
 
 				}else {
 					
-					if (newFOV==b)
+					if (newFOV)
 							StartCoroutine(FOVReset());
 					
 					
@@ -80,8 +78,6 @@ public class SpeedCameraFOV : MonoBehaviour {
 	public IEnumerator FOVset() {
 	 
 
-	bool t1 = true;
-	
 	newFOV = true;
 		
 		float t = 0;
@@ -106,7 +102,7 @@ public class SpeedCameraFOV : MonoBehaviour {
 				t+=Time.deltaTime;
 				
 				// FOVReset clearing newFOV ends this coroutine.
-				if (newFOV==t1){
+				if (newFOV){
 					
 					factor = Mathf.Clamp(giocatore.velocity.z/maxSpeed, 0f, 1f);
 					

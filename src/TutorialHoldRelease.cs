@@ -22,11 +22,8 @@ public class TutorialHoldRelease : MonoBehaviour
 	
 	public virtual void OnDrawGizmos ()
 	{
-		bool Colore = true;
-		
-		// Comparing against a true local is the same as testing hold directly, so exactly one of
-		// the two colors is chosen.
-		if(hold == Colore)
+		// Exactly one of the two colors is chosen.
+		if(hold)
 			//emetti GIZMO rosso nell'editor
 			Gizmos.color = Color.red;
 		
@@ -40,9 +37,7 @@ public class TutorialHoldRelease : MonoBehaviour
 	
 	public virtual void OnTriggerEnter ()
 	{
-		bool Colore = true;
-		
-		if(hold == Colore)
+		if(hold)
 			//emetti luce rossa
 			circle.renderer.material.SetColor("_Emission", Color.red);
 		

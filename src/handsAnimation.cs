@@ -19,8 +19,7 @@ public class handsAnimation : MonoBehaviour {
 	}
 	
 	public virtual void  Update (){
-		bool ho = true;
-		if(hands == ho){
+		if(hands){
 			if(player1.velocity.z > 0){
 			// Run speed is forward velocity divided by 150, capped at 10; moving backward or
 			// standing still keeps the previous speed.
