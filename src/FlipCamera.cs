@@ -16,10 +16,9 @@ public class FlipCamera : MonoBehaviour
 	/// </summary>
 	public virtual void OnPreCull()
 	{
-		((Component) this).camera.ResetWorldToCameraMatrix();
-		((Component) this).camera.ResetProjectionMatrix();
-		Camera component = ((Component) this).camera;
-		component.projectionMatrix = component.projectionMatrix * Matrix4x4.Scale(new Vector3(1, -1, 1));
+		camera.ResetWorldToCameraMatrix();
+		camera.ResetProjectionMatrix();
+		camera.projectionMatrix = camera.projectionMatrix * Matrix4x4.Scale(new Vector3(1, -1, 1));
 	}
 
 	public virtual void OnPreRender()

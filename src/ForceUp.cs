@@ -14,6 +14,6 @@ public class ForceUp : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		((Component) this).rigidbody.AddForce(Vector3.up * 5);
+		rigidbody.AddForce(Vector3.up * 5);
 	}
 }

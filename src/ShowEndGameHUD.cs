@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class ShowEndGameHUD : BaseMenu
@@ -23,15 +22,15 @@ public class ShowEndGameHUD : BaseMenu
     public Texture replayWhiteLarge;
     public Texture replayBlack;
     public Texture replayBlackLarge;
-    private object METERS_PER_SECOND_ABBR;
-    private object METERS_ABBR;
-    private object DOTS;
-    private object GOLD;
-    private object POINTS_ABBR;
-    private object TAP_ANYWHERE_TO_RETRY;
-    private object PRESS_O_TO_RETRY;
-    private object PRESS_R_TO_RETRY;
-    private object MAX_SPEED;
+    private string METERS_PER_SECOND_ABBR;
+    private string METERS_ABBR;
+    private string DOTS;
+    private string GOLD;
+    private string POINTS_ABBR;
+    private string TAP_ANYWHERE_TO_RETRY;
+    private string PRESS_O_TO_RETRY;
+    private string PRESS_R_TO_RETRY;
+    private string MAX_SPEED;
     private int BTN_SHARE = 0;
     private int BTN_MENU = 1;
     private int BTN_RESTART = 2;
@@ -48,7 +47,7 @@ public class ShowEndGameHUD : BaseMenu
     private bool clicked;
     private bool hasTouchBegan;
     private Rect shareRect = new Rect(0, 0, 0, 0);
-    private float scrollingSeconds = 0.700000F;
+    private float scrollingSeconds = 0.7f;
     private int scrollingIndex;
     private float scrollingTimer;
     private int[] scoreReference = new int[3];
@@ -66,7 +65,7 @@ public class ShowEndGameHUD : BaseMenu
         haveScreenshot = false;
         // Both the delete check and the polling loop use this full path. The share action later
         // rebuilds the same path, so the two must stay in step.
-        string path = RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.persistentDataPath, "/"), screenshotName);
+        string path = Application.persistentDataPath + "/" + screenshotName;
         if (File.Exists(path))
         {
             try
@@ -118,10 +117,10 @@ public class ShowEndGameHUD : BaseMenu
     {
         // This is null when no ReturnToMenu exists in the scene. Show only starts the cabinet
         // initials flow when it was found.
-        fantasticObject = ((ReturnToMenu)UnityEngine.Object.FindObjectOfType(typeof(ReturnToMenu)) as ReturnToMenu);
+        fantasticObject = FindObjectOfType(typeof(ReturnToMenu)) as ReturnToMenu;
         currentLevel = PlayerPrefs.GetString("CurrentLevel");
         GameObject sharePluginObject = GameObject.Find("SharePluginIOS");
-        if ((bool)sharePluginObject)
+        if (sharePluginObject)
         {
             sharePlugin = (Diffusion)sharePluginObject.GetComponent(typeof(Diffusion));
         }
@@ -143,8 +142,8 @@ public class ShowEndGameHUD : BaseMenu
         {
             if (sharePlugin)
             {
-                string shareText = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(levelName, " "), finalScore), "pts - "), difficulty), " #FOTONICAgame");
-                sharePlugin.Share(shareText, RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.persistentDataPath, "/"), screenshotName));
+                string shareText = levelName + " " + finalScore + "pts - " + difficulty + " #FOTONICAgame";
+                sharePlugin.Share(shareText, Application.persistentDataPath + "/" + screenshotName);
             }
             clicked = true;
         };
@@ -286,7 +285,7 @@ public class ShowEndGameHUD : BaseMenu
         // only once and turns on the share and replay buttons, which need an index above 3.
         if (scrollingIndex == 3)
         {
-            StartCoroutine_Auto(StopRecording());
+            StartCoroutine(StopRecording());
             scrollingIndex = 4;
         }
     }
@@ -332,7 +331,7 @@ public class ShowEndGameHUD : BaseMenu
         cleanButtonRect(BTN_NUM);
 
         if (!endLevel && fantasticObject != null)
-            StartCoroutine_Auto(ReturnToCabinetMenu());
+            StartCoroutine(ReturnToCabinetMenu());
     }
 
     public override IEnumerator ReturnToMenuTimeout()
@@ -468,7 +467,7 @@ public class ShowEndGameHUD : BaseMenu
         int margin = GUI_Service.margin;
         if (endLevel) sectionSettingsY = GUI_Service.getMenuRect(9).y;
         int row = 0;
-        float shareIconOffset = 0.800000F;
+        float shareIconOffset = 0.8f;
         string highlightStyle = string.Empty;
         if (endLevel)
         {
@@ -484,24 +483,24 @@ public class ShowEndGameHUD : BaseMenu
         }
         // Rows stack downward, one button height plus margin apart. Each stat row appears only
         // once its count-up stage has started.
-        GUI.Label(new Rect(x, sectionSettingsY + row * buttonHeight + (float)(row * margin), menuButtonWidth, buttonHeight), RuntimeServices.op_Addition(RuntimeServices.op_Addition(levelName, " - "), difficulty), "button3");
+        GUI.Label(new Rect(x, sectionSettingsY + row * buttonHeight + row * margin, menuButtonWidth, buttonHeight), levelName + " - " + difficulty, "button3");
         row++;
-        GUI.Label(new Rect(x, sectionSettingsY + row * buttonHeight + (float)(row * margin), menuButtonWidth, buttonHeight), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(MAX_SPEED, " "), speed), " "), METERS_PER_SECOND_ABBR), "button3");
+        GUI.Label(new Rect(x, sectionSettingsY + row * buttonHeight + row * margin, menuButtonWidth, buttonHeight), MAX_SPEED + " " + speed + " " + METERS_PER_SECOND_ABBR, "button3");
         if (scrollingIndex > -1)
         {
             row++;
-            GUI.Button(new Rect(x, sectionSettingsY + row * buttonHeight + (float)(row * margin), menuButtonWidth, buttonHeight), RuntimeServices.op_Addition(RuntimeServices.op_Addition(dist, " "), METERS_ABBR), "endstats");
+            GUI.Button(new Rect(x, sectionSettingsY + row * buttonHeight + row * margin, menuButtonWidth, buttonHeight), dist + " " + METERS_ABBR, "endstats");
         }
         // Endless levels hide the bonus row. Their bonus points are still counted in the score.
         if (scrollingIndex > 0 && !currentLevel.Contains("ENDLESS"))
         {
             row++;
-            GUI.Button(new Rect(x, sectionSettingsY + row * buttonHeight + (float)(row * margin), menuButtonWidth, buttonHeight), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("+ ", bonusPoints), " ["), bonus), " "), DOTS), "]"), "endstats");
+            GUI.Button(new Rect(x, sectionSettingsY + row * buttonHeight + row * margin, menuButtonWidth, buttonHeight), "+ " + bonusPoints + " [" + bonus + " " + DOTS + "]", "endstats");
         }
         if (scrollingIndex > 1)
         {
             row++;
-            GUI.Button(new Rect(x, sectionSettingsY + row * buttonHeight + (float)(row * margin), menuButtonWidth, buttonHeight), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("+ ", gold), " "), GOLD), " ="), "endstats");
+            GUI.Button(new Rect(x, sectionSettingsY + row * buttonHeight + row * margin, menuButtonWidth, buttonHeight), "+ " + gold + " " + GOLD + " =", "endstats");
         }
         row++;
         bool showShare = scrollingIndex > 3 && haveScreenshot;
@@ -510,8 +509,8 @@ public class ShowEndGameHUD : BaseMenu
             GUI.SetNextControlName(buttonLabels[BTN_SHARE]);
         }
         // This is saved every frame so Update can keep share-area taps out of tap-to-retry.
-        shareRect = new Rect(x, sectionSettingsY + row * buttonHeight + (float)(row * margin), menuButtonWidth, buttonHeight);
-        GUI.Label(shareRect, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("<color=#F8155F>", scoreCounter.ToString("0")), targetScore), POINTS_ABBR), "</color>"), "endstats");
+        shareRect = new Rect(x, sectionSettingsY + row * buttonHeight + row * margin, menuButtonWidth, buttonHeight);
+        GUI.Label(shareRect, "<color=#F8155F>" + scoreCounter.ToString("0") + targetScore + POINTS_ABBR + "</color>", "endstats");
         if (showShare)
         {
             Texture shareIcon = null;
@@ -528,7 +527,7 @@ public class ShowEndGameHUD : BaseMenu
             {
                 shareIconSize /= 2;
             }
-            GUI.DrawTexture(new Rect(x + menuButtonWidth * shareIconOffset, sectionSettingsY + row * buttonHeight + (float)(row * margin) + (buttonHeight - (float)shareIconSize) / 2, (float)shareIconSize, (float)shareIconSize), shareIcon);
+            GUI.DrawTexture(new Rect(x + menuButtonWidth * shareIconOffset, sectionSettingsY + row * buttonHeight + row * margin + (buttonHeight - shareIconSize) / 2, shareIconSize, shareIconSize), shareIcon);
         }
         Texture replayIcon = null;
         if (endLevel)
@@ -542,7 +541,7 @@ public class ShowEndGameHUD : BaseMenu
         int width = replayIcon.width;
         // A replay click sets clicked so the timeouts do not leave the screen while the replay
         // plays.
-        if (GUI_Service.ShareReplay() && scrollingIndex >= 4 && GUI.Button(new Rect((float)Screen.width * 0.95f - (float)width, (float)Screen.width * 0.05f, (float)width, (float)width), replayIcon, "page_circles"))
+        if (GUI_Service.ShareReplay() && scrollingIndex >= 4 && GUI.Button(new Rect(Screen.width * 0.95f - width, Screen.width * 0.05f, width, width), replayIcon, "page_circles"))
         {
             Debug.Log("REPLAY");
             Everyplay.PlayLastRecording();
@@ -554,14 +553,14 @@ public class ShowEndGameHUD : BaseMenu
             {
                 row++;
                 GUI.SetNextControlName(buttonLabels[BTN_MENU]);
-                buttonRect[BTN_MENU] = new Rect(x, sectionSettingsY + row * buttonHeight + (float)(row * margin), menuButtonWidth, buttonHeight);
+                buttonRect[BTN_MENU] = new Rect(x, sectionSettingsY + row * buttonHeight + row * margin, menuButtonWidth, buttonHeight);
                 if (GUI.Button(buttonRect[BTN_MENU], buttonLabels[BTN_MENU], highlightStyle))
                 {
                     onClick(BTN_MENU);
                 }
                 row++;
                 GUI.SetNextControlName(buttonLabels[BTN_RESTART]);
-                buttonRect[BTN_RESTART] = new Rect(x, sectionSettingsY + row * buttonHeight + (float)(row * margin), menuButtonWidth, buttonHeight);
+                buttonRect[BTN_RESTART] = new Rect(x, sectionSettingsY + row * buttonHeight + row * margin, menuButtonWidth, buttonHeight);
                 if (GUI.Button(buttonRect[BTN_RESTART], buttonLabels[BTN_RESTART], highlightStyle))
                 {
                     onClick(BTN_RESTART);
@@ -571,7 +570,7 @@ public class ShowEndGameHUD : BaseMenu
                 {
                     row++;
                     GUI.SetNextControlName(buttonLabels[BTN_NEXTLEVEL]);
-                    buttonRect[BTN_NEXTLEVEL] = new Rect(x, sectionSettingsY + row * buttonHeight + (float)(row * margin), menuButtonWidth, buttonHeight);
+                    buttonRect[BTN_NEXTLEVEL] = new Rect(x, sectionSettingsY + row * buttonHeight + row * margin, menuButtonWidth, buttonHeight);
                     if (GUI.Button(buttonRect[BTN_NEXTLEVEL], buttonLabels[BTN_NEXTLEVEL], highlightStyle))
                     {
                         onClick(BTN_NEXTLEVEL);
@@ -585,18 +584,18 @@ public class ShowEndGameHUD : BaseMenu
             if (GUI_Service.isOuya())
             {
                 row++;
-                GUI.Button(new Rect(x + 50, sectionSettingsY + row * buttonHeight + (float)(row * margin), menuButtonWidth / 8, buttonHeight), this.restartButton, "back_label");
-                GUI.Button(new Rect(x + buttonHeight / 4, sectionSettingsY + row * buttonHeight + (float)(row * margin) + 10, menuButtonWidth, buttonHeight), GUI_Service.getString(GUI_Service.StringEnum.PRESS_O_TO_RETRY), "button3");
+                GUI.Button(new Rect(x + 50, sectionSettingsY + row * buttonHeight + row * margin, menuButtonWidth / 8, buttonHeight), this.restartButton, "back_label");
+                GUI.Button(new Rect(x + buttonHeight / 4, sectionSettingsY + row * buttonHeight + row * margin + 10, menuButtonWidth, buttonHeight), GUI_Service.getString(GUI_Service.StringEnum.PRESS_O_TO_RETRY), "button3");
             }
             else if (GUI_Service.isMobilePlatform())
             {
                 row++;
-                GUI.Button(new Rect(x, sectionSettingsY + row * buttonHeight + (float)(row * margin), menuButtonWidth, buttonHeight), RuntimeServices.op_Addition(string.Empty, TAP_ANYWHERE_TO_RETRY), "button3");
+                GUI.Button(new Rect(x, sectionSettingsY + row * buttonHeight + row * margin, menuButtonWidth, buttonHeight), TAP_ANYWHERE_TO_RETRY, "button3");
             }
             else
             {
                 row++;
-                GUI.Button(new Rect(x, sectionSettingsY + row * buttonHeight + (float)(row * margin), menuButtonWidth, buttonHeight), RuntimeServices.op_Addition(string.Empty, PRESS_R_TO_RETRY), "button3");
+                GUI.Button(new Rect(x, sectionSettingsY + row * buttonHeight + row * margin, menuButtonWidth, buttonHeight), PRESS_R_TO_RETRY, "button3");
             }
             if (showShare)
             {

@@ -148,7 +148,6 @@ namespace UnityEngine
         internal bool awoken, started, onEnableCalled;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
         public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)Engine.FindMessage(GetType(), method).Invoke(this, null));
         // No script calls Invoke with a method name, so nothing is ever invoking.
         public bool IsInvoking(string method) => false;

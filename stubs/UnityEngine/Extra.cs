@@ -1,5 +1,4 @@
-// Stand-ins for the engine's scripting runtimes (UnityScript's Array and built-ins, Boo's string
-// addition), its UI Text, and the namespaces the scripts name with nothing used from them.
+// Stand-ins for the engine's scripting runtime (UnityScript's Array and built-ins), its UI Text, and the namespaces the scripts name with nothing used from them.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -21,16 +20,6 @@ namespace UnityScript.Lang
     public static class UnityBuiltins
     {
         public static float parseFloat(string s) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : float.NaN;
-    }
-}
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices
-    {
-        public static string op_Addition(string a, string b) => a + b;
-        public static string op_Addition(string a, object b) => a + Convert.ToString(b, CultureInfo.InvariantCulture);
-        public static string op_Addition(object a, string b) => Convert.ToString(a, CultureInfo.InvariantCulture) + b;
     }
 }
 
