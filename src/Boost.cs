@@ -40,8 +40,7 @@ public class Boost : MonoBehaviour {
 
 		GameObject perno = GameObject.Find ("perno");
 		if (perno != null) {
-			int distance = 40;
-			distance = PlayerPrefs.GetInt ("CameraDist", distance);
+			int distance = PlayerPrefs.GetInt ("CameraDist", 40);
 			perno.transform.localPosition = new Vector3 (perno.transform.localPosition.x, perno.transform.localPosition.y, distance);
 		}
 				

@@ -37,7 +37,7 @@ public class KongregateAPI : MonoBehaviour {
 		
 		// The reply is split on the pipe character into user id, user name and auth token, in that
 		// order.
-		string[] temp = userInfoString.Split ("|"[0]);
+		string[] temp = userInfoString.Split ('|');
 		
 		// int.Parse throws if the first field is not a whole number, and fewer than three fields
 		// throws on indexing.

@@ -8,8 +8,7 @@ public class MusicVolume : MonoBehaviour
 	{
 		// The saved volume scales the inspector volume and defaults to 1. At 0 the clip is never
 		// started.
-		float temp = PlayerPrefs.GetFloat("MusicVolume", 1);
-		audio.volume = audio.volume * temp;
+		audio.volume = audio.volume * PlayerPrefs.GetFloat("MusicVolume", 1);
 		if (audio.volume > 0)
 			audio.Play();
 	}

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 [System.Serializable]
@@ -12,7 +11,7 @@ public class PaloDistanza : MonoBehaviour
 		// The distance is measured once, in Valori.misura units, and truncated toward zero; it
 		// does not update as the player moves.
 		distanza= (int) ((transform.position.z-giocatore.position.z)/Valori.misura);
-		testo.text=distanza.ToString(String.Empty);
+		testo.text=distanza.ToString();
 	}
 
 	public virtual void  Main ()

@@ -59,7 +59,6 @@ public class RandomSound : MonoBehaviour
 		if (audio.isPlaying) 
 		{
 			audio.Stop();
-			randomPick = 0;
 
 			// Is a player picked the gold?
 			randomPick = Random.Range(0, sounds.Length);

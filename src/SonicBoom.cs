@@ -218,7 +218,7 @@ public void FixedUpdate ()
 				isGold[i] = false;
 				
 				// Returns bloom to base; IncreaseBloom raises it to double.
-				fastBloomEffect[i].intensity = mobileBloomIntensity*1;
+				fastBloomEffect[i].intensity = mobileBloomIntensity;
 				
 			}
 	}

@@ -10,17 +10,12 @@ public class TextureSize : MonoBehaviour
 	/// </summary>
 	public virtual void OnGUI()
 	{
-		float pos = 0.25f;
 		Vector3 position = transform.position;
-		position.x = pos;
+		position.x = 0.25f;
 		transform.position = position;
-		int width = Screen.width / 4;
 		Rect inset = guiTexture.pixelInset;
-		inset.width = width;
-		guiTexture.pixelInset = inset;
-		int heigh = Screen.width / 4;
-		inset = guiTexture.pixelInset;
-		inset.height = heigh;
+		inset.width = Screen.width / 4;
+		inset.height = Screen.width / 4;
 		guiTexture.pixelInset = inset;
 	}
 }
