@@ -22,7 +22,7 @@ public class FadeIn : MonoBehaviour
 	{
 		if (fadeIn)
 		{
-			gc();
+			StartFadeIn();
 		}
 		else
 		{
@@ -47,7 +47,7 @@ public class FadeIn : MonoBehaviour
 		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), fadeTexture);
 	}
 
-	public static void gc()
+	public static void StartFadeIn()
 	{
 		alpha = 1;
 		fadeDir = -1;

@@ -37,13 +37,13 @@ public class KongregateAPI : MonoBehaviour {
 		
 		// The reply is split on the pipe character into user id, user name and auth token, in that
 		// order.
-		string[] temp = userInfoString.Split ('|');
+		string[] userInfo = userInfoString.Split ('|');
 		
 		// int.Parse throws if the first field is not a whole number, and fewer than three fields
 		// throws on indexing.
-		userId = int.Parse(temp[0]);
-		username = temp[1];
-		gameAuthToken = temp[2];
+		userId = int.Parse(userInfo[0]);
+		username = userInfo[1];
+		gameAuthToken = userInfo[2];
 	}
 	
 	public virtual void  Awake (){

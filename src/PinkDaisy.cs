@@ -14,14 +14,14 @@ public class PinkDaisy : MonoBehaviour
 	
 	public virtual void  Update ()
 	{
-		int temp = 0;
+		int collected = 0;
 		for (int i = 0; i < bonuses.Length; i++) 
 		{
-			if (bonuses[i].IsCollected()) temp++;
+			if (bonuses[i].IsCollected()) collected++;
 		}
 		
 		// With an empty bonuses array this is true on the first frame.
-		if (temp == bonuses.Length)
+		if (collected == bonuses.Length)
 		{
 			PlayerPrefs.SetInt("pinkdaisy",1);
 			enabled = false;

@@ -30,12 +30,12 @@ public class RandomSound : MonoBehaviour
 	{
 		soundObjects = new AudioSource[sounds.Length];
 		int i = 0;
-		GameObject temp = null;
+		GameObject soundObject = null;
 		for(i = 0; i < sounds.Length; i++)
 		{
-			temp = new GameObject((gameObject.name + "_sound_")+i);
-			temp.AddComponent(typeof(AudioSource));
-			soundObjects[i] = temp.audio;
+			soundObject = new GameObject((gameObject.name + "_sound_")+i);
+			soundObject.AddComponent(typeof(AudioSource));
+			soundObjects[i] = soundObject.audio;
 			soundObjects[i].playOnAwake = false;
 			soundObjects[i].volume = customVolume;
 			soundObjects[i].clip = sounds[i];
@@ -44,9 +44,9 @@ public class RandomSound : MonoBehaviour
 		soundObjectsGold = new AudioSource[goldSounds.Length];
 		for(i = 0; i < goldSounds.Length; i++)
 		{
-			temp = new GameObject((gameObject.name + "_soundGold_")+i);
-			temp.AddComponent(typeof(AudioSource));
-			soundObjectsGold[i] = temp.audio;
+			soundObject = new GameObject((gameObject.name + "_soundGold_")+i);
+			soundObject.AddComponent(typeof(AudioSource));
+			soundObjectsGold[i] = soundObject.audio;
 			soundObjectsGold[i].playOnAwake = false;
 			soundObjectsGold[i].volume = customVolume;
 			soundObjectsGold[i].clip = goldSounds[i];

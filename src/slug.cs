@@ -46,12 +46,12 @@ public class slug : MonoBehaviour
 		// Every quality setting except 2 switches the first child to untextured Diffuse.
 		if (PlayerPrefs.GetInt("Quality") != 2)
 		{
-			Shader shad = Shader.Find("Diffuse");
+			Shader diffuse = Shader.Find("Diffuse");
 			for (int j = 0; j < nSlug; j++)
 			{
-				Renderer asrender = (slugArray[j] as GameObject).transform.GetChild(0).renderer;
-				asrender.material.shader = shad;
-				asrender.material.mainTexture = null;
+				Renderer platformRenderer = (slugArray[j] as GameObject).transform.GetChild(0).renderer;
+				platformRenderer.material.shader = diffuse;
+				platformRenderer.material.mainTexture = null;
 			}
 		}
 

@@ -70,12 +70,12 @@ public class slug_tutorial : MonoBehaviour
 		// each instance's own material, not the shared asset.
 		if (PlayerPrefs.GetInt ("Quality") != 2) 
 		{
-			var lp = Shader.Find("Diffuse");
+			var diffuse = Shader.Find("Diffuse");
 			for ( i = 0 ; i < nSlug ; i++ )
 			{
-				var matl = ((slugArray[i] as GameObject).transform.GetChild(0)).renderer;
-				matl.material.shader = lp;
-				matl.material.mainTexture = null;
+				var platformRenderer = ((slugArray[i] as GameObject).transform.GetChild(0)).renderer;
+				platformRenderer.material.shader = diffuse;
+				platformRenderer.material.mainTexture = null;
 			}
 				
 		}
