@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System.Collections;
 
 public class Cannon : MonoBehaviour {
-	readonly int PLAYER_NUM = 4;
+	const int PLAYER_NUM = 4;
 	CharacterController controller;
 	public float lunghezza = 0.5f;
 	public float potenza = 50;
@@ -14,7 +14,7 @@ public class Cannon : MonoBehaviour {
 	/// Shared by all cannons, with one flag per player.
 	/// </summary>
 	[System.NonSerialized]
-	public static bool[] inacannon = new bool[4]; 
+	public static bool[] inacannon = new bool[PLAYER_NUM]; 
 	CharacterController[] players;
 	SonicBoom warpScript;
 

@@ -456,9 +456,9 @@ public class ShowEndGameHUD : BaseMenu
         bool unlockAvailable = gameManager.IsLevelToUnlock();
         // Index 0 is share, which is never a focusable button here, so keyboard selection starts
         // at menu.
-        if (selectedButtonInt == 0)
+        if (selectedButtonInt == BTN_SHARE)
         {
-            selectedButtonInt = 1;
+            selectedButtonInt = BTN_MENU;
         }
         float menuButtonWidth = GUI_Service.getMenuButtonWidth() * 1.5f;
         float buttonHeight = GUI.skin.button.fixedHeight;

@@ -134,9 +134,9 @@ public class ShowPauseMenu : BaseMenu {
 					onClick(BTN_RESTART);
 			}
 			
-			// Without a restart button in multiplayer, selection index 2 would point at nothing,
+			// Without a restart button in multiplayer, the restart selection would point at nothing,
 			// so it is pulled back to the menu button.
-			if(!singleplayer && selectedButtonInt==2) selectedButtonInt=1;
+			if(!singleplayer && selectedButtonInt==BTN_RESTART) selectedButtonInt=BTN_MENU;
 
 			buttonAnimationUpdate(aTexture, BTN_NUM);		
 		}
