@@ -25,8 +25,7 @@ public class Hold : MonoBehaviour {
 			transform.position= temp;
 			// held is set only once the bar's y drops below position3, so a short press does not
 			// count.
-			if(transform.position.y >= position3 ){}
-				else{held = true;}
+			if(transform.position.y < position3) held = true;
 			}
 		if(!Input.GetButton("Action")){
 			// Released before reaching the threshold: the bar eases toward position4.

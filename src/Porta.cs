@@ -18,7 +18,7 @@ public class Porta : MonoBehaviour
 		distanza = Vector3.Distance(player1.position, transform.position);
 		// The sound plays once, the first physics step the player comes within attiva units, which
 		// defaults to 100.
-		if (!(distanza >= attiva) && !played)
+		if (distanza < attiva && !played)
 		{
 			Music_Script.Play(audio);
 			played = true;

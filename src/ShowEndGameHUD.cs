@@ -252,7 +252,7 @@ public class ShowEndGameHUD : BaseMenu
             // A stage moves on only once the counter has reached its reference and the full time
             // has passed. A zero delta therefore still waits 0.7 s, and that keeps the rows
             // appearing at a steady pace.
-            if (!(scoreCounter >= scoreReference[scrollingIndex]) || !(scrollingTimer >= scrollingSeconds))
+            if (scoreCounter < scoreReference[scrollingIndex] || scrollingTimer < scrollingSeconds)
             {
                 float step = scoreDelta[scrollingIndex] * (Time.deltaTime / scrollingSeconds);
                 scoreCounter += step;

@@ -11,9 +11,7 @@ using UnityEngine;
 	public f (){}
 
 	public virtual void  Update (){
-	// The empty branch means that at y = -600 or higher nothing happens.
-	if(player1.position.y>= -600){}
-	else{
+	if(player1.position.y < -600){
 
 	  // Build index 1 to 6 maps to a level name; a player who falls in any other scene is not sent
 	  // anywhere.
