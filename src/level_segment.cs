@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class myCurve
@@ -21,12 +20,11 @@ public class level_segment : MonoBehaviour
 	public int timeStep;	// current timestep for curve
 
 	/// private int which returns a proper index
-	private int solveCurve(object curveName)
+	private int solveCurve(string curveName)
 	{
 		for (int i = 0; i < curveList.Length; i++)
 		{
-			// Only matches when curveName is a string with the same value.
-			if (object.Equals(curveList[i].platform_name, curveName))
+			if (curveList[i].platform_name == curveName)
 				return i;
 		}
 		Debug.Log("[ERROR] <curve name does not exist>");
@@ -34,18 +32,16 @@ public class level_segment : MonoBehaviour
 	}
 
 	// takes the name of a curve and a timestep
-	public virtual float platform_height(object curveName, object timeStep)
+	public virtual float platform_height(string curveName, float timeStep)
 	{
 		int index = this.solveCurve(curveName);
-		// timeStep goes through its string form, so any object that prints as a number is
-		// accepted.
-		return curveList[index].platform_height.Evaluate(UnityBuiltins.parseFloat(timeStep.ToString()));
+		return curveList[index].platform_height.Evaluate(timeStep);
 	}
 
-	public virtual float platform_land(object curveName, object timeStep)
+	public virtual float platform_land(string curveName, float timeStep)
 	{
 		int index = this.solveCurve(curveName);
-		return curveList[index].platform_land.Evaluate(UnityBuiltins.parseFloat(timeStep.ToString()));
+		return curveList[index].platform_land.Evaluate(timeStep);
 	}
 
 	public virtual void Start() { }

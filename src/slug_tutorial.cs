@@ -31,7 +31,7 @@ public class slug_tutorial : MonoBehaviour
 	public level_segment segments;
 	
 	float timeStep = 0;
-	object lastSlug;
+	int lastSlug;
 	UnityScript.Lang.Array slugArray = new UnityScript.Lang.Array();
 	
 	int holeHeight = 0;
@@ -73,7 +73,7 @@ public class slug_tutorial : MonoBehaviour
 			var diffuse = Shader.Find("Diffuse");
 			for ( i = 0 ; i < nSlug ; i++ )
 			{
-				var platformRenderer = ((slugArray[i] as GameObject).transform.GetChild(0)).renderer;
+				var platformRenderer = (slugArray[i] as GameObject).transform.GetChild(0).renderer;
 				platformRenderer.material.shader = diffuse;
 				platformRenderer.material.mainTexture = null;
 			}
@@ -97,7 +97,7 @@ public class slug_tutorial : MonoBehaviour
 		tutorialStage = 0;
 	}
 
-	public GameObject getSlugObject(object index) { return slugArray[(int)index] as GameObject; }
+	public GameObject getSlugObject(int index) { return slugArray[index] as GameObject; }
 	
 	public int tutorialStage = 0;
 	private float slugSpent = 0;
@@ -148,10 +148,10 @@ public class slug_tutorial : MonoBehaviour
 					{
 						// timeStep goes up by one for every platform recycled, so slugSpent is
 						// measured in platforms passed since slugTotal, not in seconds or frames.
-						slugSpent = (timeStep) - slugTotal;
+						slugSpent = timeStep - slugTotal;
 						// This shows progress as a percentage of sg_c0_Run_Len. For example, 25
 						// platforms out of 50 shows "50 %".
-						textMesh1.text = (((slugSpent / sg_c0_Run_Len * 100).ToString("0"))) + " %";
+						textMesh1.text = (slugSpent / sg_c0_Run_Len * 100).ToString("0") + " %";
 					}
 					else
 					{
@@ -169,8 +169,8 @@ public class slug_tutorial : MonoBehaviour
 					}
 					else
 					{
-						slugSpent = (timeStep) - slugTotal;
-						(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_KEEP_HOLDING_TO_RUN) + (((slugSpent / sg_c0_Run_Len * 100).ToString("0"))) + " %";
+						slugSpent = timeStep - slugTotal;
+						textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_KEEP_HOLDING_TO_RUN) + (slugSpent / sg_c0_Run_Len * 100).ToString("0") + " %";
 						// While the second control type is running, the prompt drifts toward the
 						// player in proportion to progress. Pressing the action again resets it to
 						// z 120.
@@ -188,7 +188,7 @@ public class slug_tutorial : MonoBehaviour
 			
 			case 1:
 				textMesh1.text = "100 %";
-				slugSpent = (timeStep) - slugTotal;					
+				slugSpent = timeStep - slugTotal;					
 				
 				if (slugSpent >= sg_c1_Run_Pause)
 				{
@@ -214,7 +214,7 @@ public class slug_tutorial : MonoBehaviour
 						textMesh1.text = "";
 				}
 				
-				slugSpent = (timeStep) - slugTotal;
+				slugSpent = timeStep - slugTotal;
 				holeHeight = (int)height_jump_curve.Evaluate(slugSpent);
 				
 				// A fall is detected when the player's y plus one platform height is below the
@@ -267,7 +267,7 @@ public class slug_tutorial : MonoBehaviour
 
 
 			case 21:
-				slugSpent = (timeStep) - slugTotal;					
+				slugSpent = timeStep - slugTotal;					
 				if(player1Controller.isGrounded)
 				{
 					tutorialStage = 2;
@@ -303,11 +303,11 @@ public class slug_tutorial : MonoBehaviour
 			
 				if (controlType == 0)
 				{
-					(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_HOLD_TO_LAND);
+					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_HOLD_TO_LAND);
 
 					if (newcon.action == true && player1Controller.isGrounded == true)
 					{
-						slugSpent = (timeStep) - slugTotal;
+						slugSpent = timeStep - slugTotal;
 					}
 					else
 					{
@@ -317,11 +317,11 @@ public class slug_tutorial : MonoBehaviour
 				}
 				else
 				{
-					(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_RELEASE_TO_LAND);
+					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_RELEASE_TO_LAND);
 
 					if (newcon.action == false && player1Controller.isGrounded == true)
 					{
-						slugSpent = (timeStep) - slugTotal;
+						slugSpent = timeStep - slugTotal;
 					}
 					else
 					{
@@ -348,7 +348,7 @@ public class slug_tutorial : MonoBehaviour
 					textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_LANDING_IS_IMPORTANT);	// Landing is usually not aided
 				
 				
-				slugSpent = (timeStep) - slugTotal;
+				slugSpent = timeStep - slugTotal;
 				if (slugSpent >= sg_c5_LandingIsImportant)
 				{
 					
@@ -379,12 +379,12 @@ public class slug_tutorial : MonoBehaviour
 					if (controlType == 0)
 					{						  
 						if (newcon.action == true)
-							(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_LAND_AND_JUMP);
+							textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_LAND_AND_JUMP);
 					}
 					else
 					{
 						if (newcon.action == false)
-							(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_LAND_AND_JUMP);
+							textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_LAND_AND_JUMP);
 					}
 					
 					// If neither branch set the jump prompt, the player is not in the wanted input
@@ -406,7 +406,7 @@ public class slug_tutorial : MonoBehaviour
 				else
 				{
 					textMesh1.text = "";
-					slugSpent = (timeStep) - slugTotal;
+					slugSpent = timeStep - slugTotal;
 				}
 				
 				if (slugSpent > 6)
@@ -426,7 +426,7 @@ public class slug_tutorial : MonoBehaviour
 
 					if (newcon.action == true && player1Controller.isGrounded == true)
 					{
-						slugSpent = (timeStep) - slugTotal;
+						slugSpent = timeStep - slugTotal;
 					}
 					else
 					{
@@ -440,7 +440,7 @@ public class slug_tutorial : MonoBehaviour
 
 					if (newcon.action == false && player1Controller.isGrounded == true)
 					{
-						slugSpent = (timeStep) - slugTotal;
+						slugSpent = timeStep - slugTotal;
 					}
 					else
 					{
@@ -459,7 +459,7 @@ public class slug_tutorial : MonoBehaviour
 			
 			
 			case 7:		// baby steps - introduce Hovering
-				slugSpent = (timeStep) - slugTotal;					
+				slugSpent = timeStep - slugTotal;					
 				startLanding = true;
 				  
 				if (controlType == 0)
@@ -507,10 +507,10 @@ public class slug_tutorial : MonoBehaviour
 				
 			  
 			case 8:		// baby steps - Realize what sprint jumping is
-				slugSpent = (timeStep) - slugTotal;					
+				slugSpent = timeStep - slugTotal;					
 				textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_JUMP);
 
-				slugSpent = (timeStep) - slugTotal;					
+				slugSpent = timeStep - slugTotal;					
 				  
 				if (slugSpent >= slugGoal_Sprint8)
 				{
@@ -523,7 +523,7 @@ public class slug_tutorial : MonoBehaviour
 				break;
 			
 			case 9:
-				(textMesh1).text = consecutiveLandings+" / "+consecutiveJumpsToWin;
+				textMesh1.text = consecutiveLandings+" / "+consecutiveJumpsToWin;
 				
 				// Falling in a hole during the landing test lowers the floor, reactivates every
 				// platform, clears the landing count and shows a blank pause in stage 10.
@@ -537,7 +537,7 @@ public class slug_tutorial : MonoBehaviour
 					  
 					lastSlug = 0;
 					for ( i = 0 ; i < nSlug ; i++ )
-						if (getSlugObject(i).transform.position.z < (getSlugObject(lastSlug)).transform.position.z)
+						if (getSlugObject(i).transform.position.z < getSlugObject(lastSlug).transform.position.z)
 							lastSlug = i;
 					  
 					// Clearing the offset means later platforms in updateSlug stay on the straight
@@ -589,14 +589,14 @@ public class slug_tutorial : MonoBehaviour
 				
 				// The timer is updated after the checks, so this frame's tests used last frame's
 				// value.
-				slugSpent = (timeStep) - slugTotal;					
+				slugSpent = timeStep - slugTotal;					
 				
 				break;
 			  
 			case 10:
-				(textMesh1).text = "";
+				textMesh1.text = "";
 				
-				slugSpent = (timeStep) - slugTotal;
+				slugSpent = timeStep - slugTotal;
 				if (slugSpent >= CumulativeHolesLenght)
 				{
 					slugSpent = 0;
@@ -605,13 +605,13 @@ public class slug_tutorial : MonoBehaviour
 					tutorialStage = 9;
 				}
 				
-				slugSpent = (timeStep) - slugTotal;					
+				slugSpent = timeStep - slugTotal;					
 				break;
 			  
 			case 11:
-				(textMesh1).text = "";
+				textMesh1.text = "";
 				
-				slugSpent = (timeStep) - slugTotal;
+				slugSpent = timeStep - slugTotal;
 				if (player1.position.y + slugSize < levelHeight * slugSize)
 				{
 					slugTotal = (int)timeStep;
@@ -658,7 +658,7 @@ public class slug_tutorial : MonoBehaviour
 					}
 					else
 					{
-						(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_LAND_ON_EACH_PLATFORM);
+						textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_LAND_ON_EACH_PLATFORM);
 
 						if (slugSpent >= CumulativeHolesLenght)
 						{
@@ -674,7 +674,7 @@ public class slug_tutorial : MonoBehaviour
 				}
 				else
 				{
-					(textMesh1).text = consecutiveLandings+" / "+consecutiveJumpsToWin;
+					textMesh1.text = consecutiveLandings+" / "+consecutiveJumpsToWin;
 					  
 					if (startLanding == true)
 					{
@@ -692,9 +692,9 @@ public class slug_tutorial : MonoBehaviour
 				break;
 			
 			case 12:
-				(textMesh1).text = "";
+				textMesh1.text = "";
 				
-				slugSpent = (timeStep) - slugTotal;
+				slugSpent = timeStep - slugTotal;
 				  
 				if (slugSpent >= 10)
 				{
@@ -710,8 +710,8 @@ public class slug_tutorial : MonoBehaviour
 				
 				
 			case 121:
-				(textMesh1).text = "SS["+slugSpent+"]_LH["+levelHeight+"]";
-				slugSpent = (timeStep) - slugTotal;
+				textMesh1.text = "SS["+slugSpent+"]_LH["+levelHeight+"]";
+				slugSpent = timeStep - slugTotal;
 				
 				if (slugSpent >= 40)
 				{
@@ -735,14 +735,14 @@ public class slug_tutorial : MonoBehaviour
 				{
 					if (controlType == 0)
 					{
-						(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_RELEASE_TO_JUMP);
+						textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_RELEASE_TO_JUMP);
 						
 						if (newcon.action == true)
 							isHolding = true;
 					}
 					else
 					{
-						(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_RELEASE_TO_JUMP);
+						textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_RELEASE_TO_JUMP);
 						
 						if (newcon.action == false)
 							isHolding = true;
@@ -750,7 +750,7 @@ public class slug_tutorial : MonoBehaviour
 				}
 				  
 				
-				slugSpent = (timeStep) - slugTotal;
+				slugSpent = timeStep - slugTotal;
 				
 				// The landing curve shapes the floor under the platforms. Falling below it sends
 				// the player to stage 131, which waits for ground and then returns to stage 12.
@@ -821,9 +821,9 @@ public class slug_tutorial : MonoBehaviour
 			  
 			  
 			case 131:
-				(textMesh1).text = "";
+				textMesh1.text = "";
 				
-				slugSpent = (timeStep) - slugTotal;
+				slugSpent = timeStep - slugTotal;
 				startLanding = false;
 				hasLanded = false;
 				consecutiveLandings = 0;
@@ -838,9 +838,9 @@ public class slug_tutorial : MonoBehaviour
 				
 				
 			case 999:
-				(textMesh1).text = GUI_Service.getString(GUI_Service.StringEnum.TUT_WELL_DONE);
+				textMesh1.text = GUI_Service.getString(GUI_Service.StringEnum.TUT_WELL_DONE);
 				
-				slugSpent = (timeStep) - slugTotal;
+				slugSpent = timeStep - slugTotal;
 				if (slugSpent >= 30)
 				{
 					// The Lerp moves 2% of the remaining distance each frame, so the text

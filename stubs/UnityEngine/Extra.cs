@@ -1,7 +1,6 @@
-// Stand-ins for the engine's scripting runtime (UnityScript's Array and built-ins), its UI Text, and the namespaces the scripts name with nothing used from them.
-using System;
+// Stand-ins for the engine's scripting runtime (UnityScript's Array), its UI Text, and the
+// namespaces the scripts name with nothing used from them.
 using System.Collections;
-using System.Globalization;
 
 namespace UnityScript.Lang
 {
@@ -15,11 +14,6 @@ namespace UnityScript.Lang
             else AddRange(items);
         }
         public void Push(object item) => Add(item);
-    }
-
-    public static class UnityBuiltins
-    {
-        public static float parseFloat(string s) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : float.NaN;
     }
 }
 
