@@ -24,36 +24,36 @@ public class CameraMenu : MonoBehaviour {
 		// camera in place.
 		if (CurrentMenu.fh==1){
 			float nuova=Mathf.Lerp(transform.position.y, startmenu, velocita);
-			Vector3 temp2 = transform.position;
-			temp2.y = nuova;
-			transform.position= temp2;
+			Vector3 position = transform.position;
+			position.y = nuova;
+			transform.position= position;
 		}
 	
 		if (CurrentMenu.fh==2){
 			float nuova=Mathf.Lerp(transform.position.y, mainmenu, velocita);
-			Vector3 temp2 = transform.position;
-			temp2.y = nuova;
-			transform.position= temp2;
+			Vector3 position = transform.position;
+			position.y = nuova;
+			transform.position= position;
 		}
 
 		if (CurrentMenu.fh==3){
 			float nuova=Mathf.Lerp(transform.position.y, credits, velocita);
-			Vector3 temp2 = transform.position;
-			temp2.y = nuova;
-			transform.position= temp2;
+			Vector3 position = transform.position;
+			position.y = nuova;
+			transform.position= position;
 		}
 
 		if (CurrentMenu.fh==4){
-			float nuova2=Mathf.Lerp(transform.position.y, levelmenu, velocita);
-			Vector3 temp4 = transform.position;
-			temp4.y = nuova2;
-			transform.position= temp4;
+			float nuova=Mathf.Lerp(transform.position.y, levelmenu, velocita);
+			Vector3 position = transform.position;
+			position.y = nuova;
+			transform.position= position;
 		}
 		if (CurrentMenu.fh==5){
-			float nuova2=Mathf.Lerp(transform.position.y, difficultymenu, velocita);
-			Vector3 temp4 = transform.position;
-			temp4.y = nuova2;
-			transform.position= temp4;
+			float nuova=Mathf.Lerp(transform.position.y, difficultymenu, velocita);
+			Vector3 position = transform.position;
+			position.y = nuova;
+			transform.position= position;
 		}
 	}
 

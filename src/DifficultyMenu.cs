@@ -34,9 +34,9 @@ public class DifficultyMenu : MonoBehaviour {
 		if(thismenu==CurrentMenu.fh){
 			if(Input.GetButton("Action")){
 				float nuova=Mathf.Lerp(nero.position.y, newposition, 0.1f);
-				Vector3 temp2 = nero.position;
-				temp2.y = nuova;
-				nero.position= temp2;
+				Vector3 position = nero.position;
+				position.y = nuova;
+				nero.position= position;
 			}
 		}
 	}

@@ -20,9 +20,9 @@ public class Hold : MonoBehaviour {
 		if (CurrentMenu.fh==1){
 		if(Input.GetButton("Action")){
 			float nuova=Mathf.Lerp(transform.position.y, position2, velocita);
-			Vector3 temp = transform.position;
-			temp.y = nuova;
-			transform.position= temp;
+			Vector3 position = transform.position;
+			position.y = nuova;
+			transform.position= position;
 			// held is set only once the bar's y drops below position3, so a short press does not
 			// count.
 			if(transform.position.y < position3) held = true;
@@ -31,14 +31,14 @@ public class Hold : MonoBehaviour {
 			// Released before reaching the threshold: the bar eases toward position4.
 			if (held == false){
 				float nuova=Mathf.Lerp(transform.position.y, position4, velocita);
-				Vector3 temp2 = transform.position;
-				temp2.y = nuova;
-				transform.position= temp2;  }
+				Vector3 position = transform.position;
+				position.y = nuova;
+				transform.position= position;  }
 			if(held){
 				float nuova=Mathf.Lerp(transform.position.y, position1, velocita);
-				Vector3 temp2 = transform.position;
-				temp2.y = nuova;
-				transform.position= temp2;  
+				Vector3 position = transform.position;
+				position.y = nuova;
+				transform.position= position;  
 
 				// Runs every fixed step while held stays true, so many nextmenu coroutines are
 				// started, and each sets fh to 2 after one second.
@@ -48,9 +48,9 @@ public class Hold : MonoBehaviour {
 		else{
 			// Outside the start menu the bar goes back toward position1.
 			float nuova=Mathf.Lerp(transform.position.y, position1, velocita);
-			Vector3 temp2 = transform.position;
-			temp2.y = nuova;
-			transform.position= temp2;  
+			Vector3 position = transform.position;
+			position.y = nuova;
+			transform.position= position;  
 		}
 	}
 	

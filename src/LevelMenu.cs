@@ -30,9 +30,9 @@ public class LevelMenu : MonoBehaviour {
 		if(thismenu==CurrentMenu.fh){
 			if(Input.GetButton("Action")){
 				float nuova=Mathf.Lerp(nero.position.y, newposition, 0.1f);
-				Vector3 temp2 = nero.position;
-				temp2.y = nuova;
-				nero.position= temp2;
+				Vector3 position = nero.position;
+				position.y = nuova;
+				nero.position= position;
 			}
 		}
 	}
