@@ -70,24 +70,24 @@ public class ReturnToMenu : MonoBehaviour
         //set the default rankings (most of the time this is the only time you'll need to do this)
         if (FANamesListArray.Length==0)
         {
-            ArrayList arrayA = new ArrayList();
-            ArrayList arrayB = new ArrayList();
+            ArrayList defaultNames = new ArrayList();
+            ArrayList defaultScores = new ArrayList();
             // Ten default entries in descending score order; names and scores stay paired by
             // index, so both lists must keep the same length.
-            arrayA.Add("A A A"); arrayB.Add(10000);
-            arrayA.Add("B B B"); arrayB.Add(9000);
-            arrayA.Add("C C C"); arrayB.Add(8000);
-            arrayA.Add("D D D"); arrayB.Add(7000);
-            arrayA.Add("E E E"); arrayB.Add(6000);
-            arrayA.Add("F F F"); arrayB.Add(5000);
-            arrayA.Add("G G G"); arrayB.Add(4000);
-            arrayA.Add("H H H"); arrayB.Add(3000);
-            arrayA.Add("I I I"); arrayB.Add(2000);
-            arrayA.Add("J J J"); arrayB.Add(1000);
+            defaultNames.Add("A A A"); defaultScores.Add(10000);
+            defaultNames.Add("B B B"); defaultScores.Add(9000);
+            defaultNames.Add("C C C"); defaultScores.Add(8000);
+            defaultNames.Add("D D D"); defaultScores.Add(7000);
+            defaultNames.Add("E E E"); defaultScores.Add(6000);
+            defaultNames.Add("F F F"); defaultScores.Add(5000);
+            defaultNames.Add("G G G"); defaultScores.Add(4000);
+            defaultNames.Add("H H H"); defaultScores.Add(3000);
+            defaultNames.Add("I I I"); defaultScores.Add(2000);
+            defaultNames.Add("J J J"); defaultScores.Add(1000);
             
             //save array to PlayerPrefs using PlayerPrefsX
-            FANamesListArray = arrayA.ToArray(typeof(string)) as string[];
-            FAScoresListArray = arrayB.ToArray(typeof(int)) as int[];
+            FANamesListArray = defaultNames.ToArray(typeof(string)) as string[];
+            FAScoresListArray = defaultScores.ToArray(typeof(int)) as int[];
             // Saving here means the defaults are written only once, on the first run with empty
             // preferences.
             PlayerPrefsX.SetStringArray ("FANames", FANamesListArray);
