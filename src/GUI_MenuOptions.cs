@@ -1,242 +1,539 @@
 using UnityEngine;
 
 /// <summary>
-/// Settings screen, the toggles part: each toggle flips a stored int between 0 and 1; they are
-/// rows of the scroll view that GUI_MenuOptions.2.cs draws, before its back button.
+/// Settings screen: the settings gameplay reads, then the toggles of GUI_MenuOptions.Toggles.cs; leaving
+/// through either back path saves PlayerPrefs.
 /// </summary>
-public partial class GUI_MenuOptions : GUI_MenuBase
-{
-	//BUTTONS	
+public partial class GUI_MenuOptions : GUI_MenuBase {
+	const int BTN_DIFF		= 0;
+	const int BTN_MUSIC		= 1;
+	const int BTN_SFX		= 2;
+	const int BTN_LANGUAGE 	= 3;
+	const int BTN_QUALITY	= 4;
+	const int BTN_SKIN		= 5;
+	const int BTN_CONTROL	= 6;
+	const int BTN_HANDS		= 7;
+	const int BTN_CAMERA_DIST = 8;
+	const int BTN_BACK		= 14;
 	
-	private const int BTN_SOUND = 9;
-	private const int BTN_STEALTH = 10;
-	private const int BTN_HINT = 11;
-	private const int BTN_VIBRATION = 12;
+	const int BTN_NUM		= 15;
 	
-	private const int	BTN_RETINA_DISPLAY = 13;
-	//END BUTTONS
+	public GUISkin guiSkin;
+	public GUISkin guiSkinStandalone;
 	
-	//SETTINGS
+	public Texture mouseOverTexture;
 	
-	private const int SETTINGS_NUM = 4;
-	//END SETTING
-	
-	//TOGGLES
-	private const int TOGGLE_DISABLED = 0;
-	private const int TOGGLE_ENBLED = 1;
-	//END TOGGLES
-	
-	// Only indexes 0 to 3 of GUI_toggle are filled: 0 and 1 for on/off settings, 2 and 3 for
-	// the display mode.
-	private string[] GUI_label = new string[BTN_NUM];
-	private string[] GUI_toggle = new string[BTN_NUM];
-	private string[] GUI_title = new string[SETTINGS_NUM];
+	string[] buttonLabels;
+	public GUI_Service guiService;
 	
 	/// <summary>
-	/// Static, so they are bound once, by the first instance to be enabled, and later instances
-	/// reuse that binding.
+	/// These are the labels, paired by index with volumeFloatValues. Saved volumes are matched back
+	/// by exact float equality, so only these five values restore a position.
 	/// </summary>
-	private static System.Action onSound;
-	private static System.Action onStealth;
-	private static System.Action onHint;
-	private static System.Action onVib;
+	string[] volumeValues 		= {"0", "25", "50", "75", "100"};
+	float[] volumeFloatValues 	= {0.0f, 0.25f, 0.5f, 0.75f, 1.0f};
 	
 	/// <summary>
-	/// Called from Start once the button arrays are made.
+	/// These are the displayed labels, paired by index with cameraDistIntValues. The int, not the
+	/// label, is what gets saved under "CameraDist".
 	/// </summary>
-	private void StartToggles()
-	{
-		pageTitle = new string[PAGE_NUM];
-				
-		InputManager.updateControllerList = true;
-		
-		// Unity runs OnEnable before Start, so these statics are already assigned when copied
-		// here.
-		clickAction[BTN_SOUND] = onSound;
-		clickAction[BTN_STEALTH] = onStealth;
-		clickAction[BTN_HINT] = onHint;
-		clickAction[BTN_VIBRATION] = onVib;
-		
-		clickAction[BTN_RETINA_DISPLAY] = delegate() {
-		  // Stored 0 sets the font multiplier to 1.0 and stores 1; stored 1 sets 2.0 and stores 0.
-		  // Any other value changes nothing but still reloads the GUI settings.
-		  switch(PlayerPrefs.GetInt("retina_display")){
-		    case 0:
-		      GUI_Service.menuFontMult = 1.0f;
-		      PlayerPrefs.SetInt("retina_display",1);
-		      break;
-		    case 1:
-		      GUI_Service.menuFontMult = 2.0f;
-		      PlayerPrefs.SetInt("retina_display",0);
-		      break;
-		  }
-		  
-		  MenuManager.ReloadGUISetting();
-		  
-		};
-	}
+	string[] cameraDistValues = {"20", "10", "0", "-10", "-20"};
+	int[] cameraDistIntValues = {   0,   20,  40,   60,   80};
 	
-	void onSoundTest()
-	{
-		// A missing key reads as 1 (TOGGLE_ENBLED); any value other than 0 or 1 is left unchanged.
-		switch (PlayerPrefs.GetInt("sound", 1))
-		{
-			case TOGGLE_DISABLED:
-				PlayerPrefs.SetInt("sound", TOGGLE_ENBLED);
-				break;
-			case TOGGLE_ENBLED:
-				PlayerPrefs.SetInt("sound", TOGGLE_DISABLED);
-				break;
-		}
-	}
+	int lastBtn1 = -1;
+	int lastBtn2 = -1;
 	
-	void onStealthTest()
-	{
-		switch (PlayerPrefs.GetInt("stealth", 1))
-		{
-			case TOGGLE_DISABLED:
-				PlayerPrefs.SetInt("stealth", TOGGLE_ENBLED);
-				break;
-			case TOGGLE_ENBLED:
-				PlayerPrefs.SetInt("stealth", TOGGLE_DISABLED);
-				break;
-		}
-	}
+	int currDifficulty;
+	int currControl;
+	int currMusic;
+	int currSfx;
+	int currQuality;
+	int currHands;
+	int currSkin;
+	int currCameraDist;
+	int currLanguage;
 	
-	void onHintTest()
-	{
-		switch (PlayerPrefs.GetInt("hint", 1))
-		{
-			case TOGGLE_DISABLED:
-				PlayerPrefs.SetInt("hint", TOGGLE_ENBLED);
-				break;
-			case TOGGLE_ENBLED:
-				PlayerPrefs.SetInt("hint", TOGGLE_DISABLED);
-				break;
-		}
-	}
+	static string[] difficultyNames;
+	static string[] controlNames;
+	static string[] onOff;	
+	static string[] qualityNames;
+	static string[] skinNames;
+	static string[] languageNames;
+	SystemLanguage[] menuLanguage;
 	
-	void onVibTest()
-	{
-		switch (PlayerPrefs.GetInt("vibration", 1))
-		{
-			case TOGGLE_DISABLED:
-				PlayerPrefs.SetInt("vibration", TOGGLE_ENBLED);
-				break;
-			case TOGGLE_ENBLED:
-				PlayerPrefs.SetInt("vibration", TOGGLE_DISABLED);
-				break;
-		}
-	}
-
-	void getLocalizedStringToggles()
-	{		
-		GUI_label[BTN_BACK] = GUI_Service.getString(GUI_Service.StringEnum.BACK);
-		
-		GUI_label[BTN_SOUND] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_SOUND);
-		GUI_toggle[0] = GUI_Service.getString(GUI_Service.StringEnum.ON);
-		GUI_toggle[1] = GUI_Service.getString(GUI_Service.StringEnum.OFF);
-		
-		GUI_label[BTN_STEALTH] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_STEALTH);
-		GUI_label[BTN_HINT] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_HINT);
-		
-		GUI_label[BTN_VIBRATION] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_VIBRATION);
-		
-		GUI_label[BTN_RETINA_DISPLAY] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_PIXEL);
-		GUI_toggle[2] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_BLUR);
-		GUI_toggle[3] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_NEAREST);
-		
-		GUI_title[0] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_AUDIO);
-		GUI_title[1] = GUI_Service.getString(GUI_Service.StringEnum.CONTROLS);
-		GUI_title[2] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_VIBRATION);
-		GUI_title[3] = GUI_Service.getString(GUI_Service.StringEnum.OPTIONAL_GRAPHIC);
-		
-		if (pageTitle != null) pageTitle[0] = GUI_title[0];
-	}
-	
-	void OnEnableToggles()
+	private void getLocalizedString()
 	{
 		getLocalizedStringToggles();
+		difficultyNames = new string[] { 
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_AGILE), 
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO), 
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO), 
+			GUI_Service.getString(GUI_Service.StringEnum.DIFF_IMPETUOSO) 
+		};
+		controlNames = new string[] { 
+			GUI_Service.getString(GUI_Service.StringEnum.CONTROL_NORMAL), 
+			GUI_Service.getString(GUI_Service.StringEnum.CONTROL_ATOMIC)
+		};
+		onOff = new string[] { 
+			GUI_Service.getString(GUI_Service.StringEnum.ON), 
+			GUI_Service.getString(GUI_Service.StringEnum.OFF)
+		};	
+		qualityNames = new string[] { 
+			GUI_Service.getString(GUI_Service.StringEnum.QUALITY_FAST), 
+			GUI_Service.getString(GUI_Service.StringEnum.QUALITY_MEDIUM), 
+			GUI_Service.getString(GUI_Service.StringEnum.QUALITY_BEAUTIFUL)
+		};
+		skinNames = new string[] { 
+			GUI_Service.getString(GUI_Service.StringEnum.SKIN_COMPLEX),
+			GUI_Service.getString(GUI_Service.StringEnum.SKIN_PURE)
+		};
+		languageNames = new string[] {
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_ENGLISH),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_ITALIAN),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_SPANISH),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_FRENCH),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_GERMAN),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_KOREAN),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_CHINESE),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_RUSSIAN),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_JAPANESE),
+			GUI_Service.getString(GUI_Service.StringEnum.LANG_PORTUGUESE),
+		};	
+		buttonLabels = new string[] {
+			GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY),
+			GUI_Service.getString(GUI_Service.StringEnum.MUSIC),
+			GUI_Service.getString(GUI_Service.StringEnum.SFX),
+			GUI_Service.getString(GUI_Service.StringEnum.LANGUAGE),
+			GUI_Service.getString(GUI_Service.StringEnum.QUALITY),
+			GUI_Service.getString(GUI_Service.StringEnum.SKIN),
+			GUI_Service.getString(GUI_Service.StringEnum.CONTROLS),
+			GUI_Service.getString(GUI_Service.StringEnum.HANDS),
+			GUI_Service.getString(GUI_Service.StringEnum.CAMERA_DISTANCE),
+			GUI_label[BTN_SOUND],
+			GUI_label[BTN_STEALTH],
+			GUI_label[BTN_HINT],
+			GUI_label[BTN_VIBRATION],
+			GUI_label[BTN_RETINA_DISPLAY],
+			GUI_Service.getString(GUI_Service.StringEnum.BACK),
+		};
 		
-		if (onSound == null) onSound = onSoundTest;
-		if (onStealth == null) onStealth = onStealthTest;
-		if (onHint == null) onHint = onHintTest;
-		if (onVib == null) onVib = onVibTest;
+		title = GUI_Service.getString(GUI_Service.StringEnum.OPTIONS);
 	}
 	
-	/// <summary>
-	/// The toggle rows, drawn inside the settings scroll view.
-	/// </summary>
-	void OnGUIToggles () {
+	
+	void Awake () {
 		
-		//Audio
-		GUILayout.Label (GUI_label[BTN_SOUND], "label");
-	  // The stored value picks the label directly: 1 shows the OPTIONAL_DISABLED string, 0 the
-	  // OPTIONAL_ENABLED one.
-	  if (GUILayout.Button (GUI_toggle[PlayerPrefs.GetInt("sound", 1)]))
-	  {
-	  	 onClick(BTN_SOUND, false);
-	  }
-	  getButtonPos(BTN_SOUND);
-	  
-	  //Controls
-  	GUILayout.Label (GUI_title[1],"heading");
-  	
-  	GUILayout.Label (GUI_label[BTN_STEALTH], "label");
-	  
-	  if (GUILayout.Button (GUI_toggle[PlayerPrefs.GetInt("stealth", 1)]))
-	  {
-	  	onClick(BTN_STEALTH, false);
-	  }
-	  	getButtonPos(BTN_STEALTH);
-	  
-	  GUILayout.Label (GUI_label[BTN_HINT], "label");
-	  
-	  if (GUILayout.Button (GUI_toggle[PlayerPrefs.GetInt("hint", 1)]))
-	  {
-	  	onClick(BTN_HINT, false);
-	  }
-	  getButtonPos(BTN_HINT);
+	}
+	
+	
+	// Use this for initialization
+	void Start () {
+		backAction = new System.Action(
+	        () => {
+				PlayerPrefs.Save();
+				MenuManager.SetMenu (MenuManager.Menu.MAIN);
+	        }
+		);
+		
+		currentPage = 0;
+		PAGE_NUM = 1;
+		getLocalizedString();
+		
+		// menuLanguage must follow the same order as languageNames. The language click handler and
+		// the saved "Language" key both index it with currLanguage.
+		menuLanguage = new SystemLanguage[languageNames.Length];
 
-	  //Vibration
-	  if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
-	  {
-	  	
-	  	// SETTINGS_NUM-2 is 2, the vibration heading; SETTINGS_NUM-1 below is 3, the graphics
-	  	// heading.
-	  	GUILayout.Label (GUI_title[SETTINGS_NUM-2],"heading");
-	  	
-	  	GUILayout.Label (GUI_label[BTN_VIBRATION], "label");
-		  
-		  if (GUILayout.Button (GUI_toggle[PlayerPrefs.GetInt("vibration", 1)]))
-		  {
-		  	// Set before onClick so the platform's vibrate routine is in place when the click is
-		  	// handled; the iOS routine is the default and Android replaces it.
-		  	GUI_Service.GUIVibrateAction = InputManager_IOS.Vibrate;
-		  	
-		  	if (Application.platform == RuntimePlatform.Android)
-		  	{
-		  		GUI_Service.GUIVibrateAction = InputManager_Android.Vibrate;
-		  	}
-		  	
-		    onClick(BTN_VIBRATION, false);
-		  }
-		  getButtonPos(BTN_VIBRATION);
-	  }
-	  
-	  //Rendering
-	  
-	  GUILayout.Label (GUI_title[SETTINGS_NUM-1],"heading");
-	  
-	  GUILayout.Label (GUI_label[BTN_RETINA_DISPLAY], "label");
-	  
-	  // Offset by 2 to reach the display labels: stored 0 shows index 2, stored 1 shows index 3. A
-	  // missing key reads as 0.
-	  if (GUILayout.Button (GUI_toggle[PlayerPrefs.GetInt("retina_display")+2]))
-	  {
-	  	 onClick(BTN_RETINA_DISPLAY, false);
-	  }
-	  getButtonPos(BTN_RETINA_DISPLAY);
-	  
-}
+		menuLanguage[0] = SystemLanguage.English;
+		menuLanguage[1] = SystemLanguage.Italian;
+		menuLanguage[2] = SystemLanguage.Spanish;
+		menuLanguage[3] = SystemLanguage.French;
+		menuLanguage[4] = SystemLanguage.German;
+		menuLanguage[5] = SystemLanguage.Korean;
+		menuLanguage[6] = SystemLanguage.Chinese;
+		menuLanguage[7] = SystemLanguage.Russian;
+		menuLanguage[8] = SystemLanguage.Japanese;
+		menuLanguage[9] = SystemLanguage.Portuguese;
+				
+		buttonRect = new Rect[BTN_NUM];
+		selectTextureWidht = new float[BTN_NUM];	
+		clickAction = new System.Action[BTN_NUM];
+		StartToggles();
+		
+		// These stored indices are used without a range check. An out-of-range value would index
+		// past the name arrays in OnGUI.
+		currDifficulty 	= PlayerPrefs.GetInt("Difficulty");
+		currControl 	= PlayerPrefs.GetInt("Controls");
+		
+		// When the stored float equals none of the steps, currMusic keeps its default of 0 and the
+		// volume shows as muted. A missing key defaults to 1, the last step.
+		float musicFloat = PlayerPrefs.GetFloat("MusicVolume", 1);
+		for(int i = 0; i < volumeValues.Length; i++)
+		{
+			if(volumeFloatValues[i] == musicFloat)
+			{
+				currMusic = i;
+				break;
+			}
+		}
+		
+		float SfxFloat = PlayerPrefs.GetFloat("SfxVolume", 1);
+		for(int i = 0; i < volumeValues.Length; i++)
+		{
+			if(volumeFloatValues[i] == SfxFloat)
+			{
+				currSfx = i;
+				break;
+			}
+		}
+		
+		currQuality 	= PlayerPrefs.GetInt("Quality");
+		currHands    = PlayerPrefs.GetInt ("Hands");
+		currSkin		= PlayerPrefs.GetInt("Skin");
+		
+		
+		
+		// Index 2 is the middle entry of cameraDistIntValues, so it is used when the stored value
+		// matches no entry. A missing key reads as 0, which matches entry 0.
+		currCameraDist = 2;
+		int camDist = PlayerPrefs.GetInt("CameraDist");
+		for(int i = 0; i < cameraDistIntValues.Length; i++)
+		{
+			if(cameraDistIntValues[i] == camDist)
+			{
+				currCameraDist = i;
+				break;
+			}
+		}
+		
+		// If no language is stored, English is used. A stored language that is not in menuLanguage
+		// gives IndexOf -1, which is reset to entry 0 below.
+		SystemLanguage lang = (SystemLanguage) PlayerPrefs.GetInt("Language", (int) SystemLanguage.English);
+		currLanguage 	= System.Array.IndexOf(menuLanguage, lang);
+		
+		if(currLanguage < 0)
+			currLanguage = 0;
+		
+		//prevent random animations
+		for (int i = 0; i < BTN_NUM; i++) {
+			selectTextureWidht [i] = 0.0f; 
+		}
+	
+		clickAction[BTN_DIFF] = new System.Action(
+	        () => {
+				currDifficulty++;
+			
+				// While locked, stepping onto index 2 or 3 raises unlockGUI and drops back to
+				// index 0, so only the first two difficulties can be cycled.
+				if(unlocked == false)
+				{
+					if(currDifficulty == 2 || currDifficulty == 3)
+					{
+						unlockGUI = true;
+						currDifficulty = 0;
+					}
+				}
+			
+				// The index wraps once it steps past the last difficulty name.
+				if(currDifficulty == difficultyNames.Length)
+					currDifficulty = 0;
+	        }
+		);	
+		
+		clickAction[BTN_CONTROL] = new System.Action(
+	        () => {
+				currControl++;
+				if(currControl > 1)
+					currControl = 0;
+	        }
+		);
+		
+		clickAction[BTN_MUSIC] = new System.Action(
+	        () => { 
+				currMusic++;
+				if(currMusic > volumeValues.Length -1)
+					currMusic = 0;
+	        }
+		);
+		clickAction[BTN_SFX] = new System.Action(
+	        () => { 
+				currSfx++;
+				if(currSfx > volumeValues.Length -1)
+					currSfx = 0;
+	        }
+		);
+		
+		clickAction[BTN_QUALITY] = new System.Action(
+	        () => { 
+				currQuality++;
+				if(currQuality > qualityNames.Length-1)
+					currQuality = 0;
+	        }
+		);
+		clickAction[BTN_SKIN] = new System.Action(
+	        () => { 
+				currSkin++;
+				if(currSkin > 1)
+					currSkin = 0;
+	        }
+		);
+		clickAction[BTN_HANDS] = new System.Action(
+	        () => { 
+				currHands ++;
+				if(currHands > 1)
+					currHands = 0;
+	        }
+		);
+		clickAction[BTN_CAMERA_DIST] = new System.Action(
+	        () => { 
+				currCameraDist++;
+				if(currCameraDist > cameraDistValues.Length-1)
+					currCameraDist = 0;
+	        }
+		);
+		
+		clickAction[BTN_LANGUAGE] = new System.Action(
+	        () => { 
+				currLanguage++;
+				if(currLanguage > languageNames.Length-1)
+					currLanguage = 0;
+				// The language is switched first so that the getLocalizedString call below reloads
+				// every label in the new language during the same click.
+				guiService.changeLanguage(menuLanguage[currLanguage]);
+				getLocalizedString();
+	        }
+		);
+		
+		clickAction[BTN_BACK] = new System.Action(
+	        () => { 
+				PlayerPrefs.Save();
+				ChangeMenu (MenuManager.Menu.MAIN);
+	        }
+		);
+		
+		customSelection = new MoveSelectionDelegate(CustomMoveSelection);
+	}
+	
+	void OnEnable()
+	{
+		// Labels are rebuilt every time the menu is shown, so a language changed elsewhere is
+		// picked up.
+		getLocalizedString();
+		// Resetting entered makes the next OnGUI call run MenuEnter again.
+		entered = false;
+		OnEnableToggles();
+	}
+	
+	static System.Action at;
+	
+	public void CustomMoveSelection(bool up, bool down, bool left, bool right)
+	{
+	}
+	
+	
+	
+	private void updateAudio()
+	{
+		PlayerPrefs.SetFloat("MusicVolume", volumeFloatValues[currMusic]);
+		PlayerPrefs.SetFloat("SfxVolume", volumeFloatValues[currSfx]);
+		Music_Script.UpdateVolumes();
+	}
+	
+	void OnGUI () {
+		GUI.skin = guiSkin;
+		
+		if(!entered)
+		{
+			MenuEnter();
+			entered = true;
+		}
+		
+		menuButtonWidth = GUI_Service.getMenuButtonWidth();
+		
+		bool useToggles = true;
+		
+		menuRect = GUI_Service.getMenuRect();
+		GUILayout.BeginArea(menuRect);
+			GUILayout.Label(title, "standaloneTitle");
+			// The visible scroll area fits five rows with six large margins. Rows beyond the fifth
+			// are reached by scrolling.
+			int height = GUI_Service.getMenuButtonHeight() * 5 + GUI_Service.getMarginLarge() * 6;
+			
+			if(!InputManager.IsMouseActive())
+			{
+				int rowHeight = GUI_Service.getMenuButtonHeight() + GUI_Service.getMarginLarge();
+				// This keeps the keyboard or pad selection in view. The target offset is the
+				// bottom of the selected row plus one more row, minus the visible height, floored
+				// at 0. Each frame moves a tenth of the way there. With a row height of 60 and a
+				// view height of 260, selecting button 4 targets 60*6-260 = 100.
+				scrollPosition.y = Mathf.Lerp(scrollPosition.y, Mathf.Max(0, rowHeight * (selectedButtonInt+2) - (height)), 0.1f);
+			}
+			
+			GUI.skin = guiSkinStandalone;
+			scrollPosition = GUILayout.BeginScrollView(scrollPosition, false, false, GUILayout.Height(height));
+				GUI.skin = guiSkin;
+			
+				GUILayout.BeginHorizontal();
+					if(GUILayout.Button(difficultyNames[currDifficulty], "optionsToggle")) { onClick(BTN_DIFF); }
+					if(GUILayout.Button(buttonLabels[BTN_DIFF], GUILayout.MaxWidth(menuButtonWidth))) { onClick(BTN_DIFF); }
+						getButtonPos(BTN_DIFF);
+				GUILayout.EndHorizontal();
+				
+				GUILayout.BeginHorizontal();
+					if(useToggles)
+					{
+						// The toolbar writes the index straight into currMusic. With useToggles
+						// set, the wrap-around click actions for these rows only run from the
+						// label button beside them.
+						currMusic = GUILayout.Toolbar(currMusic, volumeValues, "optionsToggle");
+					}
+					else
+					{
+						if(GUILayout.Button(volumeValues[currMusic], "optionsToggle")) { onClick(BTN_MUSIC); }
+					}
+					if(GUILayout.Button(buttonLabels[BTN_MUSIC], GUILayout.MaxWidth(menuButtonWidth))) { onClick(BTN_MUSIC); }
+						getButtonPos(BTN_MUSIC);
+				GUILayout.EndHorizontal();
+				
+				GUILayout.BeginHorizontal();
+					if(useToggles)
+					{
+						currSfx = GUILayout.Toolbar(currSfx, volumeValues, "optionsToggle");
+					}
+					else
+					{
+						if(GUILayout.Button(volumeValues[currSfx], "optionsToggle")) { onClick(BTN_SFX); }
+					}
+					if(GUILayout.Button(buttonLabels[BTN_SFX], GUILayout.MaxWidth(menuButtonWidth))) { onClick(BTN_SFX); }
+						getButtonPos(BTN_SFX);
+				GUILayout.EndHorizontal();
+				
+				// This runs every GUI event, so volume changes from the toolbars reach
+				// Music_Script right away rather than on leaving the menu.
+				updateAudio();
+				
+				GUILayout.BeginHorizontal();
+					if(GUILayout.Button(languageNames[currLanguage], "optionsToggle")) { onClick(BTN_LANGUAGE); }
+					if(GUILayout.Button(buttonLabels[BTN_LANGUAGE], GUILayout.MaxWidth(menuButtonWidth))) { onClick(BTN_LANGUAGE); }
+						getButtonPos(BTN_LANGUAGE);
+				GUILayout.EndHorizontal();
+				
+				GUILayout.BeginHorizontal();
+					if(useToggles)
+					{
+						currQuality = GUILayout.Toolbar(currQuality, qualityNames, "optionsToggle");
+					}
+					else
+					{
+						if(GUILayout.Button(qualityNames[currQuality], "optionsToggle")) { onClick(BTN_QUALITY); }
+					}
+					if(GUILayout.Button(buttonLabels[BTN_QUALITY], GUILayout.MaxWidth(menuButtonWidth))) { onClick(BTN_QUALITY); }
+						getButtonPos(BTN_QUALITY);
+				GUILayout.EndHorizontal();
+				
+				GUILayout.BeginHorizontal();
+					if(useToggles)
+					{
+						currSkin = GUILayout.Toolbar(currSkin, skinNames, "optionsToggle");
+					}
+					else
+					{
+						if(GUILayout.Button(skinNames[currSkin], "optionsToggle")) { onClick(BTN_SKIN); }
+					}
+					if(GUILayout.Button(buttonLabels[BTN_SKIN], GUILayout.MaxWidth(menuButtonWidth))) { onClick(BTN_SKIN); }
+						getButtonPos(BTN_SKIN);
+				GUILayout.EndHorizontal();
+				
+				GUILayout.BeginHorizontal();
+					if(useToggles)
+					{
+						currControl = GUILayout.Toolbar(currControl, controlNames, "optionsToggle");
+					}
+					else
+					{
+						if(GUILayout.Button(controlNames[currControl], "optionsToggle")) { onClick(BTN_CONTROL); }
+					}
+					if(GUILayout.Button(buttonLabels[BTN_CONTROL], GUILayout.MaxWidth(menuButtonWidth))) { onClick(BTN_CONTROL); }
+						getButtonPos(BTN_CONTROL);
+				GUILayout.EndHorizontal();
+				
+				GUILayout.BeginHorizontal();
+					if(useToggles)
+					{
+						currHands = GUILayout.Toolbar(currHands, onOff, "optionsToggle");
+					}
+					else
+					{
+						if(GUILayout.Button(onOff[currHands], "optionsToggle")) { onClick(BTN_HANDS); }
+					}
+					if(GUILayout.Button(buttonLabels[BTN_HANDS], GUILayout.MaxWidth(menuButtonWidth))) { onClick(BTN_HANDS); }
+						getButtonPos(BTN_HANDS);
+				GUILayout.EndHorizontal();
+				
+				GUILayout.BeginHorizontal();
+					if(useToggles)
+					{
+						currCameraDist = GUILayout.Toolbar(currCameraDist, cameraDistValues, "optionsToggle");
+					}
+					else
+					{
+						if(GUILayout.Button(cameraDistValues[currCameraDist], "optionsToggle")) { onClick(BTN_CAMERA_DIST); }
+					}
+					if(GUILayout.Button(buttonLabels[BTN_CAMERA_DIST], GUILayout.MaxWidth(menuButtonWidth))) { onClick(BTN_CAMERA_DIST); }
+						getButtonPos(BTN_CAMERA_DIST);
+				GUILayout.EndHorizontal();
+				
+				OnGUIToggles();
+				
+				// Hover animation for the buttons before back runs only on Repaint, when buttonRect holds
+				// the layout rects from this pass. The back button is animated outside the scroll
+				// view.
+				if(Event.current.type == EventType.Repaint) { buttonAnimationUpdate(mouseOverTexture, 0, BTN_BACK, lastBtn1);  lastBtn1 = lastBtn; }
+				
+			GUILayout.EndScrollView();
+	
+			GUILayout.FlexibleSpace();
+			GUILayout.BeginHorizontal();
+				GUILayout.FlexibleSpace();
+				if(GUILayout.Button(new GUIContent(buttonLabels[BTN_BACK]), "bottom_right")) { onClick(BTN_BACK); }
+					getButtonPos(BTN_BACK);
+			GUILayout.EndHorizontal();
+		
+			addHint(true, true);	
+			
+			// The back button is handled on its own because its rect is outside the scroll view's
+			// coordinate space.
+			buttonAnimationUpdate(mouseOverTexture, BTN_BACK, BTN_NUM, lastBtn2);  lastBtn2 = lastBtn;
+			
+			// Every IMGUI pass writes all current choices to PlayerPrefs, so each change is stored
+			// as soon as the next event is processed. Nothing here calls PlayerPrefs.Save, so when
+			// the values reach disk depends on Unity.
+			PlayerPrefs.SetInt("SingleDifficulty", currDifficulty);
+
+			PlayerPrefs.SetInt("Difficulty", currDifficulty);
+			PlayerPrefs.SetInt("Controls", currControl);
+			PlayerPrefs.SetFloat("MusicVolume", volumeFloatValues[currMusic]);
+			PlayerPrefs.SetFloat("SfxVolume", volumeFloatValues[currSfx]);
+			PlayerPrefs.SetInt("Quality", currQuality);
+			PlayerPrefs.SetInt("Hands", currHands); 
+			PlayerPrefs.SetInt("Skin", currSkin); 
+			PlayerPrefs.SetInt("CameraDist", cameraDistIntValues[currCameraDist]);
+			PlayerPrefs.SetInt("Language", (int) menuLanguage[currLanguage]);
+			
+		GUILayout.EndArea();
+		
+		if(selectedButtonInt != -1)
+		{
+			// The focus name is the button's label text. It follows the current language because
+			// buttonLabels is rebuilt.
+			GUI.FocusControl (buttonLabels[selectedButtonInt]);
+		}
+	}
+	
+	void getButtonPos(int btn)
+	{
+		// GetLastRect only gives real positions during Repaint. During Layout the rect would not
+		// be valid yet.
+		if(Event.current.type == EventType.Repaint)
+			buttonRect[btn] = GUILayoutUtility.GetLastRect();
+	}
 }
