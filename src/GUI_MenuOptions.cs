@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Settings screen: the settings gameplay reads, then the toggles of GUI_MenuOptions.Toggles.cs; leaving
-/// through either back path saves PlayerPrefs.
+/// Settings screen: the settings gameplay reads, then the toggles of GUI_MenuOptions.Toggles.cs;
+/// leaving through either back path saves PlayerPrefs.
 /// </summary>
 public partial class GUI_MenuOptions : GUI_MenuBase {
 	const int BTN_DIFF		= 0;
