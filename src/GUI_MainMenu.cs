@@ -12,13 +12,13 @@ public class GUI_MainMenu : GUI_MenuBase
 
 	private const int BTN_ENDLESS = 1;
 
-	private const int BTN_2PLAYER = 2;
+	private const int BTN_RECORDS = 2;
 
-	private const int BTN_OPTIONS = 3;
+	private const int BTN_CREDITS = 3;
 
-	private const int BTN_RECORDS = 4;
+	private const int BTN_2PLAYER = 4;
 
-	private const int BTN_CREDITS = 5;
+	private const int BTN_OPTIONS = 5;
 
 	private const int BTN_TUTORIAL = 6;
 
@@ -43,12 +43,9 @@ public class GUI_MainMenu : GUI_MenuBase
 	{
 		// Each Get-then-Set writes the default only when the key is missing and keeps any saved
 		// value.
-		int i = PlayerPrefs.GetInt("SingleDifficulty", 1);
-		PlayerPrefs.SetInt("SingleDifficulty", i);
-		i = PlayerPrefs.GetInt("MultiDifficulty", 1);
-		PlayerPrefs.SetInt("MultiDifficulty", i);
-		i = PlayerPrefs.GetInt("Difficulty", 1);
-		PlayerPrefs.SetInt("Difficulty", i);
+		PlayerPrefs.SetInt("SingleDifficulty", PlayerPrefs.GetInt("SingleDifficulty", 1));
+		PlayerPrefs.SetInt("MultiDifficulty", PlayerPrefs.GetInt("MultiDifficulty", 1));
+		PlayerPrefs.SetInt("Difficulty", PlayerPrefs.GetInt("Difficulty", 1));
 		PlayerPrefs.SetInt("Controls", PlayerPrefs.GetInt("Controls", 0));
 		PlayerPrefs.SetInt("Quality", PlayerPrefs.GetInt("Quality", 0));
 		PlayerPrefs.SetInt("Hands", PlayerPrefs.GetInt("Hands", 0));
@@ -82,10 +79,10 @@ public class GUI_MainMenu : GUI_MenuBase
 
 	private void Start()
 	{
-		selectTextureWidht = new float[8];
-		buttonRect = new Rect[8];
+		selectTextureWidht = new float[MENU_MAIN_BTN_NUM];
+		buttonRect = new Rect[MENU_MAIN_BTN_NUM];
 		canMenuBack = false;
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < MENU_MAIN_BTN_NUM; i++)
 		{
 			selectTextureWidht[i] = 0f;
 		}
@@ -103,7 +100,7 @@ public class GUI_MainMenu : GUI_MenuBase
 		{
 			Debug.LogError(ex);
 		}
-		clickAction = new System.Action[8]
+		clickAction = new System.Action[MENU_MAIN_BTN_NUM]
 		{
 			delegate
 			{
@@ -111,9 +108,7 @@ public class GUI_MainMenu : GUI_MenuBase
 				// press of Play runs it instead of the campaign.
 				if (PlayerPrefs.GetInt("Tutorial") == 0)
 				{
-					// Relies on slot 6 being the tutorial action; reorder the array and this call
-					// goes somewhere else.
-					clickAction[6]();
+					clickAction[BTN_TUTORIAL]();
 				}
 				else
 				{
@@ -169,8 +164,8 @@ public class GUI_MainMenu : GUI_MenuBase
 	{
 		title = GUI_Service.getString(GUI_Service.StringEnum.MAIN_MENU);
 		// The labels come in the same order as the clickAction slots; the last entry is empty
-		// because the login button in slot 7 shows the login state instead.
-		buttonLabels = new string[8]
+		// because the login button shows the login state instead.
+		buttonLabels = new string[MENU_MAIN_BTN_NUM]
 		{
 			GUI_Service.getString(GUI_Service.StringEnum.PLAY),
 			GUI_Service.getString(GUI_Service.StringEnum.ENDLESS),
@@ -200,8 +195,7 @@ public class GUI_MainMenu : GUI_MenuBase
 		// Hint box height matches six button rows with their margins, minus the last margin.
 		int top = (menuButtonHeight + margin) * 6 - margin;
 		menuRect = GUI_Service.getMenuRect();
-		Rect bounds = menuRect;
-		GUILayout.BeginArea(bounds);
+		GUILayout.BeginArea(menuRect);
 		GUILayout.Label(title, "standaloneTitle");
 		GUILayout.BeginVertical();
 		GUILayout.BeginHorizontal();
@@ -219,57 +213,57 @@ public class GUI_MainMenu : GUI_MenuBase
 			text = text + "\n\n[" + GUI_Service.getString(GUI_Service.StringEnum.OFFLINE) + "]";
 		}
 		GUILayout.Box(text, "box4", GUILayout.MaxWidth(left), GUILayout.MaxHeight(top));
-		GUILayoutOption gUILayoutOption = GUILayout.MaxWidth(menuButtonWidth);
+		GUILayoutOption buttonWidthOption = GUILayout.MaxWidth(menuButtonWidth);
 		GUILayout.BeginVertical();
 		GUILayout.FlexibleSpace();
-		if (GUILayout.Button(buttonLabels[0], "button_large", gUILayoutOption))
+		if (GUILayout.Button(buttonLabels[BTN_PLAY], "button_large", buttonWidthOption))
 		{
-			onClick(0, false);
+			onClick(BTN_PLAY, false);
 		}
-		getButtonPos(0);
+		getButtonPos(BTN_PLAY);
 		GUILayout.FlexibleSpace();
-		if (GUILayout.Button(buttonLabels[1], "button_large", gUILayoutOption))
+		if (GUILayout.Button(buttonLabels[BTN_ENDLESS], "button_large", buttonWidthOption))
 		{
-			onClick(1, false);
+			onClick(BTN_ENDLESS, false);
 		}
-		getButtonPos(1);
+		getButtonPos(BTN_ENDLESS);
 		GUILayout.FlexibleSpace();
-		if (GUILayout.Button(buttonLabels[2], "button_large", gUILayoutOption))
+		if (GUILayout.Button(buttonLabels[BTN_RECORDS], "button_large", buttonWidthOption))
 		{
-			onClick(2, false);
+			onClick(BTN_RECORDS, false);
 		}
-		getButtonPos(2);
+		getButtonPos(BTN_RECORDS);
 		GUILayout.FlexibleSpace();
 		GUILayout.EndVertical();
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal();
-		if (GUILayout.Button(buttonLabels[3], "bottom_left"))
+		if (GUILayout.Button(buttonLabels[BTN_CREDITS], "bottom_left"))
 		{
-			onClick(3, false);
+			onClick(BTN_CREDITS, false);
 		}
-		getButtonPos(3);
+		getButtonPos(BTN_CREDITS);
 		GUILayout.FlexibleSpace();
-		if (GUILayout.Button(buttonLabels[4], "bottom_right"))
+		if (GUILayout.Button(buttonLabels[BTN_2PLAYER], "bottom_right"))
 		{
-			onClick(4, false);
+			onClick(BTN_2PLAYER, false);
 		}
-		getButtonPos(4);
+		getButtonPos(BTN_2PLAYER);
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal();
-		if (GUILayout.Button(buttonLabels[5], "bottom_left"))
+		if (GUILayout.Button(buttonLabels[BTN_OPTIONS], "bottom_left"))
 		{
-			onClick(5, false);
+			onClick(BTN_OPTIONS, false);
 		}
-		getButtonPos(5);
+		getButtonPos(BTN_OPTIONS);
 		GUILayout.FlexibleSpace();
-		if (GUILayout.Button(buttonLabels[6], "bottom_right"))
+		if (GUILayout.Button(buttonLabels[BTN_TUTORIAL], "bottom_right"))
 		{
-			onClick(6, false);
+			onClick(BTN_TUTORIAL, false);
 		}
-		getButtonPos(6);
+		getButtonPos(BTN_TUTORIAL);
 		GUILayout.EndHorizontal();
-		AddLoginButton(7, buttonLabels[7]);
-		getButtonPos(7);
+		AddLoginButton(BTN_LOGIN, buttonLabels[BTN_LOGIN]);
+		getButtonPos(BTN_LOGIN);
 		GUILayout.EndVertical();
 		GUILayout.EndArea();
 		// Back on the main menu quits the game, since there is no menu above it.
@@ -277,7 +271,7 @@ public class GUI_MainMenu : GUI_MenuBase
 		{
 			Application.Quit();
 		}
-		buttonAnimationUpdate(aTexture, 8);
+		buttonAnimationUpdate(aTexture, MENU_MAIN_BTN_NUM);
 	}
 
 	private void getButtonPos(int btn)
