@@ -424,11 +424,11 @@ public class GUI_MenuBase : MonoBehaviour
                 if(selectedButtonInt >= btnStart && selectedButtonInt < btnNum)
                 {
                     Rect curRect = new Rect(buttonRect[selectedButtonInt]);
-                    Rect R = new Rect(curRect);
+                    Rect highlight = new Rect(curRect);
 
-                    // R is the moving highlight. It is drawn each repaint until the animation
-                    // reports it has finished.
-                    bool hasFinished = updateClickAnimation(ref R, curRect);
+                    // The moving highlight is drawn each repaint until the animation reports it
+                    // has finished.
+                    bool hasFinished = updateClickAnimation(ref highlight, curRect);
 
                     if (hasFinished)
                     {
@@ -436,13 +436,13 @@ public class GUI_MenuBase : MonoBehaviour
                         {
                             // The click state is cleared before the action runs, so an action that
                             // changes menus or starts another click begins from a clean state.
-                            R.width = 0;
+                            highlight.width = 0;
                             buttonClick = false;
                             selectTextureWidht[selectedButtonInt] = 0;
                             clickAction[selectedButtonInt]();
                         }
                     }
-                    GUI.DrawTexture(R, aTexture);
+                    GUI.DrawTexture(highlight, aTexture);
                 }
             }
             else
@@ -502,7 +502,7 @@ public class GUI_MenuBase : MonoBehaviour
     {
         float clickAnimTime = 0.4f / 3f;
         float exit = 0.4f;
-        float t = (float)animationTime;
+        float t = animationTime;
 
         if (t > exit)
             return true;

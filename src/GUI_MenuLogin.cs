@@ -48,7 +48,7 @@ public class GUI_MenuLogin : GUI_MenuBase
 		PAGE_NUM = 1;
 		buttonRect = new Rect[BTN_NUM];
 		selectTextureWidht = new float[BTN_NUM];
-		clickAction = new System.Action[3];
+		clickAction = new System.Action[BTN_NUM];
 		
 		clickAction[BTN_CONNECT] = delegate() {
 			if (LoginManager.status == LoginManager.LoginStatus.STATUS_LOGGED)

@@ -51,10 +51,9 @@ public class GUI_MenuMulti : GUI_MenuBase
 				
 		InputManager.updateControllerList = true;
 			
-		// BTN_VICTORIES+2 equals BTN_NUM (5).
-		buttonRect = new Rect[(BTN_VICTORIES+2)];
-		selectTextureWidht = new float[(BTN_VICTORIES+2)];
-		clickAction = new System.Action[5];
+		buttonRect = new Rect[BTN_NUM];
+		selectTextureWidht = new float[BTN_NUM];
+		clickAction = new System.Action[BTN_NUM];
 		
 		// Restores the last confirmed difficulty; level and victories are not read back from
 		// preferences.
@@ -62,11 +61,11 @@ public class GUI_MenuMulti : GUI_MenuBase
 		
 		getLocalizedString();
 		
-		clickAction[0] = delegate() {
+		clickAction[BTN_MODE] = delegate() {
 		  
 		};
 		
-		clickAction[1] = delegate() {
+		clickAction[BTN_LEVEL] = delegate() {
 		  
 		  // While locked the level never changes; the click only raises the unlock prompt.
 		  if (!unlocked){
@@ -81,7 +80,7 @@ public class GUI_MenuMulti : GUI_MenuBase
 				currentLevel = 0;
 		};
 		
-		clickAction[2] = delegate() {
+		clickAction[BTN_DIFFICULTY] = delegate() {
 		 
 		 // Incremented before the lock check, so a locked player stepping onto 2 or 3 is sent back
 		 // to 0 with the prompt: the locked cycle is 0, 1, 0.
@@ -100,7 +99,7 @@ public class GUI_MenuMulti : GUI_MenuBase
 				currentDifficulty = 0;
 		};
 		
-		clickAction[3] = delegate() {
+		clickAction[BTN_VICTORIES] = delegate() {
 		  
 		  currentVictories ++;
 		  
@@ -115,7 +114,7 @@ public class GUI_MenuMulti : GUI_MenuBase
 		  	currentVictories = 0;
 		};
 		
-		clickAction[4] = delegate() {
+		clickAction[BTN_CONFIRM] = delegate() {
 		  
 		  // The level is stored as its key string, the victories as the count itself (index 3
 		  // saves 4), and the difficulty under both MultiDifficulty and Difficulty.
@@ -245,8 +244,8 @@ public class GUI_MenuMulti : GUI_MenuBase
 	GUILayout.Label(GUI_Service.getString(GUI_Service.StringEnum.MULTIPLAYER),"newscore");
 	GUILayout.EndHorizontal();
 	
-	// Index 0 is the mode button, which is not drawn, so selection starts at the level button.
-	if (selectedButtonInt == 0) selectedButtonInt = 1;
+	// The mode button is not drawn, so selection starts at the level button.
+	if (selectedButtonInt == BTN_MODE) selectedButtonInt = BTN_LEVEL;
 	
 	GUILayout.BeginHorizontal();
 	GUILayout.Label(levelNames[currentLevel],"optionsToggle");

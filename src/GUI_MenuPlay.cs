@@ -85,7 +85,7 @@ public class GUI_MenuPlay : GUI_MenuBase {
 		// single-player choice.
 		PlayerPrefs.SetInt("Difficulty",currentDifficulty);
 		
-        if ((Object)Music_Script.Instance)
+        if (Music_Script.Instance)
  	    {
  		   if (!Music_Script.Instance.audio.isPlaying)
  		   {
@@ -393,25 +393,25 @@ public class GUI_MenuPlay : GUI_MenuBase {
         GUILayout.Label(title+" "+(currentPage+1)+"/"+PAGE_NUM, "newscore");
         
         
-        Rect buttonRect=GUILayoutUtility.GetLastRect();
+        Rect arrowRect=GUILayoutUtility.GetLastRect();
         
         string prevLabel="<";
         
         // Splits the title rect into two arrow buttons. With a 400-wide title, each is 130 wide,
         // and the right one starts at x+270, leaving a 140 gap in the middle.
-        buttonRect.width=buttonRect.width/2 - 70;
+        arrowRect.width=arrowRect.width/2 - 70;
         
         
         if (currentPage >0)
         {
-            if (GUI.Button (buttonRect,prevLabel,"button_overlay"))
+            if (GUI.Button (arrowRect,prevLabel,"button_overlay"))
                 prevPageAction();
         }
         
         string nextLabel=">";
-        buttonRect.x+=buttonRect.width+140;
+        arrowRect.x+=arrowRect.width+140;
         if (currentPage <PAGE_NUM-1) {
-            if (GUI.Button(buttonRect,nextLabel,"button_overlay"))
+            if (GUI.Button(arrowRect,nextLabel,"button_overlay"))
                 nextPageAction();
         }
         
@@ -432,7 +432,7 @@ public class GUI_MenuPlay : GUI_MenuBase {
 		if (!unlocked)
 		{
 		    buttonStyle.normal.background = lockedBackground;
-		    buttonStyle.normal.textColor=lockedText;;
+		    buttonStyle.normal.textColor=lockedText;
 		}
         addLevel(BTN_CAVOUR,!unlocked);
         addLevel(BTN_MOSCOVA,!unlocked);
@@ -456,7 +456,7 @@ public class GUI_MenuPlay : GUI_MenuBase {
 		if (!unlocked)
 		{
 		    buttonStyle.normal.background = lockedBackground;
-		    buttonStyle.normal.textColor=lockedText;;
+		    buttonStyle.normal.textColor=lockedText;
 		}
 		
         addLevel(BTN_CARDUCCI,!unlocked);
@@ -512,7 +512,7 @@ public class GUI_MenuPlay : GUI_MenuBase {
 
 		// Indices must be in range: currentDifficulty 0-3 and lvlNum 0-7.
 		int score = scoreMatrix [currentDifficulty] [lvlNum];
-		int getComplete = completeMatrix [currentDifficulty] [lvlNum];
+		int complete = completeMatrix [currentDifficulty] [lvlNum];
 
         GUILayout.Label (score.ToString ("00000"));
            
@@ -521,7 +521,7 @@ public class GUI_MenuPlay : GUI_MenuBase {
            Texture levelComplete=voidTexture;
            // A completed level shows the best badge at a score of 10000 or more and the plain
            // complete badge below that. An incomplete level shows voidTexture.
-           if ( getComplete==1)
+           if ( complete==1)
            {
 		   if (score<10000)
 		   {

@@ -227,7 +227,7 @@ public class GUI_MenuPlay2Player : GUI_MenuBase {
 		GUILayout.BeginHorizontal ();
 		
 		int score = scoreMatrix [currentDifficulty][lvlNum];
-		int getComplete = completeMatrix [currentDifficulty][lvlNum];
+		int complete = completeMatrix [currentDifficulty][lvlNum];
 
         GUILayout.Label (score.ToString ("00000"));
            
@@ -236,7 +236,7 @@ public class GUI_MenuPlay2Player : GUI_MenuBase {
            Texture levelComplete=voidTexture;
            // Same badge rule as single player: score 10000 or more shows the best badge, otherwise
            // complete.
-           if ( getComplete==1)
+           if ( complete==1)
            {
            if (score<10000)
            {

@@ -181,11 +181,11 @@ public class GUI_MenuPlayEndless : GUI_MenuBase {
 		// a 40 px high label the icon is 24 x 24.
 		rectTrophy.x = rectTrophy.xMax - rectTrophy.height;
 		rectTrophy.width = rectTrophy.height;
-		int margin2 = 8; 
-		rectTrophy.x += margin2;
-		rectTrophy.width -= margin2 * 2;
-		rectTrophy.y += margin2;
-		rectTrophy.height -= margin2 * 2;
+		int padding = 8; 
+		rectTrophy.x += padding;
+		rectTrophy.width -= padding * 2;
+		rectTrophy.y += padding;
+		rectTrophy.height -= padding * 2;
 		GUI.DrawTexture(rectTrophy, trohpyTexture);
 
 		// The control name is the button label, which is what OnGUI passes to FocusControl, so

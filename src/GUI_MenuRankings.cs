@@ -203,7 +203,7 @@ public class GUI_MenuRankings : GUI_MenuBase {
 		GUILayout.EndHorizontal();
 		
 		
-		GUILayout.Space(separation*1);
+		GUILayout.Space(separation);
 		addHint(true, true);
 
 		buttonAnimationUpdate(this.mouseOverTexture, BTN_NUM);

@@ -66,7 +66,7 @@ public class GUI_MenuRecords : GUI_MenuBase {
 
 		// Stats absent from PlayerPrefs read as 0, so a new player sees zero-padded zeros such as
 		// 0000000.
-		string strFrags = GUI_Service.getString(GUI_Service.StringEnum.TOTAL_DISTANCE) + " " + PlayerPrefs.GetInt("stat_totalDistance").ToString("0000000") + " " + GUI_Service.getString(GUI_Service.StringEnum.METERS) + "\n\n" +
+		string stats = GUI_Service.getString(GUI_Service.StringEnum.TOTAL_DISTANCE) + " " + PlayerPrefs.GetInt("stat_totalDistance").ToString("0000000") + " " + GUI_Service.getString(GUI_Service.StringEnum.METERS) + "\n\n" +
 			 				GUI_Service.getString(GUI_Service.StringEnum.MAX_SPEED) + " " + PlayerPrefs.GetFloat("stat_topSpeed").ToString("000.0") + " " + GUI_Service.getString(GUI_Service.StringEnum.METERS_PER_SECOND) + "\n\n" +
 			 				GUI_Service.getString(GUI_Service.StringEnum.FALLEN) + " " + PlayerPrefs.GetInt("stat_fallen").ToString("0") + " " + GUI_Service.getString(GUI_Service.StringEnum.TIMES) + "\n\n" +
 			 				GUI_Service.getString(GUI_Service.StringEnum.TOTAL_DOTS) + " " + PlayerPrefs.GetInt("stat_totalDots").ToString("0000") + " " + GUI_Service.getString(GUI_Service.StringEnum.COLLECTED) + "\n\n" +
@@ -76,10 +76,10 @@ public class GUI_MenuRecords : GUI_MenuBase {
 
 
 		// Label width leaves room for the button column plus one button margin.
-		int btnWidth = menuWidth - menuButtonWidth - GUI.skin.button.margin.top;
+		int labelWidth = menuWidth - menuButtonWidth - GUI.skin.button.margin.top;
 		// Label height equals six stacked buttons with five gaps, matching the six stat lines.
-		float btnHeight = GUI.skin.button.fixedHeight * 6 + GUI.skin.button.margin.top * 5;
-		GUILayout.Label(strFrags, "statistics", GUILayout.MaxWidth(btnWidth), GUILayout.Height(btnHeight));
+		float labelHeight = GUI.skin.button.fixedHeight * 6 + GUI.skin.button.margin.top * 5;
+		GUILayout.Label(stats, "statistics", GUILayout.MaxWidth(labelWidth), GUILayout.Height(labelHeight));
 
 
 		GUILayout.BeginVertical();

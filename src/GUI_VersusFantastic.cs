@@ -279,17 +279,17 @@ public class GUI_VersusFantastic : GUI_MenuBase {
 	/// If none is free the colour stays as it is.
 	/// </summary>
 	private void DistributeColors(int takenColor) {
-		List<int> c = new List<int>();
+		List<int> usedColors = new List<int>();
 		for(int i = 0; i < PLAYER_NUM; i++) {
-			c.Add(playerColor[i]);
+			usedColors.Add(playerColor[i]);
 		}
 		for(int i = 0; i < PLAYER_NUM; i++) {
 			if (playerState[i] == PlayerState.ACTIVE 
 			    && takenColor == playerColor[i]) {
-				for(int num = 1; num < COLOR_NUM; num++) {
-					if(!c.Contains(num)) {
-						playerColor[i] = num;
-						c.Add(num);
+				for(int color = 1; color < COLOR_NUM; color++) {
+					if(!usedColors.Contains(color)) {
+						playerColor[i] = color;
+						usedColors.Add(color);
 						break;
 					} 
 				}
@@ -329,21 +329,21 @@ public class GUI_VersusFantastic : GUI_MenuBase {
 		float boxHeight = GUI_Service.getMenuButtonHeight() * 6;
 		GUILayout.Label(boxLabel, "versus_middle", GUILayout.MaxHeight(boxHeight));
 		
-		Rect r = GUILayoutUtility.GetLastRect();
-		Rect a = new Rect(1, 1, 2, 3);
+		Rect box = GUILayoutUtility.GetLastRect();
+		Rect gauge = new Rect();
 		
-		a.x = r.x + r.width * 0.4f;
-		a.y = r.y;
+		gauge.x = box.x + box.width * 0.4f;
+		gauge.y = box.y;
 		
 		
-		a.width = r.width * 0.2f;		
+		gauge.width = box.width * 0.2f;		
 		// The arrow height tracks the gauge fill. At counter 5 it is half the box, minus the
 		// margin.
-		a.height = r.height * (playerCounter[playerNum] / COUNTER_MAX) - margin;
+		gauge.height = box.height * (playerCounter[playerNum] / COUNTER_MAX) - margin;
 		
-		a.y = r.yMax - a.height;
+		gauge.y = box.yMax - gauge.height;
 		
-		GUI.Label(a, string.Empty, arrowStyle[playerColor[playerNum]]);
+		GUI.Label(gauge, string.Empty, arrowStyle[playerColor[playerNum]]);
 		GUILayout.Label(label, "button_overlay");
 		GUILayout.EndVertical();
 
@@ -404,8 +404,8 @@ public class GUI_VersusFantastic : GUI_MenuBase {
 	private static string getRandomLevel(string last) {
 		ArrayList allLevels = new ArrayList();
 		
-		string[] s = PlayerPrefsX.GetStringArray("randomLevels");
-		if (s.Length == 0) {
+		string[] rotation = PlayerPrefsX.GetStringArray("randomLevels");
+		if (rotation.Length == 0) {
 			allLevels.Add("COSENZ");
 			allLevels.Add("CAIROLI");
 			allLevels.Add("CADORNA");
@@ -416,8 +416,8 @@ public class GUI_VersusFantastic : GUI_MenuBase {
 			// in a row across a reshuffle.
 			allLevels.Remove(last);
 		} else {
-			for (int i = 0; i < s.Length; i++) {
-				allLevels.Add(s[i]);	
+			for (int i = 0; i < rotation.Length; i++) {
+				allLevels.Add(rotation[i]);	
 			}
 		}
 		int index = UnityEngine.Random.Range(0, allLevels.Count);
@@ -425,11 +425,11 @@ public class GUI_VersusFantastic : GUI_MenuBase {
 		string nextLevel = allLevels[index] as string;
 		
 		allLevels.Remove(nextLevel);
-		if(s.Length == 0){
+		if(rotation.Length == 0){
 			allLevels.Add(last);
 		}
 		
-		s = allLevels.ToArray(typeof(string)) as string[];
+		rotation = allLevels.ToArray(typeof(string)) as string[];
 		
 
 		
@@ -437,7 +437,7 @@ public class GUI_VersusFantastic : GUI_MenuBase {
 		if (allLevels.Count == 0) {
 			PlayerPrefs.DeleteKey("randomLevels");
 		} else {
-			PlayerPrefsX.SetStringArray("randomLevels", s);
+			PlayerPrefsX.SetStringArray("randomLevels", rotation);
 		}
 		
 		

@@ -241,17 +241,17 @@ public class GUI_VersusPlayers : GUI_MenuBase {
 	/// their colour if none is free.
 	/// </summary>
 	private void DistributeColors(int takenColor) {
-		List<int> c = new List<int>();
+		List<int> usedColors = new List<int>();
 		for(int i = 0; i < PLAYER_NUM; i++) {
-			c.Add(playerColor[i]);
+			usedColors.Add(playerColor[i]);
 		}
 		for(int i = 0; i < PLAYER_NUM; i++) {
 			if (playerState[i] == PlayerState.ACTIVE 
 			    && takenColor == playerColor[i]) {
-				for(int num = 1; num < COLOR_NUM; num++) {
-					if(!c.Contains(num)) {
-						playerColor[i] = num;
-						c.Add(num);
+				for(int color = 1; color < COLOR_NUM; color++) {
+					if(!usedColors.Contains(color)) {
+						playerColor[i] = color;
+						usedColors.Add(color);
 						break;
 					} 
 				}
@@ -293,20 +293,20 @@ public class GUI_VersusPlayers : GUI_MenuBase {
 		
 		GUILayout.Label(boxLabel, "versus_middle", GUILayout.Height(boxHeight));
 
-		Rect r = GUILayoutUtility.GetLastRect();
-		Rect a = new Rect(1, 1, 2, 3);
+		Rect box = GUILayoutUtility.GetLastRect();
+		Rect gauge = new Rect();
 		
-		a.x = r.x + r.width * 0.4f;
-		a.y = r.y;
+		gauge.x = box.x + box.width * 0.4f;
+		gauge.y = box.y;
 		
 		
-		a.width = r.width * 0.2f;		
+		gauge.width = box.width * 0.2f;		
 		// Unlike the overlay screen, no margin is subtracted, so a full gauge fills the whole box.
-		a.height = r.height * (playerCounter[playerNum] / COUNTER_MAX);
+		gauge.height = box.height * (playerCounter[playerNum] / COUNTER_MAX);
 		
-		a.y = r.yMax - a.height;
+		gauge.y = box.yMax - gauge.height;
 		
-		GUI.Label(a, string.Empty, arrowStyle[playerColor[playerNum]]);
+		GUI.Label(gauge, string.Empty, arrowStyle[playerColor[playerNum]]);
 		GUILayout.Label(label, "versus");
 		GUILayout.EndVertical();
 		

@@ -250,7 +250,7 @@ public class Mobile_MenuEndless : GUI_MenuBase {
 			bandierina = voidTexturePC;
 		}
 
-		int bandSize = (int)(GUI_Service.getMenuButtonHeight() * 1f);
+		int bandSize = GUI_Service.getMenuButtonHeight();
 		float initialHeight = punteggio.height;
 		// The flag is a square one button tall, drawn over the right end of the score label and
 		// centred vertically: with height 40 and label height 30, it sits 5 pixels above the label

@@ -574,7 +574,7 @@ public class Mobile_MenuPlay : GUI_MenuBase {
 			completeTexture = voidTexturePC;
 		
 		
-		int iconSide = (int)(GUI_Service.getMenuButtonHeight () * 1f);
+		int iconSide = GUI_Service.getMenuButtonHeight ();
 		float height = labelRect.height;
 		// The badge is one button-height square. It ends half an icon before the right edge of the
 		// label and is centred vertically: a 40-high label with a 30 icon gives a 5 offset.
