@@ -20,12 +20,9 @@ public class Mobile_MainMenu : GUI_MenuBase
 	/// default shown and existing ones keep theirs.
 	/// </summary>
 	private void SetDefaultOptions() {
-		int i = PlayerPrefs.GetInt("SingleDifficulty",1);
-		PlayerPrefs.SetInt("SingleDifficulty",i);
-		i = PlayerPrefs.GetInt("MultiDifficulty",1);
-		PlayerPrefs.SetInt("MultiDifficulty",i);
-		i = PlayerPrefs.GetInt("Difficulty",1);
-		PlayerPrefs.SetInt("Difficulty",i);
+		PlayerPrefs.SetInt("SingleDifficulty",PlayerPrefs.GetInt("SingleDifficulty",1));
+		PlayerPrefs.SetInt("MultiDifficulty",PlayerPrefs.GetInt("MultiDifficulty",1));
+		PlayerPrefs.SetInt("Difficulty",PlayerPrefs.GetInt("Difficulty",1));
 		PlayerPrefs.SetInt("Controls",PlayerPrefs.GetInt("Controls",0));
 		PlayerPrefs.SetInt("Quality",PlayerPrefs.GetInt("Quality",0));
 		PlayerPrefs.SetInt("Hands",PlayerPrefs.GetInt("Hands",0));
@@ -114,9 +111,9 @@ public class Mobile_MainMenu : GUI_MenuBase
 
 	private void getLocalizedString(){
 		title = GUI_Service.getString (GUI_Service.StringEnum.MAIN_MENU);
-		// Index 4 is a fixed "?" rather than a localized string, so the help button reads the same
-		// in every language.
-		buttonLabels = new string[6]{GUI_Service.getString(GUI_Service.StringEnum.PLAY),
+		// The help label is a fixed "?" rather than a localized string, so the help button reads the
+		// same in every language.
+		buttonLabels = new string[MENU_MAIN_BTN_NUM]{GUI_Service.getString(GUI_Service.StringEnum.PLAY),
 			GUI_Service.getString(GUI_Service.StringEnum.ENDLESS),
 			GUI_Service.getString(GUI_Service.StringEnum.TWO_PLAYER),
 			GUI_Service.getString(GUI_Service.StringEnum.OPTIONS),
@@ -131,7 +128,7 @@ public class Mobile_MainMenu : GUI_MenuBase
 		int menuWidth = GUI_Service.getMenuWidth ();
 		int buttonHeight = GUI_Service.getMenuButtonHeight ();
 		int margin = GUI_Service.getMargin ();
-		bool d_landscape = GUI_Service.isLandscape ();
+		bool isLandscape = GUI_Service.isLandscape ();
 
 		GUI.skin = guiSkin;
 		if(!entered){
@@ -139,18 +136,18 @@ public class Mobile_MainMenu : GUI_MenuBase
 			entered = true;
 		}
 
-		// Width left for the landscape picture beside the button column; heightCeil is six button
+		// Width left for the landscape box beside the button column; heightCeil is six button
 		// heights with five margins between them.
-		int tthewidth = menuWidth - buttonWidth - margin;
+		int boxWidth = menuWidth - buttonWidth - margin;
 		// Example: buttonHeight 80 and margin 10 give (80+10)*6-10 = 530.
 		int heightCeil = (buttonHeight + margin) * 6 - margin;
 
 		menuRect = GUI_Service.getMenuRect();
-		Rect menurectwide = menuRect;
-		menurectwide.x = 0;
-		menurectwide.width = Screen.width;
+		Rect wideRect = menuRect;
+		wideRect.x = 0;
+		wideRect.width = Screen.width;
 
-		GUILayout.BeginArea(menurectwide);
+		GUILayout.BeginArea(wideRect);
 		GUILayout.Label(title, "newscore");
 		GUILayout.BeginVertical();
 		GUILayout.BeginHorizontal();
@@ -159,8 +156,8 @@ public class Mobile_MainMenu : GUI_MenuBase
 		GUILayout.Space(menuRect.x);
 
 		GUILayoutOption width;
-		if (d_landscape) {
-			GUILayout.Box (GUI_Service.getString(GUI_Service.StringEnum.INSTRUCTIONS_MOBILE), "box4", GUILayout.MaxWidth(tthewidth),  GUILayout.MaxHeight(heightCeil));
+		if (isLandscape) {
+			GUILayout.Box (GUI_Service.getString(GUI_Service.StringEnum.INSTRUCTIONS_MOBILE), "box4", GUILayout.MaxWidth(boxWidth),  GUILayout.MaxHeight(heightCeil));
 			width = GUILayout.MaxWidth (buttonWidth);
 		} else {
 			width = GUILayout.MaxWidth (buttonLargeWidth);
@@ -169,51 +166,51 @@ public class Mobile_MainMenu : GUI_MenuBase
 
 		GUILayout.BeginVertical ();
 		GUILayout.FlexibleSpace ();
-		if (GUILayout.Button(buttonLabels[0], "button_large", width)) {
-			onClick(0);
+		if (GUILayout.Button(buttonLabels[BTN_PLAY], "button_large", width)) {
+			onClick(BTN_PLAY);
 		}
-		getButtonPos(0);
+		getButtonPos(BTN_PLAY);
 		GUILayout.FlexibleSpace ();
-		if (GUILayout.Button(buttonLabels[1], "button_large", width)) {
-			onClick(1);
+		if (GUILayout.Button(buttonLabels[BTN_ENDLESS], "button_large", width)) {
+			onClick(BTN_ENDLESS);
 		}
-		getButtonPos(1);
+		getButtonPos(BTN_ENDLESS);
 		GUILayout.FlexibleSpace ();
-		if (GUILayout.Button(buttonLabels[2], "button_large", width)) {
-			onClick(2);
+		if (GUILayout.Button(buttonLabels[BTN_2PLAYER], "button_large", width)) {
+			onClick(BTN_2PLAYER);
 		}
-		getButtonPos(2);
+		getButtonPos(BTN_2PLAYER);
 		GUILayout.FlexibleSpace ();
 		GUILayout.EndVertical ();
 
-		if (!d_landscape) {
+		if (!isLandscape) {
 			GUILayout.FlexibleSpace ();
 		}
 
 		GUILayout.EndHorizontal();
 
 		
-		if(!d_landscape) {
+		if(!isLandscape) {
 			GUILayout.FlexibleSpace ();
 		}
 		GUILayout.BeginHorizontal ();
 			
-		if (GUILayout.Button(buttonLabels[3], "bottom_left")) {
-			onClick(3);
+		if (GUILayout.Button(buttonLabels[BTN_OPTIONS], "bottom_left")) {
+			onClick(BTN_OPTIONS);
 		}
-		getButtonPos(3);
+		getButtonPos(BTN_OPTIONS);
 		GUILayout.FlexibleSpace();
-		// Help skips onClick and switches menus directly, so getButtonPos(4) is never called and
-		// buttonRect[4] stays empty.
-		if (GUILayout.Button(buttonLabels[4], "help")) {
+		// Help skips onClick and switches menus directly, so getButtonPos is never called for it and
+		// its buttonRect stays empty.
+		if (GUILayout.Button(buttonLabels[BTN_HELP], "help")) {
 			MenuManager.PlayButtonDown();
 			ChangeMenu(MenuManager.Menu.HELP);
 		}
 		GUILayout.FlexibleSpace();
-		if (GUILayout.Button(buttonLabels[5], "bottom_right")) {
-			onClick(5);
+		if (GUILayout.Button(buttonLabels[BTN_RECORDS], "bottom_right")) {
+			onClick(BTN_RECORDS);
 		}
-		getButtonPos(5);
+		getButtonPos(BTN_RECORDS);
 
 		GUILayout.EndHorizontal ();
 

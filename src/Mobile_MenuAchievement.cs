@@ -27,11 +27,10 @@ public class Mobile_MenuAchievement : GUI_MenuBase
 				ChangeMenu(MenuManager.Menu.RECORDS);
 			}};
 		
-		// The count of 20 trophies is tied to CheckAchievements.unlocked, achTextures and the
-		// string enum; all of them need at least 20 entries.
-		int num = 20;
-		currAchTextures = new Texture2D[num];
-		for(int i = 0; i < num; i++){
+		// The trophy count is tied to CheckAchievements.unlocked, achTextures and the string enum;
+		// all of them need at least that many entries.
+		currAchTextures = new Texture2D[(int)CheckAchievements.ID.ACH_COUNT];
+		for(int i = 0; i < currAchTextures.Length; i++){
 			// The unlocked state is captured once in Start, so trophies unlocked later only appear
 			// after this component starts again.
 			if(CheckAchievements.unlocked[i]){
@@ -76,7 +75,7 @@ public class Mobile_MenuAchievement : GUI_MenuBase
 	
 	private void getLocalizedString(){
 		title = GUI_Service.getString (GUI_Service.StringEnum.CHECK_ACHIEVEMENTS);
-		buttonLabels = new string[1]{
+		buttonLabels = new string[BTN_NUM]{
 			GUI_Service.getString(GUI_Service.StringEnum.BACK)};
 	}
 	
@@ -108,21 +107,21 @@ public class Mobile_MenuAchievement : GUI_MenuBase
 
 		GUI.skin = guiSkin;
 		// Each row holds two trophies, and each takes half of the width left after the scrollbar.
-		float mywidth = (menuRect.width - guiSkinStandalone.verticalScrollbar.fixedWidth) / 2;
+		float trophyWidth = (menuRect.width - guiSkinStandalone.verticalScrollbar.fixedWidth) / 2;
 		
 		GUILayout.BeginVertical ();
 		
-		for(int i = 0; i < 20; i++){
+		for(int i = 0; i < (int)CheckAchievements.ID.ACH_COUNT; i++){
 			
 			GUILayout.BeginHorizontal ();
 				
 			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_UNSPOKENRUNNER + i),
-				currAchTextures[i]), "trophynames", GUILayout.MaxWidth (mywidth));
+				currAchTextures[i]), "trophynames", GUILayout.MaxWidth (trophyWidth));
 			// The loop draws trophies i and i+1 on one row, so it advances by two each time; an
 			// odd count would index past the end.
 			i += 1;
 			GUILayout.Label(new GUIContent(GUI_Service.getString(GUI_Service.StringEnum.ACH_UNSPOKENRUNNER + i),
-				currAchTextures[i]), "trophynames", GUILayout.MaxWidth (mywidth));
+				currAchTextures[i]), "trophynames", GUILayout.MaxWidth (trophyWidth));
 
 			GUILayout.EndHorizontal ();
 
@@ -136,7 +135,7 @@ public class Mobile_MenuAchievement : GUI_MenuBase
 		GUILayout.BeginHorizontal ();
 		GUILayout.FlexibleSpace();
 		if (GUILayout.Button (buttonLabels [BTN_BACK], "bottom_right")) {
-			onClick(0);
+			onClick(BTN_BACK);
 		}
 		getButtonPos (BTN_BACK);
 		GUILayout.EndHorizontal ();

@@ -169,8 +169,7 @@ public class Mobile_MenuCredits : GUI_MenuBase {
 			bottomSpace = Screen.height - (menuRect.y + wholeHeight);
 		}
 		
-		Rect scrollerRect = new Rect(menuRect.x, menuRect.y, menuRect.width, menuRect.height);
-		GUILayout.BeginArea (scrollerRect);
+		GUILayout.BeginArea (menuRect);
 		GUILayout.Label(title, "standaloneTitle");
 		GUILayout.Space (GUI_Service.getMargin ());
 
@@ -181,11 +180,11 @@ public class Mobile_MenuCredits : GUI_MenuBase {
 		GUI.skin = guiSkin;
 
 		GUILayout.BeginVertical ();
-		float special = SCROLL_RANGE * 2;
+		float topSpace = SCROLL_RANGE * 2;
 		if( !GUI_Service.isLandscape ()) {
-			special -= bottomSpace;
+			topSpace -= bottomSpace;
 		}
-		GUILayout.Space (special);
+		GUILayout.Space (topSpace);
 		
 		GUILayout.Box(creditsText, "credits");
 
@@ -203,9 +202,9 @@ public class Mobile_MenuCredits : GUI_MenuBase {
 		GUILayout.FlexibleSpace();
 		if (GUILayout.Button(GUI_Service.getString(GUI_Service.StringEnum.BACK), "bottom_right"))
 		{
-			onClick(0);
+			onClick(BTN_BACK);
 		}
-		getButtonPos(0);
+		getButtonPos(BTN_BACK);
 		
 		GUILayout.EndHorizontal();
 		
@@ -218,7 +217,7 @@ public class Mobile_MenuCredits : GUI_MenuBase {
 		// Escape acts like the Back button.
 		if (Input.GetKeyDown (KeyCode.Escape))
 		{
-			onClick(0);
+			onClick(BTN_BACK);
 		}
 	}
 	

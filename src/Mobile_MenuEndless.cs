@@ -167,17 +167,16 @@ public class Mobile_MenuEndless : GUI_MenuBase {
 		
 		menuButtonWidth = GUI_Service.getMenuButtonWidth();
 		menuRect = GUI_Service.getMenuRect();
-		Rect tmp = menuRect;
 		
-		GUILayout.BeginArea (tmp);
+		GUILayout.BeginArea (menuRect);
 		GUILayout.Label (title, "standaloneTitle");
 
 		GUILayout.BeginHorizontal ();
 		GUILayout.BeginVertical ();
 		
-		addLevel(0, buttonLabels[0]);
-		addLevel(1, buttonLabels[1]);
-		addLevel(2, buttonLabels[2]);
+		addLevel(BTN_ENDLESS1, buttonLabels[BTN_ENDLESS1]);
+		addLevel(BTN_ENDLESS2, buttonLabels[BTN_ENDLESS2]);
+		addLevel(BTN_ENDLESS3, buttonLabels[BTN_ENDLESS3]);
 		
 		GUILayout.FlexibleSpace ();
 		GUILayout.EndVertical ();
@@ -189,7 +188,7 @@ public class Mobile_MenuEndless : GUI_MenuBase {
 		}
 
 		// In landscape the label prefix is dropped and only the difficulty name shows.
-		diffButtonContent = buttonLabels[3] + " " + difficultyNames[currentDifficulty];
+		diffButtonContent = buttonLabels[BTN_DIFFICULTY] + " " + difficultyNames[currentDifficulty];
 		
 		if (GUI_Service.isLandscape ()) {
 			diffButtonContent = "" + difficultyNames[currentDifficulty];
@@ -213,7 +212,7 @@ public class Mobile_MenuEndless : GUI_MenuBase {
 		}
 		
 		GUILayout.FlexibleSpace ();
-		if(GUILayout.Button (buttonLabels[4], backButtonType)){
+		if(GUILayout.Button (buttonLabels[BTN_BACK], backButtonType)){
 			onClick(BTN_BACK);
 		}
 		getButtonPos(BTN_BACK);

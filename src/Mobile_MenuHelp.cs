@@ -70,12 +70,12 @@ public class Mobile_MenuHelp : GUI_MenuBase {
 			entered = true;
 		}
 		menuRect = GUI_Service.getMenuRect();
-		Rect tmp = menuRect;
+		Rect wideRect = menuRect;
 		// The area spans the whole screen width and menuRect.x is added as space on both sides, so
 		// the bottom buttons can reach the screen edges.
-		tmp.x = 0;
-		tmp.width = Screen.width;
-		GUILayout.BeginArea(tmp);
+		wideRect.x = 0;
+		wideRect.width = Screen.width;
+		GUILayout.BeginArea(wideRect);
 		int menuButtonWidth = (int)menuRect.width;
 		GUILayout.Label(title, "newscore");
 		
@@ -84,8 +84,7 @@ public class Mobile_MenuHelp : GUI_MenuBase {
 		GUILayout.Space(menuRect.x);
 		GUILayout.BeginVertical();
 
-		int btnWidth = menuButtonWidth; 
-		GUILayout.Box(GUI_Service.getString(GUI_Service.StringEnum.STATISTICS), "statistics", GUILayout.MaxWidth(btnWidth));
+		GUILayout.Box(GUI_Service.getString(GUI_Service.StringEnum.STATISTICS), "statistics", GUILayout.MaxWidth(menuButtonWidth));
 
 		if(GUILayout.Button(buttonLabels[BTN_TUTORIAL])) {
 			onClick(BTN_TUTORIAL);

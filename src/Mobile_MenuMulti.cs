@@ -211,9 +211,9 @@ public class Mobile_MenuMulti : GUI_MenuBase {
 		if(newLevel == "ALL") {
 			newLevel = "COSENZ";
 		} else if(newLevel == "RANDOM") {
-			string currentLevel = PlayerPrefs.GetString("CurrentLevel");
+			string lastLevel = PlayerPrefs.GetString("CurrentLevel");
 
-			newLevel = GUI_Service.getRandomLevel (currentLevel);
+			newLevel = GUI_Service.getRandomLevel (lastLevel);
 		}
 		
 		PlayerPrefs.SetString("CurrentLevel", newLevel);
@@ -231,9 +231,8 @@ public class Mobile_MenuMulti : GUI_MenuBase {
 		
 		menuButtonWidth = GUI_Service.getMenuButtonWidth();
 		menuRect = GUI_Service.getMenuRect();
-		Rect tmp = menuRect;
 		
-		GUILayout.BeginArea(tmp);
+		GUILayout.BeginArea(menuRect);
 		GUILayout.BeginHorizontal ();
 		GUILayout.Label (title, "standaloneTitle");
 		GUILayout.EndHorizontal ();

@@ -120,17 +120,17 @@ public class Mobile_MenuOptions : GUI_MenuBase {
 		}
 	
 		this.currQuality = PlayerPrefs.GetInt ("Quality");
-		SystemLanguage s = (SystemLanguage)PlayerPrefs.GetInt ("Language", (int)SystemLanguage.English);
+		SystemLanguage language = (SystemLanguage)PlayerPrefs.GetInt ("Language", (int)SystemLanguage.English);
 		// A stored language missing from menuLanguage gives -1 here and falls back to English at
 		// index 0.
-		this.currLanguage = System.Array.IndexOf(menuLanguage, s);
+		this.currLanguage = System.Array.IndexOf(menuLanguage, language);
 		if(this.currLanguage < 0)
 		{
 			this.currLanguage = 0;
 		}
 		this.currResolution = PlayerPrefs.GetInt ("Resolution");
 		// The stored value is inverted: index 0 of onOff is ON, so a stored Replay of 0 (also the
-		// default when unset) shows ON and a stored 1 shows OFF. Line 335 writes it back with the
+		// default when unset) shows ON and a stored 1 shows OFF. OnGUI writes it back with the
 		// same inversion.
 		this.currReplay = 1 - PlayerPrefs.GetInt ("Replay");
 		
@@ -209,8 +209,7 @@ public class Mobile_MenuOptions : GUI_MenuBase {
 		bool isLandscape = GUI_Service.isLandscape ();
 		bool isLandscapeAndNotSmall = isLandscape && !GUI_Service.isSmallScreen ();
 		menuRect = GUI_Service.getMenuRect ();
-		Rect margin = menuRect;
-		GUILayout.BeginArea(margin);
+		GUILayout.BeginArea(menuRect);
 		//title
 		GUILayout.Label(title, "standaloneTitle");
 		GUILayout.BeginHorizontal ();
@@ -230,7 +229,7 @@ public class Mobile_MenuOptions : GUI_MenuBase {
 				onClick(BTN_MUSIC, false);
 			}
 		}
-		if (GUILayout.Button (buttonLabels[0], GUILayout.MaxWidth(menuButtonWidth))) {
+		if (GUILayout.Button (buttonLabels[BTN_MUSIC], GUILayout.MaxWidth(menuButtonWidth))) {
 			onClick(BTN_MUSIC, false);
 		}
 		getButtonPos(BTN_MUSIC);
@@ -248,7 +247,7 @@ public class Mobile_MenuOptions : GUI_MenuBase {
 				onClick(BTN_SFX, false);
 			}
 		}
-		if (GUILayout.Button (buttonLabels[1], GUILayout.MaxWidth(menuButtonWidth))) {
+		if (GUILayout.Button (buttonLabels[BTN_SFX], GUILayout.MaxWidth(menuButtonWidth))) {
 			onClick(BTN_SFX, false);
 		}
 		getButtonPos(BTN_SFX);
@@ -273,7 +272,7 @@ public class Mobile_MenuOptions : GUI_MenuBase {
 				onClick(BTN_LANGUAGE, false);
 			}
 		}
-		if (GUILayout.Button (buttonLabels[2], GUILayout.MaxWidth(menuButtonWidth))) {
+		if (GUILayout.Button (buttonLabels[BTN_LANGUAGE], GUILayout.MaxWidth(menuButtonWidth))) {
 			onClick(BTN_LANGUAGE, false);
 		}
 		getButtonPos(BTN_LANGUAGE);
@@ -297,7 +296,7 @@ public class Mobile_MenuOptions : GUI_MenuBase {
 					onClick(BTN_REPLAY, false);
 				}
 			}
-			if (GUILayout.Button (buttonLabels[3], GUILayout.MaxWidth(menuButtonWidth))) {
+			if (GUILayout.Button (buttonLabels[BTN_REPLAY], GUILayout.MaxWidth(menuButtonWidth))) {
 				onClick(BTN_REPLAY, false);
 			}
 			getButtonPos(BTN_REPLAY);
@@ -324,7 +323,7 @@ public class Mobile_MenuOptions : GUI_MenuBase {
 					onClick(BTN_RESOLUTION, false);
 				}
 			}
-			if (GUILayout.Button (buttonLabels[4], GUILayout.MaxWidth(menuButtonWidth))) {
+			if (GUILayout.Button (buttonLabels[BTN_RESOLUTION], GUILayout.MaxWidth(menuButtonWidth))) {
 				onClick(BTN_RESOLUTION, false);
 			}
 			getButtonPos(BTN_RESOLUTION);
@@ -338,7 +337,7 @@ public class Mobile_MenuOptions : GUI_MenuBase {
 		GUILayout.FlexibleSpace ();
 		//back button
 
-		if( GUILayout.Button( new GUIContent( buttonLabels[5] ), "bottom_right"))
+		if( GUILayout.Button( new GUIContent( buttonLabels[BTN_BACK] ), "bottom_right"))
 		{
 			onClick (BTN_BACK, false);
 		}

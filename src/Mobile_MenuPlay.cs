@@ -316,14 +316,14 @@ public class Mobile_MenuPlay : GUI_MenuBase {
 		scrollMargin = Screen.width / 3f;
 
 
-		bool a = true;
+		bool slideIn = true;
 
 		string level = PlayerPrefs.GetString ("CurrentLevel");
 		int page = getPage (level);
 
 		if (page == 1) {
 			currentPage = 1;
-			if(a){
+			if(slideIn){
 				scrollPosition = new Vector2(scrollMargin, 0);
 				scrollGoal = scrollMargin + GUI_Service.getMenuRect().width;
 			}else{
@@ -333,7 +333,7 @@ public class Mobile_MenuPlay : GUI_MenuBase {
 
 		} else {
 			currentPage = 0;
-			if(a){
+			if(slideIn){
 				scrollGoal = scrollMargin;
 				scrollPosition = new Vector2(scrollMargin + GUI_Service.getMenuRect().width, 0);
 			}else{
@@ -441,7 +441,6 @@ public class Mobile_MenuPlay : GUI_MenuBase {
 		menuButtonWidth = GUI_Service.getMenuButtonWidth();
 		menuRect = GUI_Service.getMenuRect();
 
-		Rect menuScrollRect = menuRect;
 		// The visible list is five buttons high plus six margins. For example, a height of 80 and
 		// a margin of 20 give 520.
 		int scrollMenuHeiht = GUI_Service.getMenuButtonHeight()* 5 + GUI_Service.getMarginLarge()*6;
@@ -456,7 +455,7 @@ public class Mobile_MenuPlay : GUI_MenuBase {
 		}
 
 		
-		GUILayout.BeginArea(menuScrollRect);
+		GUILayout.BeginArea(menuRect);
 		
 		GUILayout.Label(title, "standaloneTitle");
 
@@ -554,24 +553,23 @@ public class Mobile_MenuPlay : GUI_MenuBase {
 
 		GUILayout.BeginHorizontal ();
 
-		int cLvl = lvlNum;
-		int score = scoreMatrix[currentDifficulty][cLvl];
-		int complete = completeMatrix[currentDifficulty][cLvl];
+		int score = scoreMatrix[currentDifficulty][lvlNum];
+		int complete = completeMatrix[currentDifficulty][lvlNum];
 
 		//arrivato a questo punto siamo sicuri che score e complete hanno un valore valido
 		GUILayout.Label (score.ToString ("00000"), "label_score");
 		Rect labelRect = GUILayoutUtility.GetLastRect ();
-		Texture completeTexture;
+		Texture badge;
 		// The badge shows completion only when the flag is exactly 1. Completion with a score of
 		// 10000 or more gets the best badge.
 		if (complete == 1)
 			if (score < 10000)
-				completeTexture = completeTexturePC;
+				badge = completeTexturePC;
 			else
-				completeTexture = bestTexturePC;
+				badge = bestTexturePC;
 			
 		else
-			completeTexture = voidTexturePC;
+			badge = voidTexturePC;
 		
 		
 		int iconSide = GUI_Service.getMenuButtonHeight ();
@@ -583,7 +581,7 @@ public class Mobile_MenuPlay : GUI_MenuBase {
 		labelRect.height = iconSide;
 		labelRect.y = labelRect.y + ((height - iconSide)/2f);//sposto la y della corona
 		
-		GUI.DrawTexture (labelRect, completeTexture);
+		GUI.DrawTexture (labelRect, badge);
 		
 		
 		if (GUILayout.Button (buttonLabels[lvlNum], GUILayout.Width (menuButtonWidth))){

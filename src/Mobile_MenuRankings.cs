@@ -183,7 +183,7 @@ public class Mobile_MenuRankings : GUI_MenuBase
 		// Page is zero-based internally and shown one-based.
 		GUILayout.Label("PAGE: "+ (curr_page+1),"rankings",GUILayout.Width(rankingWidth*0.4f));
 			//Next button
-		if(((curr_page+1)*10)<GUIScoreOnline.Instance.leaderboardEntryCount  &&
+		if(((curr_page+1)*GUIScoreOnline.PAGE_SIZE)<GUIScoreOnline.Instance.leaderboardEntryCount  &&
 		GUILayout.Button("   >","rankings",GUILayout.Width(rankingWidth*0.3f)))
 			{	nextPageAction();	}
 		GUILayout.EndHorizontal();

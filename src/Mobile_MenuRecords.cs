@@ -87,13 +87,13 @@ public class Mobile_MenuRecords : GUI_MenuBase
 		
 		// Achievement state is read once in Start, so achievements earned later do not show until
 		// the component starts again.
-		achievList = new bool[20];
+		achievList = new bool[(int)CheckAchievements.ID.ACH_COUNT];
 		
 		// Get if current user have the achievement
 		ManagedSteam.IStats iStats = MMSteamworks.SteamInterface.Stats;
-		// Relies on CheckAchievements.ID having values 0 to 19 whose names are the platform
+		// Relies on CheckAchievements.ID having values from 0 whose names are the platform
 		// achievement API names, since the enum name is passed as the ID.
-		for(int achID = 0; achID < 20; achID++)
+		for(int achID = 0; achID < (int)CheckAchievements.ID.ACH_COUNT; achID++)
 		{
 			bool isAch = false;
 			// If the call fails, isAch keeps false, so the entry counts as not unlocked.
@@ -109,7 +109,7 @@ public class Mobile_MenuRecords : GUI_MenuBase
 	
 	void getLocalizedString() {
 		title=GUI_Service.getString(GUI_Service.StringEnum.RECORDS);
-		buttonLabels =new string[6]{GUI_Service.getString(GUI_Service.StringEnum.LEVEL), GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY), GUI_Service.getString(GUI_Service.StringEnum.RANKINGS), GUI_Service.getString(GUI_Service.StringEnum.CHECK_ACHIEVEMENTS), GUI_Service.getString(GUI_Service.StringEnum.STATISTICS), GUI_Service.getString(GUI_Service.StringEnum.BACK)};
+		buttonLabels =new string[(int)Button.NUM]{GUI_Service.getString(GUI_Service.StringEnum.LEVEL), GUI_Service.getString(GUI_Service.StringEnum.DIFFICULTY), GUI_Service.getString(GUI_Service.StringEnum.RANKINGS), GUI_Service.getString(GUI_Service.StringEnum.CHECK_ACHIEVEMENTS), GUI_Service.getString(GUI_Service.StringEnum.STATISTICS), GUI_Service.getString(GUI_Service.StringEnum.BACK)};
 		levelNames = new string[] { GUI_Service.getString(GUI_Service.StringEnum.ENDLESS1), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS2), GUI_Service.getString(GUI_Service.StringEnum.ENDLESS3), GUI_Service.getString(GUI_Service.StringEnum.COSENZ), GUI_Service.getString(GUI_Service.StringEnum.CAVOUR), GUI_Service.getString(GUI_Service.StringEnum.CADORNA), GUI_Service.getString(GUI_Service.StringEnum.CAIROLI) };
 		difficultyNames = new string[4]{GUI_Service.getString(GUI_Service.StringEnum.DIFF_AGILE), GUI_Service.getString(GUI_Service.StringEnum.DIFF_ENERGICO), GUI_Service.getString(GUI_Service.StringEnum.DIFF_FURIOSO), GUI_Service.getString(GUI_Service.StringEnum.DIFF_IMPETUOSO)};
 		levelCode = new string[] { "Cosenz", "Cavour", "Cairoli", "Cadorna", "Carducci", "BandeNere", "Moscova" };
@@ -124,7 +124,7 @@ public class Mobile_MenuRecords : GUI_MenuBase
 		// the screen's top left.
 		if(debugShowAchievement)
 		{
-			for(int achID = 0; achID < 20; achID++)
+			for(int achID = 0; achID < (int)CheckAchievements.ID.ACH_COUNT; achID++)
 				if(achievList[achID])
 				{
 					GUILayout.Label(((CheckAchievements.ID)achID).ToString());
@@ -139,9 +139,8 @@ public class Mobile_MenuRecords : GUI_MenuBase
 		}
 		menuButtonWidth = GUI_Service.getMenuButtonWidth();
 		menuRect = GUI_Service.getMenuRect();
-		Rect rect=menuRect;
 		
-		GUILayout.BeginArea(rect);
+		GUILayout.BeginArea(menuRect);
 		
 		GUILayout.Label(title, "standaloneTitle");
 		

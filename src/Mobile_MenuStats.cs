@@ -47,7 +47,7 @@ public class Mobile_MenuStats : GUI_MenuBase
 	
 	void getLocalizedString() {
 		title=GUI_Service.getString(GUI_Service.StringEnum.STATISTICS);
-		buttonLabels = new string[1] {GUI_Service.getString(GUI_Service.StringEnum.BACK)};
+		buttonLabels = new string[(int)Button.NUM] {GUI_Service.getString(GUI_Service.StringEnum.BACK)};
 	}
 	
 	void OnGUI ()
@@ -61,9 +61,8 @@ public class Mobile_MenuStats : GUI_MenuBase
 		menuButtonWidth = GUI_Service.getMenuButtonWidth();
 		int menuWidth= GUI_Service.getMenuWidth(); 
 		menuRect = GUI_Service.getMenuRect();
-		Rect rect=menuRect;
 		
-		GUILayout.BeginArea(rect);
+		GUILayout.BeginArea(menuRect);
 		
 		GUILayout.Label(title, "standaloneTitle");
 		
@@ -97,11 +96,10 @@ public class Mobile_MenuStats : GUI_MenuBase
 				PlayerPrefs.GetInt("stat_totalGold").ToString("0000")+ 
 				" " + GUI_Service.getString(GUI_Service.StringEnum.GOLD);
 		
-		int stringPixWidth=menuWidth;
 		// Height for the six stat lines separated by blank lines is given as 5 button heights plus
 		// 3 margins; longer localized text may be clipped by the "statistics" style.
 		float stringPixHeight=GUI_Service.getMenuButtonHeight()*5+GUI_Service.getMargin()*3;
-		GUILayout.Label(stats, "statistics", GUILayout.MaxWidth(stringPixWidth), GUILayout.Height(stringPixHeight));
+		GUILayout.Label(stats, "statistics", GUILayout.MaxWidth(menuWidth), GUILayout.Height(stringPixHeight));
 
 		GUILayout.FlexibleSpace();
 		GUILayout.EndVertical();
