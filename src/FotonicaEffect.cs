@@ -85,8 +85,7 @@ public class FotonicaEffect : ImageEffectBase
 	{
 		this.fotonicaWithFishEyeMaterial = new Material(this.fotonicaWithFishEyeShader);
 		this.fotonicaGoldMaterial = new Material(this.fotonicaGoldShader);
-		Shader shader = Shader.Find("Diffuse");
-		this.flatMaterial = new Material(shader);
+		this.flatMaterial = new Material(Shader.Find("Diffuse"));
 
 		// Read only once in Start, so changing BloomDisable later has no effect until the
 		// component starts again.
@@ -160,8 +159,7 @@ public class FotonicaEffect : ImageEffectBase
 				Color color;
 				// Even frames use the first colour and warp, odd frames the second, so the split
 				// flickers every other frame.
-				int num = Time.frameCount % 2;
-				if (num == 0)
+				if (Time.frameCount % 2 == 0)
 				{
 					color = this.aberrationColor1;
 					// This overwrites the public warpIntensity, so GoldMode and EdgeWithFishEye

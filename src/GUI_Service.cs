@@ -981,9 +981,9 @@ public class GUI_Service : MonoBehaviour
 	{
 		int heightPx=buttonHeight * rows + margin*(rows-1);
 
-		int topHeight=(int)(Screen.height-heightPx)/2;
+		int topHeight=(Screen.height-heightPx)/2;
 		
-		int x=(int)(Screen.width/2 - getMenuWidth()/2);
+		int x=Screen.width/2 - getMenuWidth()/2;
 		
 		return new Rect(x, topHeight, getMenuWidth(), heightPx);
 	}
@@ -996,14 +996,9 @@ public class GUI_Service : MonoBehaviour
 	{
 		if(Event.current.type == EventType.Repaint)
 		{
-			Rect tmpRect = new Rect(0, 0, 1, 1);
 			for(int i=btnStart; i<btnNum; ++i)
 			{
-				Rect re = menuBtnRect[i];
-				tmpRect.x = re.x; tmpRect.y= re.y;
-				tmpRect.width = re.width; tmpRect.height = re.height;
-				
-				if(tmpRect.Contains(Event.current.mousePosition))
+				if(menuBtnRect[i].Contains(Event.current.mousePosition))
 				{
 					return i;
 				}
@@ -1177,23 +1172,23 @@ public class GUI_Service : MonoBehaviour
 	{
 		bool canPlayBonusLevel=GUI_Service.isBonusLevelUnlocked();
 		
-		ArrayList arr=new ArrayList();
+		ArrayList bag=new ArrayList();
 			
 		string[] raffled=PlayerPrefsX.GetStringArray("randomLevels");
 		
 		if(raffled.Length==0)
 		{
-			arr.Add("COSENZ");
-			arr.Add("CAIROLI");
-			arr.Add("CADORNA");
-			arr.Add("CAVOUR");
-			arr.Add("CARDUCCI");
-			arr.Add("BANDENERE");
-			arr.Add("MOSCOVA");
+			bag.Add("COSENZ");
+			bag.Add("CAIROLI");
+			bag.Add("CADORNA");
+			bag.Add("CAVOUR");
+			bag.Add("CARDUCCI");
+			bag.Add("BANDENERE");
+			bag.Add("MOSCOVA");
 			if(canPlayBonusLevel){
-				arr.Add("BONUS");
+				bag.Add("BONUS");
 			}
-			arr.Remove(last);
+			bag.Remove(last);
 		}
 		else
 		{		
@@ -1201,28 +1196,28 @@ public class GUI_Service : MonoBehaviour
 			// already removed from it.
 			for(int i=0;i<raffled.Length;i++)
 			{
-				arr.Add(raffled[i]);
+				bag.Add(raffled[i]);
 			}
 		}
 		
-		int index=UnityEngine.Random.Range(0, arr.Count);		
+		int index=UnityEngine.Random.Range(0, bag.Count);		
 		
-		string result=arr[index] as string;
+		string result=bag[index] as string;
 		
-		arr.Remove(result);		
+		bag.Remove(result);		
 		
 		// For a fresh bag, last goes back in only after the draw, so later draws can still give
 		// it. Example: seven levels, last=COSENZ gives a pool of 6. If CAVOUR is drawn, the 5 left
 		// plus COSENZ are stored.
 		if(raffled.Length==0)
 		{
-			arr.Add(last);
+			bag.Add(last);
 		}
 		
-		raffled=(arr.ToArray(typeof(string)) as string[]);
+		raffled=(bag.ToArray(typeof(string)) as string[]);
 			
 		// An emptied bag deletes the key, so the next call sees Length 0 and starts a fresh bag.
-		if(arr.Count==0){
+		if(bag.Count==0){
 			PlayerPrefs.DeleteKey("randomLevels");
 		}
 		else

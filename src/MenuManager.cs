@@ -139,7 +139,7 @@ public class MenuManager : MonoBehaviour {
 	public void Update () {
 		if(Input.GetButtonUp("Quit")) Application.Quit();
 
-		targetPos = (int)-titlePos -  (int)( GUI_Service.getMenuRect().height*.18f)+ (int)GUI_Service.getMenuRect().y;
+		targetPos = -titlePos -  (int)( GUI_Service.getMenuRect().height*.18f)+ (int)GUI_Service.getMenuRect().y;
 		
 		if(!startScreen) {
 			if(move) {
@@ -170,7 +170,7 @@ public class MenuManager : MonoBehaviour {
 	IEnumerator changeTitle() {
 		animTime=0;
 		while(animTime<0.2f)  {
-			int newLenght = Mathf.Clamp((int)((float)originalTitle.Length*((0.2f-animTime)/0.2f)),1,originalTitle.Length);
+			int newLenght = Mathf.Clamp((int)(originalTitle.Length*((0.2f-animTime)/0.2f)),1,originalTitle.Length);
 			title = originalTitle.Substring(0,newLenght-1);
 			animTime+=Time.deltaTime;
 			yield return null;
@@ -179,7 +179,7 @@ public class MenuManager : MonoBehaviour {
 		animTime=0;
 		originalTitle = GUI_Service.getString(GUI_Service.StringEnum.MAIN_MENU);
 		while(animTime<0.2f)  {
-			int newLenght = Mathf.Clamp((int)((float)originalTitle.Length*(animTime/0.2f)),1,originalTitle.Length);
+			int newLenght = Mathf.Clamp((int)(originalTitle.Length*(animTime/0.2f)),1,originalTitle.Length);
 			title = originalTitle.Substring(0,newLenght);
 			animTime+=Time.deltaTime;
 			yield return null;
@@ -223,20 +223,20 @@ public class MenuManager : MonoBehaviour {
 		
 
 		//Face image
-		float buttonY = Screen.height*.55f;
+		float faceSize = Screen.height*.55f;
 	
 		GUIStyle face = GUI.skin.GetStyle("titleImageStandalone");
-		face.fixedWidth = buttonY;
-		face.fixedHeight = buttonY;
+		face.fixedWidth = faceSize;
+		face.fixedHeight = faceSize;
 
-		float buttonW = menu_rect.width*.8f;
+		float logoWidth = menu_rect.width*.8f;
 
 		GUIStyle fotonica = GUI.skin.GetStyle("fotonicaImageStandalone");
-		fotonica.fixedWidth = buttonW;
+		fotonica.fixedWidth = logoWidth;
 		
-		float buttonH = buttonW*.125f;
+		float logoHeight = logoWidth*.125f;
 
-		fotonica.fixedHeight = buttonH;
+		fotonica.fixedHeight = logoHeight;
 
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();

@@ -20,8 +20,7 @@ public class Notification : MonoBehaviour {
 	
 	public void GetNotification(){
 		
-		string url = NotificationUrl;
-		WWW hs_get = new WWW(url);
+		WWW hs_get = new WWW(NotificationUrl);
 		
 		StartCoroutine(WaitForRequest(hs_get));
 		
@@ -38,9 +37,7 @@ public class Notification : MonoBehaviour {
 			PlayerPrefs.SetString("GlobalUrl","http://scores.example/scoreshumble/");
 		}else {
 			
-			string stringvalues=hs_get.text;
-			
-			string[] values = stringvalues.Split("\n"[0]);
+			string[] values = hs_get.text.Split('\n');
 			
 			notification=values[0];
 			Debug.Log("notification: "+values[0]);
