@@ -96,11 +96,6 @@ public class FotonicaEffect : ImageEffectBase
 		}
 	}
 
-	protected override void OnDisable()
-	{
-		base.OnDisable();
-	}
-
 	/// <summary>The materials made in Start are kept while disabled, for the next enable, and released here.</summary>
 	protected void OnDestroy()
 	{
